@@ -1,0 +1,694 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Management;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+using System.IO;
+using JsonTool;
+using System.Runtime.InteropServices;
+using System.Collections.Concurrent;
+using System.Reflection;
+using LinkedInProcessorLib;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace LinkedinLeadExtractor
+{
+	public partial class LinkedinLeadExtractor : Form
+	{
+		private void ProcessResultsPage()
+		{
+			try
+			{
+				string url = de.Url.ToString();
+				if (de.Document != null)
+				{
+					if (de.Document.Body != null)
+					{
+						string html = de.Document.Body.InnerHtml;
+						bool nextPageClicked = false;
+						if (!url.Contains("start="))
+						{
+							en.Text = "Page No.: 1";
+							HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
+							foreach (HtmlElement anchor in anchors.Cast<HtmlElement>().Where(kv))
+							{
+								anchor.InvokeMember("click");
+								for (int i = 0; i < 80 && !StopFlag(false, false); i++)
+								{
+									Thread.Sleep(100);
+									Application.DoEvents();
+								}
+								nextPageClicked = true;
+								break;
+							}
+							if (html.Contains("i18n_reached_limit_with_name") && html.Contains("i18n_reached_limit_upsell_upgrade"))
+							{
+								string message = "LinkedIn given you the message:" + Environment.NewLine + Environment.NewLine
+									+ "You’ve reached the commercial use limit on search." + Environment.NewLine + Environment.NewLine
+									+ "Please upgrade to LinkedIn Business Plus, Sales Navigator, or Recruiter to get unlimited searches.";
+								MessageBox.Show(message, "LinkedIn Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+							}
+							if (an > 2)
+							{
+								ProcessResultsPage();
+								return;
+							}
+						}
+						else
+						{
+							int start = 0;
+							int pageSize = 0;
+							int page = hw(url, ref start, ref pageSize);
+							if (page > 0)
+							{
+								en.Text = "Page No.: " + page;
+								if (an > 2 && page < an)
+								{
+									string target = url.Replace("start=" + start, "start=" + ((an - 1) * pageSize));
+									de.DocumentCompleted += ib;
+									de.Navigate(target);
+									while (de.ReadyState != WebBrowserReadyState.Complete)
+									{
+										Thread.Sleep(500);
+										Application.DoEvents();
+									}
+									return;
+								}
+								int nextPage = page + 1;
+								if (nextPage <= am)
+								{
+									HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
+									foreach (HtmlElement anchor in anchors)
+									{
+										if (StopFlag(false, false))
+										{
+											hf(true);
+											MessageBox.Show("Extraction Stopped");
+											hb(true);
+											return;
+										}
+										if (anchor.GetAttribute("href").ToLower().Contains("#page=" + nextPage))
+										{
+											anchor.InvokeMember("click");
+											for (int i = 0; i < 80 && !StopFlag(false, false); i++)
+											{
+												Thread.Sleep(100);
+												Application.DoEvents();
+											}
+											nextPageClicked = true;
+											break;
+										}
+									}
+								}
+							}
+						}
+						foreach (string link in ExtractSaleNavigatorLinks(html))
+						{
+							if (StopFlag(false, false))
+							{
+								hf(true);
+								MessageBox.Show("Lead Extraction Stopped");
+								hb(true);
+								return;
+							}
+							if (bh || link.Contains("authType=OUT_OF_NETWORK"))
+							{
+								C8AA1 = link;
+								df = new WebBrowser();
+								df.ScriptErrorsSuppressed = true;
+								df.DocumentCompleted += C1AA1;
+								df.Navigate(C8AA1);
+								B8AAA = 0;
+								while (df.ReadyState != WebBrowserReadyState.Complete)
+								{
+									Thread.Sleep(500);
+									if (B8AAA == 1)
+									{
+										break;
+									}
+									Application.DoEvents();
+								}
+								df.Dispose();
+								if (bp > 0 && !StopFlag(false, false))
+								{
+									int delay = bp * 1000;
+									int waited = 0;
+									while (waited < delay)
+									{
+										Thread.Sleep(500);
+										waited += 500;
+										Application.DoEvents();
+									}
+								}
+							}
+						}
+						if (nextPageClicked)
+						{
+							ProcessResultsPage();
+						}
+						else
+						{
+							hf(true);
+							MessageBox.Show("Lead Extraction has Finished");
+							hb(true);
+						}
+					}
+				}
+				else
+				{
+					hf(true);
+					MessageBox.Show("Lead Extraction has Finished");
+					hb(true);
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+				MessageBox.Show(ex.ToString());
+			}
+		}
+
+		private void btnLogin_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (cq.Text.Trim() != "" && cp.Text.Trim() != "")
+				{
+					HtmlDocument document = de.Document;
+					if (document != null)
+					{
+						HtmlElement userField = document.GetElementById("session_key-login");
+						if (userField == null)
+						{
+							de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
+							B8AAA = 0;
+							while (de.ReadyState != WebBrowserReadyState.Complete)
+							{
+								Thread.Sleep(500);
+								if (B8AAA == 1)
+								{
+									break;
+								}
+								Application.DoEvents();
+							}
+							document = de.Document;
+							userField = document.GetElementById("session_key-login");
+						}
+						de.DocumentCompleted += hj;
+						HtmlElement passwordField = document.GetElementById("session_password-login");
+						HtmlElement loginButton = document.GetElementById("btn-primary");
+						userField.SetAttribute("value", cq.Text.Trim());
+						passwordField.SetAttribute("value", cp.Text.Trim());
+						ah = "Login";
+						loginButton.InvokeMember("click");
+						jf();
+					}
+				}
+				else
+				{
+					MessageBox.Show("Please enter username/password.", "Error Linkedin Lead Extractor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+		}
+
+		private void NavigateToLogin()
+		{
+			de.DocumentCompleted += hj;
+			de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
+		}
+
+		private void btnLogout_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				de.Navigate("https://www.linkedin.com/uas/logout?session_full_logout=&csrfToken=ajax%3A0000000000000000000&trk=nav_account_sub_nav_signout");
+				NavigateToLogin();
+				cq.ReadOnly = false;
+				cp.ReadOnly = false;
+				co.Enabled = true;
+				eh.Enabled = false;
+				cn.Enabled = false;
+				CFAA1.Enabled = false;
+				foreach (Control control in dm.Panel2.Controls)
+				{
+					control.Enabled = false;
+				}
+				fa.Visible = false;
+				de.Visible = true;
+				fe.SelectedIndex = 0;
+				fe.Enabled = false;
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+		}
+
+		private List<string> ExtractSaleNavigatorLinks(string html)
+		{
+			List<string> links = new List<string>();
+			List<string> ids = new List<string>();
+			try
+			{
+				Regex regex = new Regex("(?:href|src)=[\"|']?(.*?)[\"|'|>]+", RegexOptions.Singleline | RegexOptions.CultureInvariant);
+				if (regex.IsMatch(html))
+				{
+					MatchCollection matches = regex.Matches(html);
+					for (int i = 0; i < matches.Count; i++)
+					{
+						string value = matches[i].Groups[1].Value;
+						if (value.StartsWith("https://www.linkedin.com/sales/profile") || value.StartsWith("http://www.linkedin.com/sales/profile"))
+						{
+							if (!links.Contains(value))
+							{
+								string id = value.Replace("https://www.linkedin.com/sales/profile/", "").Replace("http://www.linkedin.com/sales/profile/", "");
+								int queryStart = id.IndexOf('?');
+								if (queryStart >= 0)
+								{
+									id = id.Substring(0, queryStart);
+								}
+								if (!ids.Contains(id))
+								{
+									ids.Add(id);
+									if (!ak.ContainsKey(id))
+									{
+										links.Add(value);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+			return links;
+		}
+
+		private List<string> ExtractProfileLinks(string html)
+		{
+			List<string> links = new List<string>();
+			List<string> ids = new List<string>();
+			try
+			{
+				Regex regex = new Regex("(?:href|src)=[\"|']?(.*?)[\"|'|>]+", RegexOptions.Singleline | RegexOptions.CultureInvariant);
+				if (regex.IsMatch(html))
+				{
+					MatchCollection matches = regex.Matches(html);
+					for (int i = 0; i < matches.Count; i++)
+					{
+						string value = matches[i].Groups[1].Value;
+						if (value.StartsWith("https://www.linkedin.com/profile") || value.StartsWith("http://www.linkedin.com/profile"))
+						{
+							if (!links.Contains(value))
+							{
+								string query = new Uri(value).Query;
+								Dictionary<string, string> parameters = query.Split(new char[] { '&' }).ToDictionary<string, string, string>(kw, kx);
+								string id = "";
+								foreach (KeyValuePair<string, string> pair in parameters.Where(ky))
+								{
+									id = pair.Value;
+									break;
+								}
+								if (!ids.Contains(id))
+								{
+									ids.Add(id);
+									if (!ak.ContainsKey(id))
+									{
+										links.Add(value);
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+			return links;
+		}
+
+		private string ExtractEmail(string text)
+		{
+			string email = "";
+			List<string> results = new List<string>();
+			try
+			{
+				IEnumerable<Match> matches = new Regex("[A-Z0-9._%+-]+@[A-Z0-9.-]+\\.[A-Z]{2,6}", RegexOptions.IgnoreCase).Matches(text).Cast<Match>();
+				foreach (Match match in matches.Where(m => !results.Contains(m.Value)))
+				{
+					results.Add(match.Value);
+				}
+				if (results.Count > 0)
+				{
+					email = results[0];
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+			return email;
+		}
+
+		private void btnSave_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (C3AA1(0))
+				{
+					MessageBox.Show(this.Parent, "Your subscription has been canceled for this computer due to change of computer or refunding amount or any other reason. Your software copy will not work properly." + Environment.NewLine + "Please contact support@contoso.example with your purchase information.", "Subscription Cancelled");
+					return;
+				}
+				if (cj.RowCount < 2)
+				{
+					MessageBox.Show("contact list is empty.");
+					return;
+				}
+				if (aq.CheckGridVals() != B9AAA)
+				{
+					return;
+				}
+				if (cz.Visible)
+				{
+					cz.Visible = false;
+					da.Visible = false;
+					cj.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+				}
+				SaveFileDialog dialog = new SaveFileDialog();
+				dialog.Filter = "Save as csv file(.csv) | *.csv | Save as Excel file(.xlsx)|*.xlsx |  Save as text file(.txt)|*.txt";
+				dialog.FilterIndex = 1;
+				dialog.RestoreDirectory = true;
+				if (dialog.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
+				string lineBreaks = "\\r\\n|\\n|\\r|" + Environment.NewLine;
+				if (dialog.FileName.ToLower().Trim().EndsWith(".xlsx"))
+				{
+					try
+					{
+						Excel.Application excel = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+						Excel.Workbook workbook = excel.Workbooks.Add(Type.Missing);
+						Excel.Worksheet sheet = (Excel.Worksheet)workbook.ActiveSheet;
+						Excel.Range cells = sheet.Cells;
+						cells.NumberFormat = "@";
+						excel.Visible = true;
+						sheet.Name = "Contact List";
+						int[] widths = new int[16];
+						for (int i = 1; i < 16; i++)
+						{
+							widths[i] = 20;
+						}
+						widths[0] = 12;
+						sheet.Cells[1, 1] = "Sr#";
+						for (int column = 0; column < 16; column++)
+						{
+							sheet.Cells[1, column + 2] = cj.Columns[column].HeaderText;
+						}
+						for (int row = 0; row < cj.Rows.Count - 1; row++)
+						{
+							int column = 1;
+							sheet.Cells[row + 2, column++] = row + 1;
+							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							{
+								object value = cj.Rows[row].Cells[cell].Value;
+								sheet.Cells[row + 2, column++] = value != null ? Regex.Replace(value.ToString(), lineBreaks, "") : "";
+							}
+						}
+						Excel.Range range = (Excel.Range)sheet.Rows[1, Missing.Value];
+						range.Font.Bold = true;
+						for (int i = 0; i < 16; i++)
+						{
+							string letter = ((char)('A' + i)).ToString();
+							range = sheet.Range[letter + ":" + letter, Type.Missing];
+							if (i == 4 || i == 13)
+							{
+								range.EntireColumn.NumberFormat = "A";
+							}
+							range.EntireColumn.ColumnWidth = widths[i];
+						}
+						workbook.SaveAs(dialog.FileName, Excel.XlFileFormat.xlOpenXMLWorkbook, Missing.Value, Missing.Value, false, false, Excel.XlSaveAsAccessMode.xlNoChange, Excel.XlSaveConflictResolution.xlUserResolution, true, Missing.Value, Missing.Value, Missing.Value);
+						workbook.Saved = true;
+						((Excel._Workbook)workbook).Close(0, Missing.Value, Missing.Value);
+						excel.Quit();
+						ReleaseObject(excel);
+						ReleaseObject(workbook);
+						ReleaseObject(sheet);
+						ReleaseObject(range);
+						iz();
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+					}
+					return;
+				}
+				using (StreamWriter writer = new StreamWriter(File.Open(dialog.FileName.Trim(), FileMode.Create), Encoding.UTF8))
+				{
+					int rowCount = cj.Rows.Count;
+					StringBuilder sb = new StringBuilder();
+					int buffered = 0;
+					if (dialog.FileName.ToLower().EndsWith(".txt"))
+					{
+						sb.Clear();
+						for (int row = 0; row < rowCount; row++)
+						{
+							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							{
+								object value = cj.Rows[row].Cells[cell].Value;
+								sb.Append(value != null ? Regex.Replace(value.ToString().PadLeft(8, ' '), lineBreaks, "") : "".PadLeft(8, ' '));
+								if (cell < cj.Columns.Count - 2)
+								{
+									sb.Append("\t\t");
+								}
+							}
+							sb.AppendLine("");
+							buffered++;
+							if (buffered > 100)
+							{
+								writer.Write(sb);
+								sb.Clear();
+								buffered = 0;
+							}
+						}
+						writer.Write(sb);
+						sb.Clear();
+						writer.Close();
+					}
+					else
+					{
+						for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+						{
+							sb.Append(cell != cj.Columns.Count - 2 ? cj.Columns[cell].HeaderText + "," : cj.Columns[cell].HeaderText);
+						}
+						sb.AppendLine("");
+						for (int row = 0; row < rowCount; row++)
+						{
+							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							{
+								object value = cj.Rows[row].Cells[cell].Value;
+								sb.Append(value != null ? Regex.Replace(value.ToString().Replace(',', ';'), lineBreaks, "") : "");
+								if (cell < cj.Columns.Count - 2)
+								{
+									sb.Append(",");
+								}
+							}
+							sb.AppendLine("");
+							buffered++;
+							if (buffered > 100)
+							{
+								writer.Write(sb);
+								sb.Clear();
+								buffered = 0;
+							}
+						}
+						writer.Write(sb);
+						sb.Clear();
+					}
+					iz();
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+				MessageBox.Show(ex.ToString(), "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+		}
+
+		private void ReleaseObject(object obj)
+		{
+			try
+			{
+				try
+				{
+					Marshal.ReleaseComObject(obj);
+				}
+				catch (Exception ex)
+				{
+					kg(ex);
+					MessageBox.Show("Unable to release the Object " + ex);
+				}
+			}
+			finally
+			{
+				GC.Collect();
+			}
+		}
+
+		private void btnClear_Click(object sender, EventArgs e)
+		{
+			if (MessageBox.Show("Are you sure to clear searched records?", "LinkedIn Lead Extractor", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+			{
+				return;
+			}
+			try
+			{
+				StopFlag(true, false);
+				for (int i = 0; i < cj.Rows.Count; i++)
+				{
+					object id = cj.Rows[i].Cells[16].Value;
+					if (id != null && ak.ContainsKey(id.ToString()))
+					{
+						object removed;
+						ak.TryRemove(id.ToString(), out removed);
+					}
+				}
+				cj.Rows.Clear();
+				ck.Text = "";
+				ah = "";
+				if (bn != null)
+				{
+					bn.Close();
+					bn = null;
+				}
+				StreamWriter writer = new StreamWriter(File.Open(iy("GridData.csv"), FileMode.Create), Encoding.UTF8);
+				writer.Close();
+				bo = 0;
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+		}
+
+		private bool StopFlag(bool set = false, bool value = false)
+		{
+			lock (bg)
+			{
+				if (set)
+				{
+					ai = value;
+					return false;
+				}
+				return ai;
+			}
+		}
+
+		private void btnStop_Click(object sender, EventArgs e)
+		{
+			StopFlag(true, true);
+			hb(true);
+		}
+
+		private void Form_Resize(object sender, EventArgs e)
+		{
+			df.Visible = false;
+			try
+			{
+				if (cj == null || cj.ColumnCount <= 0)
+				{
+					return;
+				}
+				int width = (cj.Width - 65) / 16;
+				for (int i = 0; i < 16; i++)
+				{
+					cj.Columns[i].Width = width;
+				}
+				dn.Left = (ClientSize.Width - dn.Width) / 2;
+				dn.Top = (ClientSize.Height - dn.Height) / 2;
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show("Resize Exception:" + ex.Message);
+				kg(ex);
+			}
+		}
+
+		private void Form_Load(object sender, EventArgs e)
+		{
+			WindowState = FormWindowState.Maximized;
+			foreach (Control control in dm.Panel2.Controls)
+			{
+				control.Enabled = false;
+			}
+			Process process = Process.GetCurrentProcess();
+			try
+			{
+				process.MaxWorkingSet = (IntPtr)((int)process.MaxWorkingSet - 1);
+				process.MinWorkingSet = (IntPtr)((int)process.MinWorkingSet - 1);
+				new Thread(B4AAA).Start();
+			}
+			catch (Exception ex)
+			{
+				process.MaxWorkingSet = (IntPtr)1413120;
+				process.MinWorkingSet = (IntPtr)204800;
+				kg(ex);
+			}
+		}
+
+		private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			string text = "Linkedin Lead Extractor Plus Version 3.1.1" + Environment.NewLine
+				+ "Copyright @ Contoso Labs. " + Environment.NewLine + Environment.NewLine
+				+ "We are also providing custom software development Services." + Environment.NewLine
+				+ "Contact Email Address: support@contoso.example" + Environment.NewLine + Environment.NewLine
+				+ "For more detail" + Environment.NewLine + Environment.NewLine
+				+ "http://www.contoso.example";
+			MessageBox.Show(text, "About Linkedin Lead Exractor");
+		}
+
+		private void activateToolStripButton_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (aq.Activate() != B9AAA)
+				{
+					return;
+				}
+				cz.Visible = false;
+				da.Visible = false;
+				ar = B9AAA;
+				cj.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+				if (!BA0AA.IsBusy)
+				{
+					BA0AA.RunWorkerAsync();
+				}
+			}
+			catch (Exception ex)
+			{
+				kg(ex);
+			}
+		}
+	}
+}

@@ -1,0 +1,785 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace LinkedinLeadExtractor
+{
+    public partial class LinkedinLeadExtractor : Form
+    {
+        #region "Methods"
+
+        private bool SetIsDemo(int value = 0)
+        {
+            lock (MyLock)
+            {
+                if (value == 0) return _is_Demo;
+                _is_Demo = value == 1;
+                return false;
+            }
+        }
+
+        private int CheckOnline()
+        {
+            try
+            {
+                var client = new WebClient
+                {
+                    UseDefaultCredentials = true
+                };
+                client.Headers.Add("user-agent", "ASP.NET WebClient");
+                var websiteStream = client.OpenRead(registerHost + registerQuery);
+                if (websiteStream == null)
+                    return 0;
+                var reader = new StreamReader(websiteStream);
+                var data = reader.ReadToEnd();
+                websiteStream.Close();
+                if (data.Contains("true"))
+                {
+                    clsGlobalVariable.setConnection(RegData.CONNECTED);
+                    return 1;
+                }
+
+                if (data.Contains("false"))
+                {
+                    clsGlobalVariable.setConnection(RegData.NOTCONNECTED);
+                    return 2;
+                }
+            }
+            catch (Exception)
+            {
+                return clsGlobalVariable.GetConnection() == RegData.NOTCONNECTED ? 2 : 1;
+            }
+
+
+            if (clsGlobalVariable.GetConnection() != RegData.CONNECTED)
+                return 2;
+            return 1;
+        }
+
+
+        private void BgwCheckOnline_DoWork(object sender, DoWorkEventArgs e)
+        {
+            try
+            {
+                var res = CheckOnline();
+                if (res != 0)
+                    SetIsDemo(res);
+                var timePassed = 0;
+                var numtries = 0;
+                while (!SetIsDemo())
+                {
+                    Thread.Sleep(1000);
+                    timePassed += 1000;
+                    if (timePassed < iCheckOnlineInterval) continue;
+                    timePassed = 0;
+                    numtries++;
+                    if (numtries < 3) continue;
+                    numtries = 0;
+
+                    res = CheckOnline();
+                    if (res != 0)
+                        SetIsDemo(res);
+                }
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void BgCheckOK_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (_is_Demo)
+                MessageBox.Show(Parent, $@"Your registration has been canceled due to refunding amount or any reason. Your software copy will not work properly.{Environment.NewLine}Please contact support@softvendor.example with your purchase information.", @"Registeraton Cancelled");
+        }
+
+        private void bFilter_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                var frmfltr = _frmFilter;
+                if (frmfltr.ShowDialog() != DialogResult.OK) return;
+                var txt = Regex.Replace(frmfltr._filters.ToLower(), @"\t|\n|\r", "\r");
+
+                var alfilters = from lns in txt.Split('\r')
+                                select lns.Trim()
+                    into trimmedLine
+                                where !string.IsNullOrEmpty(trimmedLine)
+                                select trimmedLine;
+                var tmpList = alfilters.ToList();
+
+                var l = dgvResults.Rows.Count;
+                for (var i = 0; i < l; i++)
+                {
+                    if (dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value == null) continue;
+                    var toRemove = false;
+                    if (tmpList.Any())
+                    {
+                        if (!toRemove && frmfltr._chkProfileLink &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkfName &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chklName &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkEmail &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.email].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.email].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkPhone &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkTwitter &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkMessenger &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkAddress &&
+                            dgvResults.Rows[i].Cells[(int) GridColumns.location].Value != null)
+                            if (tmpList.Any(x =>
+                                dgvResults.Rows[i].Cells[(int) GridColumns.location].Value.ToString().ToLower()
+                                    .Contains(x)))
+                                toRemove = true;
+                    }
+
+                    if (!toRemove)
+                    {
+                        if (!toRemove && frmfltr._chkProfileLinkRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkfNameRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chklNameRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkEmailRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.email].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.email].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkPhoneRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkTwitterRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkMessengerRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+
+                        if (!toRemove && frmfltr._chkAddressRem)
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.location].Value == null ||
+                                dgvResults.Rows[i].Cells[(int) GridColumns.location].Value.ToString().Trim() ==
+                                string.Empty)
+                                toRemove = true;
+                    }
+
+                    if (!toRemove) continue;
+                    dgvResults.Rows.RemoveAt(i);
+                    l--;
+                    i--;
+                }
+            } catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void label4_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Process.Start("http://www.softvendor.example");
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void label6_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (tblLogin.Panel2Collapsed)
+                {
+                    tblLogin.Panel2Collapsed = false;
+                    lShowHideLogin.Text = @"Hide";
+                    resetLCounter(null, null);
+                }
+                else
+                {
+                    tblLogin.Panel2Collapsed = true;
+                    lShowHideLogin.Text = @"Show";
+                    resetLCounter(null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void dgvResults_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            try
+            {
+                if (clsGlobalVariable.CheckGridVals() != RegData.STANDARD) return;
+                if (dgvResults.RowCount < 2)
+                    return;
+                if (dgvResults.CurrentRow == null || dgvResults.CurrentRow.Cells[0] == null ||
+                    dgvResults.CurrentRow.Cells[0].Value.Equals(""))
+                    return;
+                if (!dgvResults.CurrentRow.Cells[0].Value.ToString().Contains("http"))
+                    Process.Start("http://" + dgvResults.CurrentRow.Cells[0].Value);
+                else
+                    Process.Start(dgvResults.CurrentRow.Cells[0].Value.ToString());
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void SaveGridResultsFst()
+        {
+            try
+            {
+                if (!_autoSaveData) return;
+                if (_autoSaveFile != null)
+                {
+                    _autoSaveFile.Close();
+                    _autoSaveFile = null;
+                }
+                var fs = File.Open(GetStgsPath("GridData.csv"), FileMode.Create);
+                var auS = new StreamWriter(fs, Encoding.UTF8);
+                var headerRow = new StringBuilder();
+                for (var j = 0; j < dgvResults.Columns.Count; j++)
+                    headerRow.Append(j != dgvResults.Columns.Count - 1
+                        ? dgvResults.Columns[j].HeaderText + ","
+                        : dgvResults.Columns[j].HeaderText);
+                headerRow.AppendLine("");
+                auS.Write(headerRow);
+                headerRow.Clear();
+                auS.Close();
+                lastAutoSavedRowPos = 0;
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private string GetStgsPath(string fileName)
+        {
+            try
+            {
+                var toolFldName =  AppDomain.CurrentDomain.FriendlyName;
+                toolFldName = toolFldName.Substring(0, toolFldName.IndexOf('.')) + "Plus";
+                var appDataPath = Path.Combine(Path.GetTempPath(), toolFldName);
+                Directory.CreateDirectory(appDataPath);
+                return appDataPath + @"\" + fileName;
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+            return "";
+        }
+
+        private void SaveHistory()
+        {
+            try
+            {
+                if (licType != RegData.STANDARD) return;
+                if (!_saveHistory) return;
+
+                if (historyAutoSaveFile == null)
+                    historyAutoSaveFile = new StreamWriter(
+                        File.Open(GetStgsPath("history.dat"), FileMode.Create),
+                        Encoding.UTF8);
+
+                if (historyAutoSaveFile == null) return;
+                {
+                    var headerRow = new StringBuilder();
+                    var j = 0;
+                    foreach (var cKey in allKeys)
+                    {
+                        headerRow.Append(cKey.Key);
+                        headerRow.AppendLine("");
+                        j++;
+                        if (j < 100) continue;
+                        historyAutoSaveFile.Write(headerRow);
+                        historyAutoSaveFile.Flush();
+                        headerRow.Clear();
+                        j = 0;
+                    }
+
+                    if (j > 0)
+                    {
+                        historyAutoSaveFile.Write(headerRow);
+                        historyAutoSaveFile.Flush();
+                        headerRow.Clear();
+                    }
+
+                    historyAutoSaveFile.Flush();
+                    historyAutoSaveFile.Close();
+                    historyAutoSaveFile = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void LoadHistory()
+        {
+            try
+            {
+                if (licType != RegData.STANDARD) return;
+                if (!_saveHistory) return;
+                var loadfile = GetStgsPath("history.dat");
+                if (!File.Exists(loadfile)) return;
+                var lines = File.ReadLines(loadfile);
+                foreach (var line in lines) allKeys.TryAdd(line, "");
+                if (allKeys.Count < 500000) return;
+                allKeys.Clear();
+                allKeys = new ConcurrentDictionary<string, object>();
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void SaveGridResultsTimer()
+        {
+            try
+            {
+                if (licType != RegData.STANDARD) return;
+                if (!_autoSaveData) return;
+
+                if (SetIsDemo())
+                {
+                    {
+                        if (_autoSaveFile == null)
+                            _autoSaveFile = new StreamWriter(
+                                File.Open(GetStgsPath("GridData.csv"), FileMode.Create),
+                                Encoding.UTF8);
+                        if (_autoSaveFile == null) return;
+                        _autoSaveFile.Close();
+                        return;
+                    }
+                }
+
+                if (_isBusyAutoSave)
+                    return;
+                _isBusyAutoSave = true;
+                if (_autoSaveFile == null)
+                    _autoSaveFile = new StreamWriter(
+                        File.Open(GetStgsPath("GridData.csv"), FileMode.Append),
+                        Encoding.UTF8);
+                if (_autoSaveFile == null) return;
+                var str = new StringBuilder();
+                var j = 0;
+                {
+                    for (var i = lastAutoSavedRowPos; i < dgvResults.Rows.Count - 1; i++)
+                    {
+                        for (var l = 0; l < dgvResults.Columns.Count; l++)
+                        {
+                            if (dgvResults.Rows[i].Cells[0].Value == null) continue;
+                            str.Append(dgvResults.Rows[i].Cells[l].Value != null
+                                ? Regex
+                                    .Replace(dgvResults.Rows[i].Cells[l].Value.ToString().Replace(',', ';'),
+                                        @"\r\n|\n|\r|" + Environment.NewLine, "")
+                                : "");
+                            if (l < dgvResults.Columns.Count - 1) str.Append(",");
+                        }
+
+                        str.AppendLine("");
+                        j++;
+                        if (j <= 100) continue;
+                        _autoSaveFile.Write(str);
+                        str.Clear();
+                        j = 0;
+                    }
+
+                    _autoSaveFile.Write(str);
+                    str.Clear();
+                    _autoSaveFile.Close();
+                    _autoSaveFile = null;
+                    _isBusyAutoSave = false;
+
+                    lastAutoSavedRowPos = dgvResults.Rows.Count - 1;
+                }
+            }
+            catch (Exception ex)
+            {
+                _isBusyAutoSave = false;
+                imEx(ex);
+            }
+        }
+
+        private void bHelp_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Help.ShowHelp(this, "Help.chm");
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("Help.chm", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+
+        private void BgwSpare_DoWork(object sender, DoWorkEventArgs e)
+        {
+        }
+
+        private void BgwSpare_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+        }
+
+        private void lCommercial_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Process.Start(
+                    "https://help.linkedin.com/app/answers/detail/a_id/52950/~/commercial-use-limit-on-search");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show($"Commercial Use:{ex.Message}");
+                imEx(ex);
+            }
+        }
+
+        private void SaveSettings()
+        {
+            try
+            {
+                WritePrivateProfileString("LoginInfo", "cmbSearchType", dkCollectingSearchType.SelectedIndex.ToString(),
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "checkBoxOutOfNetwork",
+                    _outOfNetwork ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "From", tbFrom.Text,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "To", tbTo.Text,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void SaveLoginState()
+        {
+            try
+            {
+                if (cbLogin.Checked)
+                {
+                    WritePrivateProfileString("LoginInfo", "save", "1",
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    WritePrivateProfileString("LoginInfo", "username", tbUsername.Text,
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    WritePrivateProfileString("LoginInfo", "password", EncryptText(tbPassword.Text),
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                }
+                else
+                {
+                    WritePrivateProfileString("LoginInfo", "save", "0",
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    WritePrivateProfileString("LoginInfo", "username", "",
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    WritePrivateProfileString("LoginInfo", "password", "",
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                }
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void SaveDontShow()
+        {
+            WritePrivateProfileString("LoginInfo", "dontshow",
+                _dontshowRegForm
+                    ? "1"
+                    : "0", AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+        }
+
+        private void SaveAdvSettings()
+        {
+            try
+            {
+                WritePrivateProfileString("LoginInfo", "checkBoxOutOfNetwork",
+                    _outOfNetwork ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc",
+                    _emailAnyLoc ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "checkBoxDontRecrawl",
+                    _dontCrawlTwice ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "autoSaveData",
+                    _autoSaveData ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "saveHistory",
+                    _saveHistory ? "True" : "False",
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "iDelay", _iDelay.ToString(),
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                WritePrivateProfileString("LoginInfo", "AutoSaveNumRecords", _autoSaveNumRecords.ToString(),
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+            }
+            catch (Exception ex)
+            {
+                imEx(ex);
+            }
+        }
+
+        private void LoadSettings()
+        {
+            try
+            {
+                var temp = new byte[1000];
+                var i = GetPrivateProfileString("LoginInfo", "cmbSearchType", "1", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                var tmp = temp;
+                var tmp1 = string.Empty;
+                var temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                dkCollectingSearchType.SelectedIndex = Convert.ToInt32(temp1);
+
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "checkBoxOutOfNetwork", "True", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (temp1.Contains("False"))
+                    _outOfNetwork = false;
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc", "False", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (temp1.Contains("True"))
+                    _emailAnyLoc = true;
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "checkBoxDontRecrawl", "False", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (temp1.Contains("True"))
+                    _dontCrawlTwice = true;
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "iDelay", "0", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                _iDelay = Convert.ToInt32(temp1);
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "AutoSaveNumRecords", "10", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                _autoSaveNumRecords = Convert.ToInt32(temp1);
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "autoSaveData", "True", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (temp1.Contains("False"))
+                    _autoSaveData = false;
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "saveHistory", "False", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (temp1.Contains("True"))
+                    _saveHistory = true;
+                clsGlobalVariable.setConfigurations(_emailAnyLoc, _outOfNetwork, _dontCrawlTwice, _iDelay, _autoSaveData,
+                    _autoSaveNumRecords, _saveHistory);
+
+
+                i = GetPrivateProfileString("LoginInfo", "From", "1", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                tbFrom.Text = Convert.ToInt32(temp1).ToString();
+                i = GetPrivateProfileString("LoginInfo", "To", "50", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                tbTo.Text = Convert.ToInt32(temp1).ToString();
+
+                temp = new byte[1000];
+                i = GetPrivateProfileString("LoginInfo", "save", "0", temp, 10000,
+                    AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                tmp = temp;
+                tmp1 = string.Empty;
+                temp1 = tmp.TakeWhile(x => x != 0)
+                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                if (Convert.ToInt32(temp1) != 1) return;
+                {
+                    cbLogin.Checked = true;
+
+
+                    temp = new byte[1000];
+                    i = GetPrivateProfileString("LoginInfo", "username", "", temp, 10000,
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    tmp = temp;
+                    tmp1 = string.Empty;
+                    temp1 = tmp.TakeWhile(x => x != 0)
+                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    tbUsername.Text = temp1;
+
+
+                    temp = new byte[1000];
+                    i = GetPrivateProfileString("LoginInfo", "password", "", temp, 10000,
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    tmp = temp;
+                    tmp1 = string.Empty;
+                    temp1 = tmp.TakeWhile(x => x != 0)
+                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    tbPassword.Text = DecryptText(temp1);
+
+                    temp = new byte[1000];
+                    i = GetPrivateProfileString("LoginInfo", "dontshow", "", temp, 10000,
+                        AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
+                    tmp = temp;
+                    tmp1 = string.Empty;
+                    temp1 = tmp.TakeWhile(x => x != 0)
+                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    _dontshowRegForm = temp1.Contains("1");
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                imEx(ex);
+            }
+        }
+
+        public static string EncryptText(string openText)
+        {
+            //createKEY
+            var pvpkey = "ENCRYPTION_KEY_PLACEHOLDER";
+
+            var enc = Encoding.Unicode;
+            var pToEncrypt = enc.GetBytes(openText);
+            using (var aes = Aes.Create())
+            {
+                var pdb = new Rfc2898DeriveBytes(pvpkey, new byte[]
+                {
+                    0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
+                    0x00, 0x00, 0x00, 0x00
+                });
+                aes.Key = pdb.GetBytes(32);
+                aes.IV = pdb.GetBytes(16);
+                using (var ms = new MemoryStream())
+                {
+                    using (var cs = new CryptoStream(ms, aes.CreateEncryptor(),
+                        CryptoStreamMode.Write))
+                    {
+                        cs.Write(pToEncrypt, 0, pToEncrypt.Length);
+                    }
+
+                    openText = Convert.ToBase64String(ms.ToArray());
+                }
+            }
+
+            return openText;
+        }
+
+        #endregion
+    }
+}

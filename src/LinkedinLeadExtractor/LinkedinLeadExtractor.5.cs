@@ -1,0 +1,503 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+using JsonTool;
+using Forms = System.Windows.Forms;
+using System.Linq;
+using System.Management;
+using System.Text;
+using System.Diagnostics;
+using System.Globalization;
+using System.Net.NetworkInformation;
+
+namespace LinkedinLeadExtractor
+{
+    public partial class LinkedinLeadExtractor : System.Windows.Forms.Form
+    {
+        /// <summary>
+        /// Key (32 bytes) and IV (next 16 bytes) are both derived from the fixed passphrase. Bad
+        /// Base64 or bad padding throws to the caller.
+        /// </summary>
+        public static string DecryptText(string encryptedText)
+        {
+            string PassPhrase = "PASSPHRASE_PLACEHOLDER";
+            byte[] cipherTextBytes = Convert.FromBase64String(encryptedText);
+            using (var encryptor = Aes.Create())
+            {
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(PassPhrase, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
+                encryptor.Key = pdb.GetBytes(32);
+                encryptor.IV = pdb.GetBytes(16);
+                using (var ms = new MemoryStream())
+                {
+                    using (var cs = new CryptoStream(ms, encryptor.CreateDecryptor(), CryptoStreamMode.Write))
+                    {
+                        cs.Write(cipherTextBytes, 0, cipherTextBytes.Length);
+                    }
+                    // The CryptoStream is disposed before this line, which writes the final padded
+                    // block into ms; reading earlier would miss it. The plaintext is decoded as
+                    // UTF-16.
+                    encryptedText = Encoding.Unicode.GetString(ms.ToArray());
+                }
+            }
+            return encryptedText;
+        }
+
+        #region event function definition
+
+        private void EnableExtract_new(object sender, EventArgs e)
+        {
+            // These controls are enabled exactly when ey is unchecked; eh follows only while co is
+            // disabled and is otherwise left as is.
+            ck.Enabled = !ey.Checked;
+            if (!co.Enabled)
+            {
+                eh.Enabled = !ey.Checked;
+            }
+            el.Enabled = !ey.Checked;
+        }
+        private void mails_postal_code_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            // Digits and control characters such as backspace pass; every other key is swallowed.
+            if (!Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar))
+            {
+                e.Handled = true;
+            }
+        }
+
+        void dataGridView_RowPostPaint(object sender, DataGridViewRowPostPaintEventArgs e)
+        {
+            try
+            {
+                // Draws the 1-based row number 10 pixels right and 4 down from the row's top-left
+                // corner.
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.InvariantCulture), e.InheritedRowStyle.Font, al, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                catch_exception(ex);
+            }
+        }
+
+        private void Form2_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Any answer but Yes cancels closing, including Close from the Exit menu item.
+            if (MessageBox.Show("Are you sure to close the LinkedIn Lead Extractor?", "LinkedIn Lead Extractor", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            {
+                e.Cancel = true;
+            }
+        }
+
+        private void ToolStripMenuItem3_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (be.ShowDialog() != DialogResult.OK) { return; }
+                // Settings come back through the ref arguments only after OK; jh() then runs with
+                // them.
+                be.GetConfigurations(ref bi, ref bh, ref bj, ref bp, ref bm, ref bq, ref br);
+                jh();
+            }
+            catch (Exception ex)
+            {
+                catch_exception(ex);
+            }
+        }
+
+        /// <summary>
+        /// Returns the MD5 digest of p as uppercase hex. ASCIIEncoding turns any non-ASCII
+        /// character into '?' before hashing, so inputs differing only in such characters hash
+        /// alike.
+        /// </summary>
+        private string GenerateSHA(string p)
+        {
+            MD5 myMD5 = new MD5CryptoServiceProvider();
+            ASCIIEncoding myASCII = new ASCIIEncoding();
+            byte[] myInputToMD5 = myASCII.GetBytes(p);
+            return ConvertToString(myMD5.ComputeHash(myInputToMD5));
+        }
+
+        private string ConvertToString(byte[] myHexValues)
+        {
+            try
+            {
+                string sMyHash = string.Empty;
+                for (int i = 0; i < myHexValues.Length; i++)
+                {
+                    byte myMD5Byte = myHexValues[i];
+                    // Each byte is split into high and low nibbles, high written first, with 10–15
+                    // mapped to 'A'–'F' (10 - 10 + 65 = 65, 'A'). Example: 0x3C gives "3C", so a
+                    // 16-byte digest yields 32 uppercase hex characters.
+                    int convertint = myMD5Byte; int intFirstNibble = convertint & 15; int intSecondNibble = convertint >> 4 & 15;
+                    if (intSecondNibble > 9) { sMyHash += ((char)(intSecondNibble - 10 + 65)).ToString(); }
+                    else { sMyHash += intSecondNibble.ToString(); }
+                    if (intFirstNibble > 9) { sMyHash += ((char)(intFirstNibble - 10 + 65)).ToString(); }
+                    else { sMyHash += intFirstNibble.ToString(); }
+                }
+                return sMyHash;
+            }
+            catch (Exception ex) { catch_exception(ex); }
+            return "";
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Returns the property of the first instance whose wmiMustBeTrue property reads "True", or
+        /// an empty string when none match. With several matches, WMI enumeration order decides
+        /// which one is used.
+        /// </summary>
+        private string DirectPartProcessorSerial(string strClassName, string strProperty, string wmiMustBeTrue)
+        {
+            /// create management class object
+            ManagementClass mc = new ManagementClass(strClassName);
+            //collection to store all management objects
+            ManagementObjectCollection moc = mc.GetInstances();
+            string[] result = { "" };
+            foreach (ManagementObject mo in moc.Cast<ManagementObject>().Where(m => m[wmiMustBeTrue] != null).Where(m => m[wmiMustBeTrue].ToString() == "True"))
+            {
+                try
+                {
+                    result[0] = mo[strProperty].ToString();
+                    break;
+                }
+                catch (Exception ex) { catch_exception(ex); }
+            }
+            return result[0];
+        }
+
+        /// <summary>
+        /// Returns the first non-null value of strProperty across all instances, or an empty
+        /// string. An exception on one instance is logged and the next instance is tried.
+        /// </summary>
+        private string DirectPartProcessorSerial(string strClassName, string strProperty)
+        {
+            /// create management class object
+            ManagementClass mc = new ManagementClass(strClassName);
+            //collection to store all management objects
+            ManagementObjectCollection moc = mc.GetInstances();
+            string[] result = { "" };
+            // The filter reads result[0] on each step, so no further instances are yielded once a
+            // value is set.
+            foreach (ManagementBaseObject mo in moc.Cast<ManagementBaseObject>().Where(m => result[0].Length == 0))
+            {
+                try
+                {
+                    if (mo[strProperty] != null)
+                    {
+                        result[0] = mo[strProperty].ToString();
+                        break;
+                    }
+                }
+                catch (Exception ex) { catch_exception(ex); }
+            }
+            return result[0];
+        }
+
+        /// <summary>
+        /// Fallback order is UniqueId, then ProcessorId, then Name (or Manufacturer when Name is
+        /// empty) with MaxClockSpeed appended. The clock speed is added only on that last branch.
+        /// </summary>
+        private string GetProcessorSerial2()
+        {
+            string strProcessorSerial2 = DirectPartProcessorSerial("Win32_Processor", "UniqueId");
+            if (strProcessorSerial2 == "")
+            {
+                strProcessorSerial2 = DirectPartProcessorSerial("Win32_Processor", "ProcessorId");
+                if (strProcessorSerial2 == "")
+                {
+                    strProcessorSerial2 = DirectPartProcessorSerial("Win32_Processor", "Name");
+
+                    if (strProcessorSerial2 == "")
+                    {
+                        strProcessorSerial2 = DirectPartProcessorSerial("Win32_Processor", "Manufacturer");
+                    }
+                    strProcessorSerial2 += DirectPartProcessorSerial("Win32_Processor", "MaxClockSpeed");
+                }
+            }
+
+            return strProcessorSerial2;
+        }
+
+        string GetBiosSerial()
+        {
+            string strBiosSerialNum =
+                DirectPartProcessorSerial("Win32_BIOS", "Manufacturer") +
+                DirectPartProcessorSerial("Win32_BIOS", "SMBIOSBIOSVersion") +
+                DirectPartProcessorSerial("Win32_BIOS", "IdentificationCode") +
+                DirectPartProcessorSerial("Win32_BIOS", "SerialNumber") +
+                DirectPartProcessorSerial("Win32_BIOS", "ReleaseDate") +
+                DirectPartProcessorSerial("Win32_BIOS", "Version");//Add up the BIOS information
+            return strBiosSerialNum;
+        }
+        string GetDiskSerial()
+        {
+            string strDiskSerialNum =
+               DirectPartProcessorSerial("Win32_DiskDrive", "Model") +
+               DirectPartProcessorSerial("Win32_DiskDrive", "Manufacturer") +
+               DirectPartProcessorSerial("Win32_DiskDrive", "Signature") +
+               DirectPartProcessorSerial("Win32_DiskDrive", "TotalHeads");
+            return strDiskSerialNum;
+        }
+        string GetBaseBoard()
+        {
+
+            string strBaseBoardSerial =
+                DirectPartProcessorSerial("Win32_BaseBoard", "Model") +
+                DirectPartProcessorSerial("Win32_BaseBoard", "Manufacturer") +
+                DirectPartProcessorSerial("Win32_BaseBoard", "Name") +
+                DirectPartProcessorSerial("Win32_BaseBoard", "SerialNumber");
+            return strBaseBoardSerial;
+        }
+
+        string GetVideoCardInfo()
+        {
+            string strVideoCardSerial =
+         DirectPartProcessorSerial("Win32_VideoController", "DriverVersion") +
+         DirectPartProcessorSerial("Win32_VideoController", "Name");
+            return strVideoCardSerial;
+        }
+
+        String GetMacAddress()
+        {
+            string mac_address = DirectPartProcessorSerial("Win32_NetworkAdapterConfiguration", "MACAddress", "IPEnabled");
+            return mac_address;
+        }
+        /// <summary>
+        /// The key hashes processor, BIOS and baseboard strings in this order; disk, video card and
+        /// MAC values are not part of it. Reordering or changing any component changes every
+        /// machine's key.
+        /// </summary>
+        private string get_machine_key()
+        {
+            return GenerateSHA(GetProcessorSerial2() + GetBiosSerial() + GetBaseBoard());
+        }
+
+        private void AboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            MessageBox.Show("Linkedin Lead Extractor Plus Version 3.1.1" + Environment.NewLine + "Copyright @ Galvazo Software Technologies. " + Environment.NewLine +
+                Environment.NewLine + "We are also providing custom software development Services." + Environment.NewLine + "Contact Email Address: support@vendor.example" +
+                Environment.NewLine + Environment.NewLine + "For more detail" + Environment.NewLine + Environment.NewLine + "http://www.vendor.example", "About Linkedin Lead Exractor");
+        }
+
+        private void HelpToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Help.ShowHelp(this, "Help.chm");
+            }
+            catch (Exception ex)
+            {
+                // Only the file name is shown as the error text.
+                MessageBox.Show("Help.chm", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                catch_exception(ex);
+            }
+        }
+
+        private void ToolStripMenuItem3_Click_1(object sender, EventArgs e)
+        {
+            try
+            {
+                if (be.ShowDialog() != DialogResult.OK) { return; }
+                be.GetConfigurations(ref bi, ref bh, ref bj, ref bp, ref bm, ref bq, ref br);
+                jh();
+            }
+            catch (Exception ex)
+            {
+                catch_exception(ex);
+            }
+        }
+
+        private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+        
+        private void OpenTempFolder_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                string key = AppDomain.CurrentDomain.FriendlyName;
+                // The folder name is the executable name up to its first '.', plus "Plus", under
+                // the temp path. A name without '.' makes IndexOf return -1 and Substring throw;
+                // that is logged.
+                key = key.Substring(0, key.IndexOf('.')) + "Plus";
+                string app_data_folder = Path.Combine(Path.GetTempPath(), key);
+                Directory.CreateDirectory(app_data_folder);
+                Process.Start(app_data_folder);
+            }
+            catch (Exception ex) { catch_exception(ex); }
+        }
+
+        private void ExitToolStripMenuItem_MouseEnter(object sender, EventArgs e)
+        {
+            es.ForeColor = Color.White;
+        }
+
+        private void ExitToolStripMenuItem_MouseLeave(object sender, EventArgs e)
+        {
+            es.ForeColor = Color.Black;
+        }
+
+        private void AboutToolStripMenuItem_MouseEnter(object sender, EventArgs e)
+        {
+            C10A1.ForeColor = Color.White;
+        }
+
+        private void AboutToolStripMenuItem_MouseLeave(object sender, EventArgs e)
+        {
+            C10A1.ForeColor = Color.Black;
+        }
+
+        private void CompanyToolStripMenuItem_MouseEnter(object sender, EventArgs e)
+        {
+            et.ForeColor = Color.White;
+        }
+
+        private void CompanyToolStripMenuItem_MouseLeave(object sender, EventArgs e)
+        {
+            et.ForeColor = Color.Black;
+        }
+
+        private void DeleteHistoryToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (MessageBox.Show("On clearing history, already viewed profiles will be viewed again. Are you sure to clear the history?", "History Clearance", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
+                // The in-memory history is replaced first; the file is truncated only if it
+                // exists. Any open BCAAA writer is closed so the file can be reopened with
+                // FileMode.Create.
+                ak.Clear();
+                ak = new ConcurrentDictionary<string, Object>();
+                string file_path = iy("history.dat");
+                if (!File.Exists(file_path)) { return; }
+                if (BCAAA != null) { BCAAA.Close(); BCAAA = null; }
+                BCAAA = new StreamWriter(File.Open(iy("history.dat"), FileMode.Create), Encoding.UTF8);
+                BCAAA.Close();
+                BCAAA = null;
+            }
+            catch (Exception ex) { catch_exception(ex); }
+        }
+
+        private void deleteTempFilesButtonClick(object sender, EventArgs e)
+        {
+            try
+            {
+                // When C3AA1(0) is true, GridData.csv is truncated by FileMode.Create if bn is not
+                // yet open, bn is closed, and no rows are loaded.
+                if (C3AA1(0))
+                {
+                    if (bn == null) { bn = new StreamWriter(File.Open(iy("GridData.csv"), FileMode.Create), Encoding.UTF8); }
+                    if (bn == null) { return; }
+                    bn.Close();
+                    return;
+                }
+                string GridDataFilePath = iy("GridData.csv");
+                if (!File.Exists(GridDataFilePath)) { return; }
+                bool ignore_header = false;
+                // Column 16 values already in the grid are collected so reloading the file does
+                // not add them twice.
+                int size = cj.Rows.Count;
+                ConcurrentDictionary<string, Object> ExistingKeyValues = new ConcurrentDictionary<string, Object>();
+                for (int i = 0; i < size; i++)
+                {
+                    if (cj.Rows[i].Cells[16].Value != null)
+                    {
+                        ExistingKeyValues.TryAdd(cj.Rows[i].Cells[16].Value.ToString(), "");
+                    }
+                }
+                // Lines are split on ';'. The first line passing the length filter is treated as a
+                // header and skipped.
+                foreach (string[] split_value in File.ReadLines(GridDataFilePath).Select(x => x.Split(';')).Where(o => o.Length < 0 || o.Length > 12))
+                {
+                    if (ignore_header)
+                    {
+                        // Column 16 is the duplicate key: a row is added only if its value is new
+                        // to the grid and to earlier lines. All empty values share the "" key, so
+                        // only the first such row is added.
+                        if (ExistingKeyValues.TryAdd(split_value[16].Length > 0 ? split_value[16].Replace(Environment.NewLine, "") : "", ""))
+                        {
+                            cj.Rows.Add(split_value[0].Length > 0 ? split_value[0].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[1].Length > 0 ? split_value[1].Replace(Environment.NewLine, "").Replace(";", ",") : "",
+                                split_value[2].Length > 0 ? split_value[2].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[3].Length > 0 ? split_value[3].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[4].Length > 0 ? split_value[4].Replace(Environment.NewLine, "").Replace(";", ",") : "",
+                                split_value[5].Length > 0 ? split_value[5].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[6].Length > 0 ? split_value[6].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[7].Length > 0 ? split_value[7].Replace(Environment.NewLine, "").Replace(";", ",") : ""
+                                                 , split_value[8].Length > 0 ? split_value[8].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[9].Length > 0 ? split_value[9].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[10].Length > 0 ? split_value[10].Replace(Environment.NewLine, "").Replace(";", ",") : ""
+                                                 , split_value[11].Length > 0 ? split_value[11].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[12].Length > 0 ? split_value[12].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[13].Length > 0 ? split_value[13].Replace(Environment.NewLine, "").Replace(";", ",") : ""
+                                                 , split_value[14].Length > 0 ? split_value[14].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[15].Length > 0 ? split_value[15].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[16].Length > 0 ? split_value[16].Replace(Environment.NewLine, "").Replace(";", ",") : "");
+                        }
+                        // History keys come from column 13, and only for rows with a non-empty
+                        // column 16, even when the row itself was skipped as a duplicate.
+                        if (split_value[16].Length > 0 && split_value[16].Replace(Environment.NewLine, "").Length > 0) { ak.TryAdd(split_value[13].Replace(Environment.NewLine, ""), ""); }
+                    }
+                    else { ignore_header = true; }
+                }
+            }
+            catch (Exception ex)
+            {
+                catch_exception(ex);
+            }
+        }
+
+        private void btnExtract_Click(object sender, EventArgs e)
+        {
+            if (!co.Enabled)
+            {
+                de.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(hi);
+                // Index 1 opens the /sales/ page; any other selection opens the home page.
+                de.Navigate(fe.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
+            }
+        }
+
+        private void catch_exception(Exception ex)
+        {
+            try
+            {
+                if (CCAA1 == null)
+                {
+                    CCAA1 = new StreamWriter(File.Open(iy("log.dat"), FileMode.Append), Encoding.UTF8);
+                }
+                if (CCAA1 == null) { return; }
+                long file_size = new System.IO.FileInfo(iy("log.dat")).Length;
+                // Above 50 MB (52428800 = 50 × 1024 × 1024 bytes) the log is reopened with
+                // FileMode.Create, discarding earlier entries. Size is checked before writing, so
+                // the file can exceed the limit by one entry.
+                if ((file_size > (52428800)))
+                {
+                    CCAA1.Close();
+                    CCAA1 = new StreamWriter(File.Open(iy("log.dat"), FileMode.Create), Encoding.UTF8);
+                }
+                StackTrace st = new StackTrace(ex, true);
+                StackFrame sf = st.GetFrame(0);
+                // This is 0 when no debug symbols are available.
+                int line = sf.GetFileLineNumber();
+                string msgd = "[" + DateTime.Now.ToString() + "][ " + ex.TargetSite.Name + " ][" + line + @"][Exception Msg: " + ex.Message + " ]" + System.Environment.NewLine + ex.StackTrace.Trim() + System.Environment.NewLine;
+                StringBuilder bodyBuilder = new StringBuilder();
+                bodyBuilder.Append(msgd);
+                CCAA1.Write(bodyBuilder);
+                bodyBuilder.Clear();
+                // Closing after every entry flushes it at once and keeps no handle open on log.dat
+                // between errors.
+                CCAA1.Close();
+                CCAA1 = null;
+            }
+            catch (Exception e)
+            {
+                // Failures while logging are shown rather than rethrown.
+                MessageBox.Show(e.Message);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            // CEAA1 is released only on explicit disposal, not from a finalizer.
+            if (disposing && (CEAA1 != null))
+            {
+                CEAA1.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
