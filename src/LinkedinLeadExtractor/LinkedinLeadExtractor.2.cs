@@ -51,19 +51,19 @@ namespace LinkedinLeadExtractor
 
                         case JsonTool.EnumJsonValueKind.String:
                             {
-                                hr(name, value.ToString(), isWebsite);
+                                SetVar(name, value.ToString(), isWebsite);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Int:
                             {
-                                hr(name, value.ToString(), false);
+                                SetVar(name, value.ToString(), false);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Double:
                             {
-                                hr(name, value.ToString(), false);
+                                SetVar(name, value.ToString(), false);
                                 break;
                             }
                     }
@@ -75,7 +75,7 @@ namespace LinkedinLeadExtractor
             {
                 // An exception ends the walk of this array, so later elements are not reported;
                 // the caller carries on with its next member.
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
@@ -117,19 +117,19 @@ namespace LinkedinLeadExtractor
 
                         case JsonTool.EnumJsonValueKind.String:
                             {
-                                hr(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, ((object)member.Value).ToString(), false);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Int:
                             {
-                                hr(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, ((object)member.Value).ToString(), false);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Double:
                             {
-                                hr(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, ((object)member.Value).ToString(), false);
                                 break;
                             }
                     }
@@ -137,7 +137,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
@@ -193,45 +193,45 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
         /// <summary>
-        /// Handler for a lead profile page. Every field slot is cleared first because hr fills them
+        /// Handler for a lead profile page. Every field slot is cleared first because SetVar fills them
         /// while the JSON is walked; without the reset, a field missing from this profile would
         /// carry the previous lead's value into its row.
         /// </summary>
         private void C1AA1(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
-            bu = "";
-            bv = "";
-            bw = "";
-            bx = "";
-            BDAAA = "";
-            CDAA1 = "";
-            bz = "";
-            ca = "";
-            cb = "";
-            cc = "";
-            cd = "";
-            ce = "";
-            cf = "";
-            cg = "";
-            ci = "";
-            ch = "";
+            email = "";
+            imAccount = "";
+            connections = "";
+            fullname = "";
+            fname = "";
+            lname = "";
+            phone = "";
+            address = "";
+            twitter = "";
+            title = "";
+            company = "";
+            location = "";
+            industry = "";
+            profileUrl = "";
+            websites = "";
+            skills = "";
             object lockObject = null;
             try
             {
                 // These two exits return before the handler is detached below.
-                if (C3AA1(0))
+                if (SetIsDemo(0))
                 {
-                    ij(true, false);
+                    StopFlag(true, false);
                     return;
                 }
-                if (av)
+                if (checkInternetActivationMessage)
                 {
-                    ij(true, false);
+                    StopFlag(true, false);
                     return;
                 }
 
@@ -243,14 +243,14 @@ namespace LinkedinLeadExtractor
                 // though the control can raise DocumentCompleted again for frames.
                 webBrowser.DocumentCompleted -= C1AA1;
                 
-                if (ij(false, false))
+                if (StopFlag(false, false))
                 {
                     return;
                 }
 
                 // The lead ID is the path after the sales profile prefix, up to the first '?'. For
                 // example, ".../sales/profile/123%2Cab?authType=X" gives "123%2Cab".
-                string id = this.C8AA1;
+                string id = this.profilePageUrl;
                 id = id.Replace("https://www.linkedin.com/sales/profile/", "").Replace("http://www.linkedin.com/sales/profile/", "");
                 string leadID = id.Substring(0, id.IndexOf('?'));
 
@@ -265,7 +265,7 @@ namespace LinkedinLeadExtractor
                 // absent; a page that still carries the data is processed normally.
                 if (title.Contains("Page View Limit Reached") && !HTMLData.Contains(startKey))
                 {
-                    ij(true, true);
+                    StopFlag(true, true);
                     MessageBox.Show(this, "LinkedIn has given the following message:" + Environment.NewLine + Environment.NewLine + "Sorry, we were unable to process your request." + Environment.NewLine + Environment.NewLine + "We noticed that an excessively high number of pages were being viewed through your Sales Navigator account. To protect our members' information, our User Agreement prohibits systematically viewing large numbers of Sales Navigator pages." + Environment.NewLine + Environment.NewLine + "Please try again after 24 hours.", "Sales Navigator Limit Reached", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
@@ -283,46 +283,46 @@ namespace LinkedinLeadExtractor
                 JsonTool.JsonObject jsonObject = new JsonTool.JsonObject((endHTML).ToString());
                 B1AAA(jsonObject, "");
 
-                // Used only when bi is set and the JSON gave no value for bu: ie then scans the
+                // Used only when _emailAnyLoc is set and the JSON gave no value for email: ExtractEmail then scans the
                 // raw page text. A null result is normalised to "" so the Contains test below
                 // cannot throw.
-                if (bi && bu == "")
+                if (_emailAnyLoc && email == "")
                 {
-                    bu = ie(webBrowser.DocumentText);
+                    email = ExtractEmail(webBrowser.DocumentText);
                 }
 
-                if (bu == null)
+                if (email == null)
                 {
-                    bu = "";
+                    email = "";
                 }
 
                 // TryAdd records the lead as seen before the filter and the empty-name check, so a
                 // lead rejected here is still marked and is not added if it comes up again in this
                 // session.
-                if (ak.TryAdd(leadID, null) && !bu.Contains(cq.Text.Trim()))
+                if (allKeys.TryAdd(leadID, null) && !email.Contains(txt_login.Text.Trim()))
                 {
-                    if (BDAAA != "" || CDAA1 != "")
+                    if (fname != "" || lname != "")
                     {
                         // The argument order has to match the grid's column order.
-                        cj.Rows.Add(cg, BDAAA, CDAA1, bu, bz, cb, bv, cc, cd, ci, cf, ca, ce, bw, ch, ck.Text.Trim(), leadID);
-                        // Setting B8AAA to 1 ends the wait loop in hu, hy or ia that navigated
+                        dgvResults.Rows.Add(profileUrl, fname, lname, email, phone, twitter, imAccount, this.title, company, websites, industry, address, location, connections, skills, txt_keyword.Text.Trim(), leadID);
+                        // Setting resultsFound to 1 ends the wait loop in hu, hy or ia that navigated
                         // here.
-                        B8AAA = 1;
-                        dx.Text = "Contacts Found: " + (cj.RowCount - 1);
-                        // Once the row count reaches bo + bq, C4AA1 runs.
-                        if (cj.RowCount >= bo + bq)
+                        resultsFound = 1;
+                        lbl_contacts.Text = "Contacts Found: " + (dgvResults.RowCount - 1);
+                        // Once the row count reaches lastAutoSavedRowPos + _autoSaveNumRecords, StartSaveThread runs.
+                        if (dgvResults.RowCount >= lastAutoSavedRowPos + _autoSaveNumRecords)
                         {
-                            C4AA1();
+                            StartSaveThread();
                         }
                     }
                 }
 
-                // With ah cleared, hx, hz and ib do not start another results pass until ah is set
+                // With fromStr cleared, hx, hz and ib do not start another results pass until fromStr is set
                 // to "Search" again.
-                ah = "";
-                // The locked block runs only when ar differs from B9AAA and the grid holds more
+                fromStr = "";
+                // The locked block runs only when activationState differs from RegData.STANDARD and the grid holds more
                 // than 100 rows.
-                if (ar == B9AAA || cj.RowCount <= 100)
+                if (activationState == RegData.STANDARD || dgvResults.RowCount <= 100)
                 {
                     return;
                 }
@@ -330,29 +330,29 @@ namespace LinkedinLeadExtractor
                 try
                 {
                     // lockObject captures the object that was actually locked, so Exit releases
-                    // that same object even if ba is reassigned. lockTaken guards against calling
+                    // that same object even if activationLock is reassigned. lockTaken guards against calling
                     // Exit when Enter failed.
-                    Monitor.Enter(lockObject = ba, ref lockTaken);
-                    if (aw)
+                    Monitor.Enter(lockObject = activationLock, ref lockTaken);
+                    if (needToCheckActivation)
                     {
-                        av = true;
-                        ij(true, false);
-                        // aw is cleared inside the lock, so this block runs once for each time aw
+                        checkInternetActivationMessage = true;
+                        StopFlag(true, false);
+                        // needToCheckActivation is cleared inside the lock, so this block runs once for each time needToCheckActivation
                         // is set.
-                        aw = false;
-                        MessageBox.Show(bb);
-                        if (aq.Activate() == B9AAA)
+                        needToCheckActivation = false;
+                        MessageBox.Show(closeMessageDlg);
+                        if (clsGlobalVariable.Activate() == RegData.STANDARD)
                         {
-                            ar = B9AAA;
-                            cz.Visible = false;
-                            da.Visible = false;
-                            if (!BA0AA.IsBusy)
+                            activationState = RegData.STANDARD;
+                            panel2.Visible = false;
+                            panel1.Visible = false;
+                            if (!backgroundWorker1.IsBusy)
                             {
-                                BA0AA.RunWorkerAsync();
+                                backgroundWorker1.RunWorkerAsync();
                             }
-                            cj.Invoke(new MethodInvoker(() =>
+                            dgvResults.Invoke(new MethodInvoker(() =>
                             {
-                                cj.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+                                dgvResults.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
                             }));                            
                         }
                     }
@@ -367,7 +367,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
@@ -392,20 +392,20 @@ namespace LinkedinLeadExtractor
         }
 
         /// <summary>
-        /// Clears the seen-lead set, then opens one profile URL per line that passes ks in
+        /// Clears the seen-lead set, then opens one profile URL per line that passes IsNotEmptyRecord in
         /// history.dat, waiting for each in turn.
         /// </summary>
         private void hu()
         {
             List<string> l = new List<string>();
-            ak.Clear();
+            allKeys.Clear();
 
             try
             {
-                string filePath = iy("history.dat");
+                string filePath = GetStgsPath("history.dat");
                 if (!File.Exists(filePath))
                     return;
-                foreach (var ann in File.ReadLines(filePath).Where(ks))
+                foreach (var ann in File.ReadLines(filePath).Where(IsNotEmptyRecord))
                     l.Add(ann);
             }
             catch (Exception ex)
@@ -417,18 +417,18 @@ namespace LinkedinLeadExtractor
 
             foreach (string annex in l)
             {
-                C8AA1 = "https://www.linkedin.com/profile/view?id=" + annex;
+                profilePageUrl = "https://www.linkedin.com/profile/view?id=" + annex;
                 this.df = new WebBrowser();
                 this.df.ScriptErrorsSuppressed = true;
-                df.DocumentCompleted += hq;
-                df.Navigate(C8AA1);
-                B8AAA = 0;
+                df.DocumentCompleted += web_save_DocumentCompleted;
+                df.Navigate(profilePageUrl);
+                resultsFound = 0;
                 // Navigate is asynchronous. The handler runs from the DoEvents in this loop, which
-                // polls every 500 ms and stops early once B8AAA is 1.
+                // polls every 500 ms and stops early once resultsFound is 1.
                 while (df.ReadyState != WebBrowserReadyState.Complete)
                 {
                     Thread.Sleep(500);
-                    if (B8AAA == 1)
+                    if (resultsFound == 1)
                     {
                         break;
                     }
@@ -436,11 +436,11 @@ namespace LinkedinLeadExtractor
                 }
 
                 df.Dispose();
-                // Pauses bp seconds in 500 ms steps, keeping the UI responsive; for example, bp =
+                // Pauses _iDelay seconds in 500 ms steps, keeping the UI responsive; for example, _iDelay =
                 // 3 gives six steps. A pause that has started is not cut short by a stop request.
-                if (bp > 0 && !ij(false, false))
+                if (_iDelay > 0 && !StopFlag(false, false))
                 {
-                    int delay = bp * 1000;
+                    int delay = _iDelay * 1000;
                     int start = 0;
                     while (start < delay)
                     {
@@ -490,7 +490,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
                 return -1;
             }
         }
@@ -559,7 +559,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
                 return -1;
             }
         }
@@ -578,7 +578,7 @@ namespace LinkedinLeadExtractor
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
                     webBrowser.DocumentCompleted -= hx;
-                if (!ij(false, false) && ah == "Search")
+                if (!StopFlag(false, false) && fromStr == "Search")
                 {
                     hy();
                 }
@@ -586,7 +586,7 @@ namespace LinkedinLeadExtractor
             catch (Exception ex)
             {
                 MessageBox.Show("Error Message: " + ex.Message);
-                kg(ex);
+                catch_exception(ex);
             }
             this.fa.Visible = false;
             this.de.Visible = true;
@@ -612,13 +612,13 @@ namespace LinkedinLeadExtractor
                     {
                         en.Text = "Page No.: 1";
                         var elementsByTag = fa.Document.GetElementsByTagName("a");
-                        var elems = elementsByTag.Cast<HtmlElement>().Where(kt);
+                        var elems = elementsByTag.Cast<HtmlElement>().Where(IsPageTwoLink);
                         foreach (var elem in elems)
                         {
                             elem.InvokeMember("click");
                             // Up to 0x50 waits of 100 ms each, about 8 seconds, for the clicked
-                            // page to load; the wait ends early if ij reports a stop.
-                            for (int j = 0; j < 0x50 && !ij(false, false); j++)
+                            // page to load; the wait ends early if StopFlag reports a stop.
+                            for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                             {
                                 Thread.Sleep(100);
                                 Application.DoEvents();
@@ -632,8 +632,8 @@ namespace LinkedinLeadExtractor
                         }
                         // Runs hy again on the page the click loaded, without opening this page's
                         // profiles. That page has page_num set, so the branch below can jump to
-                        // page an.
-                        if (!ey.Checked && ap && an > 2)
+                        // page fromPageTotal.
+                        if (!ey.Checked && ap && fromPageTotal > 2)
                         {
                             hy();
                             return;
@@ -643,11 +643,11 @@ namespace LinkedinLeadExtractor
                     {
                         int pageNumber = hv(newStart);
                         en.Text = "Page No.: " + pageNumber;
-                        // Skips ahead by rewriting the page 2 URL to page an; the loaded page is
+                        // Skips ahead by rewriting the page 2 URL to page fromPageTotal; the loaded page is
                         // handled through hx.
-                        if (pageNumber == 2 && ap && an > 2)
+                        if (pageNumber == 2 && ap && fromPageTotal > 2)
                         {
-                            newStart = newStart.Replace("page_num=2", "page_num=" + an);
+                            newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
                             fa.DocumentCompleted += hx;
                             fa.Navigate(newStart);
                             while (fa.ReadyState != WebBrowserReadyState.Complete)
@@ -662,23 +662,23 @@ namespace LinkedinLeadExtractor
                         if (pageNumber >= 0)
                         {
                             int nextPage = pageNumber + 1;
-                            // am caps the last page followed.
-                            if (nextPage <= am)
+                            // lastPageTotal caps the last page followed.
+                            if (nextPage <= lastPageTotal)
                             {
                                 var elementsByTag = fa.Document.GetElementsByTagName("a");
                                 foreach (HtmlElement item in elementsByTag)
                                 {
-                                    if (ij(false, false))
+                                    if (StopFlag(false, false))
                                     {
-                                        hf(true);
+                                        IsTimerRunning(true);
                                         MessageBox.Show("Extraction Stopped");
-                                        hb(true);
+                                        EnableDisableControlsSales(true);
                                         return;
                                     }
                                     if (item.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
                                     {
                                         item.InvokeMember("click");
-                                        for (int j = 0; j < 0x50 && !ij(false, false); j++)
+                                        for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -693,35 +693,35 @@ namespace LinkedinLeadExtractor
                     var jsArray = ExtractProfileLinks(HTMLData);
                     foreach (var item2 in jsArray)
                     {
-                        if (ij(false, false))
+                        if (StopFlag(false, false))
                         {
-                            hf(true);
+                            IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction Stopped");
-                            hb(true);
+                            EnableDisableControlsSales(true);
                             return;
                         }
-                        // When bh is false, only links marked authType=OUT_OF_NETWORK are opened.
-                        if (!bh && !item2.Contains("authType=OUT_OF_NETWORK"))
+                        // When _outOfNetwork is false, only links marked authType=OUT_OF_NETWORK are opened.
+                        if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
                             continue;
-                        C8AA1 = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
+                        profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.df = new WebBrowser();
                         this.df.ScriptErrorsSuppressed = true;
-                        df.DocumentCompleted += hq;
-                        df.Navigate(C8AA1);
-                        B8AAA = 0;
+                        df.DocumentCompleted += web_save_DocumentCompleted;
+                        df.Navigate(profilePageUrl);
+                        resultsFound = 0;
                         while (df.ReadyState != WebBrowserReadyState.Complete)
                         {
                             Thread.Sleep(500);
-                            if (B8AAA == 1)
+                            if (resultsFound == 1)
                             {
                                 break;
                             }
                             Application.DoEvents();
                         }
                         df.Dispose();
-                        if (bp > 0 && !ij(false, false))
+                        if (_iDelay > 0 && !StopFlag(false, false))
                         {
-                            int delay = bp * 1000;
+                            int delay = _iDelay * 1000;
                             int elapsed = 0;
                             while (elapsed < delay)
                             {
@@ -739,22 +739,22 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        hf(true);
+                        IsTimerRunning(true);
                         MessageBox.Show("Lead Extraction has Finished");
-                        hb(true);
+                        EnableDisableControlsSales(true);
                     }
                 }
                 else
                 {
-                    hf(true);
+                    IsTimerRunning(true);
                     MessageBox.Show("Lead Extraction has Finished");
-                    hb(true);
+                    EnableDisableControlsSales(true);
                 }
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
@@ -765,21 +765,21 @@ namespace LinkedinLeadExtractor
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
                     webBrowser.DocumentCompleted -= hz;
-                if (!ij(false, false) && ah == "Search")
+                if (!StopFlag(false, false) && fromStr == "Search")
                 {
                     ia();
                 }
             }
             catch (Exception ex)
             {
-                kg(ex);
+                catch_exception(ex);
                 MessageBox.Show("Error Message: " + ex.Message);
             }
         }
 
         /// <summary>
-        /// Same walk as hy but on de. On the first page it recurses whenever an &gt; 2, and it
-        /// jumps ahead whenever the current page is below an.
+        /// Same walk as hy but on de. On the first page it recurses whenever fromPageTotal &gt; 2, and it
+        /// jumps ahead whenever the current page is below fromPageTotal.
         /// </summary>
         private void ia()
         {
@@ -796,11 +796,11 @@ namespace LinkedinLeadExtractor
                     {
                         en.Text = "Page No.: 1";
                         var elementsByTag = de.Document.GetElementsByTagName("a");
-                        var elems = elementsByTag.Cast<HtmlElement>().Where(ku);
+                        var elems = elementsByTag.Cast<HtmlElement>().Where(IsPageTwoLinkAlt);
                         foreach (var elem in elems)
                         {
                             elem.InvokeMember("click");
-                            for (int j = 0; j < 0x50 && !ij(false, false); j++)
+                            for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                             {
                                 Thread.Sleep(100);
                                 Application.DoEvents();
@@ -812,7 +812,7 @@ namespace LinkedinLeadExtractor
                         {
                             MessageBox.Show("LinkedIn given you the message:" + Environment.NewLine + Environment.NewLine + "You’ve reached the commercial use limit on search." + Environment.NewLine + Environment.NewLine + "Please upgrade to LinkedIn Business Plus, Sales Navigator, or Recruiter to get unlimited searches.", "LinkedIn Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
-                        if (an > 2)
+                        if (fromPageTotal > 2)
                         {
                             ia();
                             return;
@@ -822,9 +822,9 @@ namespace LinkedinLeadExtractor
                     {
                         int pageNumber = hv(newStart);
                         en.Text = "Page No.: " + pageNumber;
-                        if (an > 2 && pageNumber < an)
+                        if (fromPageTotal > 2 && pageNumber < fromPageTotal)
                         {
-                            newStart = newStart.Replace("page_num=2", "page_num=" + an);
+                            newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
                             de.DocumentCompleted += hz;
                             de.Navigate(newStart);
                             while (de.ReadyState != WebBrowserReadyState.Complete)
@@ -837,22 +837,22 @@ namespace LinkedinLeadExtractor
                         if (pageNumber >= 0)
                         {
                             int nextPage = pageNumber + 1;
-                            if (nextPage <= am)
+                            if (nextPage <= lastPageTotal)
                             {
                                 var elementsByTag = de.Document.GetElementsByTagName("a");
                                 foreach (HtmlElement item in elementsByTag)
                                 {
-                                    if (ij(false, false))
+                                    if (StopFlag(false, false))
                                     {
-                                        hf(true);
+                                        IsTimerRunning(true);
                                         MessageBox.Show("Extraction Stopped");
-                                        hb(true);
+                                        EnableDisableControlsSales(true);
                                         return;
                                     }
                                     if (item.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
                                     {
                                         item.InvokeMember("click");
-                                        for (int j = 0; j < 0x50 && !ij(false, false); j++)
+                                        for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                                         {
                                             Thread.Sleep(100);
                                             Application.DoEvents();
@@ -867,34 +867,34 @@ namespace LinkedinLeadExtractor
                     var jsArray = ExtractProfileLinks(HTMLData);
                     foreach (var item2 in jsArray)
                     {
-                        if (ij(false, false))
+                        if (StopFlag(false, false))
                         {
-                            hf(true);
+                            IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction Stopped");
-                            hb(true);
+                            EnableDisableControlsSales(true);
                             return;
                         }
-                        if (!bh && !item2.Contains("authType=OUT_OF_NETWORK"))
+                        if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
                             continue;                        
-                        C8AA1 = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
+                        profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.df = new WebBrowser();
                         this.df.ScriptErrorsSuppressed = true;
-                        df.DocumentCompleted += hq;
-                        df.Navigate(C8AA1);
-                        B8AAA = 0;
+                        df.DocumentCompleted += web_save_DocumentCompleted;
+                        df.Navigate(profilePageUrl);
+                        resultsFound = 0;
                         while (df.ReadyState != WebBrowserReadyState.Complete)
                         {
                             Thread.Sleep(500);
-                            if (B8AAA == 1)
+                            if (resultsFound == 1)
                             {
                                 break;
                             }
                             Application.DoEvents();
                         }
                         df.Dispose();
-                        if (bp > 0 && !ij(false, false))
+                        if (_iDelay > 0 && !StopFlag(false, false))
                         {
-                            int delay = bp * 1000;
+                            int delay = _iDelay * 1000;
                             int elapsed = 0;
                             while (elapsed < delay)
                             {
@@ -910,27 +910,27 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        hf(true);
+                        IsTimerRunning(true);
                         MessageBox.Show("Lead Extraction has Finished");
-                        hb(true);
+                        EnableDisableControlsSales(true);
                     }
                 }
                 else
                 {
-                    hf(true);
+                    IsTimerRunning(true);
                     MessageBox.Show("Lead Extraction has Finished");
-                    hb(true);
+                    EnableDisableControlsSales(true);
                 }
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
-                kg(ex);
+                catch_exception(ex);
             }
         }
 
         /// <summary>
-        /// Detaches itself and runs ic only when no stop is reported and ah is "Search".
+        /// Detaches itself and runs ProcessResultsPage only when no stop is reported and fromStr is "Search".
         /// </summary>
         private void ib(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
@@ -939,15 +939,15 @@ namespace LinkedinLeadExtractor
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
                     webBrowser.DocumentCompleted -= ib;
-                if (!ij(false, false) && ah == "Search")
+                if (!StopFlag(false, false) && fromStr == "Search")
                 {
-                    ic();
+                    ProcessResultsPage();
                 }
             }
             catch (Exception ex)
             {
                 MessageBox.Show("Error Message: " + ex.Message);
-                kg(ex);
+                catch_exception(ex);
             }
         }
     }

@@ -37,7 +37,7 @@ namespace LinkedinLeadExtractor
 						{
 							en.Text = "Page No.: 1";
 							HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
-							foreach (HtmlElement anchor in anchors.Cast<HtmlElement>().Where(kv))
+							foreach (HtmlElement anchor in anchors.Cast<HtmlElement>().Where(IsPageTwoHashLink))
 							{
 								anchor.InvokeMember("click");
 								for (int i = 0; i < 80 && !StopFlag(false, false); i++)
@@ -55,7 +55,7 @@ namespace LinkedinLeadExtractor
 									+ "Please upgrade to LinkedIn Business Plus, Sales Navigator, or Recruiter to get unlimited searches.";
 								MessageBox.Show(message, "LinkedIn Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							}
-							if (an > 2)
+							if (fromPageTotal > 2)
 							{
 								ProcessResultsPage();
 								return;
@@ -69,9 +69,9 @@ namespace LinkedinLeadExtractor
 							if (page > 0)
 							{
 								en.Text = "Page No.: " + page;
-								if (an > 2 && page < an)
+								if (fromPageTotal > 2 && page < fromPageTotal)
 								{
-									string target = url.Replace("start=" + start, "start=" + ((an - 1) * pageSize));
+									string target = url.Replace("start=" + start, "start=" + ((fromPageTotal - 1) * pageSize));
 									de.DocumentCompleted += ib;
 									de.Navigate(target);
 									while (de.ReadyState != WebBrowserReadyState.Complete)
@@ -82,16 +82,16 @@ namespace LinkedinLeadExtractor
 									return;
 								}
 								int nextPage = page + 1;
-								if (nextPage <= am)
+								if (nextPage <= lastPageTotal)
 								{
 									HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
 									foreach (HtmlElement anchor in anchors)
 									{
 										if (StopFlag(false, false))
 										{
-											hf(true);
+											IsTimerRunning(true);
 											MessageBox.Show("Extraction Stopped");
-											hb(true);
+											EnableDisableControlsSales(true);
 											return;
 										}
 										if (anchor.GetAttribute("href").ToLower().Contains("#page=" + nextPage))
@@ -113,32 +113,32 @@ namespace LinkedinLeadExtractor
 						{
 							if (StopFlag(false, false))
 							{
-								hf(true);
+								IsTimerRunning(true);
 								MessageBox.Show("Lead Extraction Stopped");
-								hb(true);
+								EnableDisableControlsSales(true);
 								return;
 							}
-							if (bh || link.Contains("authType=OUT_OF_NETWORK"))
+							if (_outOfNetwork || link.Contains("authType=OUT_OF_NETWORK"))
 							{
-								C8AA1 = link;
+								profilePageUrl = link;
 								df = new WebBrowser();
 								df.ScriptErrorsSuppressed = true;
 								df.DocumentCompleted += C1AA1;
-								df.Navigate(C8AA1);
-								B8AAA = 0;
+								df.Navigate(profilePageUrl);
+								resultsFound = 0;
 								while (df.ReadyState != WebBrowserReadyState.Complete)
 								{
 									Thread.Sleep(500);
-									if (B8AAA == 1)
+									if (resultsFound == 1)
 									{
 										break;
 									}
 									Application.DoEvents();
 								}
 								df.Dispose();
-								if (bp > 0 && !StopFlag(false, false))
+								if (_iDelay > 0 && !StopFlag(false, false))
 								{
-									int delay = bp * 1000;
+									int delay = _iDelay * 1000;
 									int waited = 0;
 									while (waited < delay)
 									{
@@ -155,22 +155,22 @@ namespace LinkedinLeadExtractor
 						}
 						else
 						{
-							hf(true);
+							IsTimerRunning(true);
 							MessageBox.Show("Lead Extraction has Finished");
-							hb(true);
+							EnableDisableControlsSales(true);
 						}
 					}
 				}
 				else
 				{
-					hf(true);
+					IsTimerRunning(true);
 					MessageBox.Show("Lead Extraction has Finished");
-					hb(true);
+					EnableDisableControlsSales(true);
 				}
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 				MessageBox.Show(ex.ToString());
 			}
 		}
@@ -179,7 +179,7 @@ namespace LinkedinLeadExtractor
 		{
 			try
 			{
-				if (cq.Text.Trim() != "" && cp.Text.Trim() != "")
+				if (txt_login.Text.Trim() != "" && txt_password.Text.Trim() != "")
 				{
 					HtmlDocument document = de.Document;
 					if (document != null)
@@ -188,11 +188,11 @@ namespace LinkedinLeadExtractor
 						if (userField == null)
 						{
 							de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
-							B8AAA = 0;
+							resultsFound = 0;
 							while (de.ReadyState != WebBrowserReadyState.Complete)
 							{
 								Thread.Sleep(500);
-								if (B8AAA == 1)
+								if (resultsFound == 1)
 								{
 									break;
 								}
@@ -201,14 +201,14 @@ namespace LinkedinLeadExtractor
 							document = de.Document;
 							userField = document.GetElementById("session_key-login");
 						}
-						de.DocumentCompleted += hj;
+						de.DocumentCompleted += webBrowser_DocumentCompleted;
 						HtmlElement passwordField = document.GetElementById("session_password-login");
 						HtmlElement loginButton = document.GetElementById("btn-primary");
-						userField.SetAttribute("value", cq.Text.Trim());
-						passwordField.SetAttribute("value", cp.Text.Trim());
-						ah = "Login";
+						userField.SetAttribute("value", txt_login.Text.Trim());
+						passwordField.SetAttribute("value", txt_password.Text.Trim());
+						fromStr = "Login";
 						loginButton.InvokeMember("click");
-						jf();
+						SaveLoginState();
 					}
 				}
 				else
@@ -218,13 +218,13 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 		}
 
 		private void NavigateToLogin()
 		{
-			de.DocumentCompleted += hj;
+			de.DocumentCompleted += webBrowser_DocumentCompleted;
 			de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
 		}
 
@@ -234,24 +234,24 @@ namespace LinkedinLeadExtractor
 			{
 				de.Navigate("https://www.linkedin.com/uas/logout?session_full_logout=&csrfToken=ajax%3A0000000000000000000&trk=nav_account_sub_nav_signout");
 				NavigateToLogin();
-				cq.ReadOnly = false;
-				cp.ReadOnly = false;
-				co.Enabled = true;
-				eh.Enabled = false;
-				cn.Enabled = false;
-				CFAA1.Enabled = false;
-				foreach (Control control in dm.Panel2.Controls)
+				txt_login.ReadOnly = false;
+				txt_password.ReadOnly = false;
+				btn_login.Enabled = true;
+				btn_extract.Enabled = false;
+				btn_search.Enabled = false;
+				btn_links.Enabled = false;
+				foreach (Control control in splitContainer1.Panel2.Controls)
 				{
 					control.Enabled = false;
 				}
 				fa.Visible = false;
 				de.Visible = true;
-				fe.SelectedIndex = 0;
-				fe.Enabled = false;
+				cmb_content.SelectedIndex = 0;
+				cmb_content.Enabled = false;
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 		}
 
@@ -281,7 +281,7 @@ namespace LinkedinLeadExtractor
 								if (!ids.Contains(id))
 								{
 									ids.Add(id);
-									if (!ak.ContainsKey(id))
+									if (!allKeys.ContainsKey(id))
 									{
 										links.Add(value);
 									}
@@ -293,7 +293,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 			return links;
 		}
@@ -316,9 +316,9 @@ namespace LinkedinLeadExtractor
 							if (!links.Contains(value))
 							{
 								string query = new Uri(value).Query;
-								Dictionary<string, string> parameters = query.Split(new char[] { '&' }).ToDictionary<string, string, string>(kw, kx);
+								Dictionary<string, string> parameters = query.Split(new char[] { '&' }).ToDictionary<string, string, string>(GetParamKey, GetParamValue);
 								string id = "";
-								foreach (KeyValuePair<string, string> pair in parameters.Where(ky))
+								foreach (KeyValuePair<string, string> pair in parameters.Where(IsIdParam))
 								{
 									id = pair.Value;
 									break;
@@ -326,7 +326,7 @@ namespace LinkedinLeadExtractor
 								if (!ids.Contains(id))
 								{
 									ids.Add(id);
-									if (!ak.ContainsKey(id))
+									if (!allKeys.ContainsKey(id))
 									{
 										links.Add(value);
 									}
@@ -338,7 +338,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 			return links;
 		}
@@ -361,7 +361,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 			return email;
 		}
@@ -370,25 +370,25 @@ namespace LinkedinLeadExtractor
 		{
 			try
 			{
-				if (C3AA1(0))
+				if (SetIsDemo(0))
 				{
 					MessageBox.Show(this.Parent, "Your subscription has been canceled for this computer due to change of computer or refunding amount or any other reason. Your software copy will not work properly." + Environment.NewLine + "Please contact support@contoso.example with your purchase information.", "Subscription Cancelled");
 					return;
 				}
-				if (cj.RowCount < 2)
+				if (dgvResults.RowCount < 2)
 				{
 					MessageBox.Show("contact list is empty.");
 					return;
 				}
-				if (aq.CheckGridVals() != B9AAA)
+				if (clsGlobalVariable.CheckGridVals() != RegData.STANDARD)
 				{
 					return;
 				}
-				if (cz.Visible)
+				if (panel2.Visible)
 				{
-					cz.Visible = false;
-					da.Visible = false;
-					cj.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+					panel2.Visible = false;
+					panel1.Visible = false;
+					dgvResults.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
 				}
 				SaveFileDialog dialog = new SaveFileDialog();
 				dialog.Filter = "Save as csv file(.csv) | *.csv | Save as Excel file(.xlsx)|*.xlsx |  Save as text file(.txt)|*.txt";
@@ -419,15 +419,15 @@ namespace LinkedinLeadExtractor
 						sheet.Cells[1, 1] = "Sr#";
 						for (int column = 0; column < 16; column++)
 						{
-							sheet.Cells[1, column + 2] = cj.Columns[column].HeaderText;
+							sheet.Cells[1, column + 2] = dgvResults.Columns[column].HeaderText;
 						}
-						for (int row = 0; row < cj.Rows.Count - 1; row++)
+						for (int row = 0; row < dgvResults.Rows.Count - 1; row++)
 						{
 							int column = 1;
 							sheet.Cells[row + 2, column++] = row + 1;
-							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							for (int cell = 0; cell < dgvResults.Columns.Count - 1; cell++)
 							{
-								object value = cj.Rows[row].Cells[cell].Value;
+								object value = dgvResults.Rows[row].Cells[cell].Value;
 								sheet.Cells[row + 2, column++] = value != null ? Regex.Replace(value.ToString(), lineBreaks, "") : "";
 							}
 						}
@@ -451,7 +451,7 @@ namespace LinkedinLeadExtractor
 						ReleaseObject(workbook);
 						ReleaseObject(sheet);
 						ReleaseObject(range);
-						iz();
+						SaveHistory();
 					}
 					catch (Exception ex)
 					{
@@ -461,7 +461,7 @@ namespace LinkedinLeadExtractor
 				}
 				using (StreamWriter writer = new StreamWriter(File.Open(dialog.FileName.Trim(), FileMode.Create), Encoding.UTF8))
 				{
-					int rowCount = cj.Rows.Count;
+					int rowCount = dgvResults.Rows.Count;
 					StringBuilder sb = new StringBuilder();
 					int buffered = 0;
 					if (dialog.FileName.ToLower().EndsWith(".txt"))
@@ -469,11 +469,11 @@ namespace LinkedinLeadExtractor
 						sb.Clear();
 						for (int row = 0; row < rowCount; row++)
 						{
-							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							for (int cell = 0; cell < dgvResults.Columns.Count - 1; cell++)
 							{
-								object value = cj.Rows[row].Cells[cell].Value;
+								object value = dgvResults.Rows[row].Cells[cell].Value;
 								sb.Append(value != null ? Regex.Replace(value.ToString().PadLeft(8, ' '), lineBreaks, "") : "".PadLeft(8, ' '));
-								if (cell < cj.Columns.Count - 2)
+								if (cell < dgvResults.Columns.Count - 2)
 								{
 									sb.Append("\t\t");
 								}
@@ -493,18 +493,18 @@ namespace LinkedinLeadExtractor
 					}
 					else
 					{
-						for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+						for (int cell = 0; cell < dgvResults.Columns.Count - 1; cell++)
 						{
-							sb.Append(cell != cj.Columns.Count - 2 ? cj.Columns[cell].HeaderText + "," : cj.Columns[cell].HeaderText);
+							sb.Append(cell != dgvResults.Columns.Count - 2 ? dgvResults.Columns[cell].HeaderText + "," : dgvResults.Columns[cell].HeaderText);
 						}
 						sb.AppendLine("");
 						for (int row = 0; row < rowCount; row++)
 						{
-							for (int cell = 0; cell < cj.Columns.Count - 1; cell++)
+							for (int cell = 0; cell < dgvResults.Columns.Count - 1; cell++)
 							{
-								object value = cj.Rows[row].Cells[cell].Value;
+								object value = dgvResults.Rows[row].Cells[cell].Value;
 								sb.Append(value != null ? Regex.Replace(value.ToString().Replace(',', ';'), lineBreaks, "") : "");
-								if (cell < cj.Columns.Count - 2)
+								if (cell < dgvResults.Columns.Count - 2)
 								{
 									sb.Append(",");
 								}
@@ -521,12 +521,12 @@ namespace LinkedinLeadExtractor
 						writer.Write(sb);
 						sb.Clear();
 					}
-					iz();
+					SaveHistory();
 				}
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 				MessageBox.Show(ex.ToString(), "Save Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
@@ -541,7 +541,7 @@ namespace LinkedinLeadExtractor
 				}
 				catch (Exception ex)
 				{
-					kg(ex);
+					catch_exception(ex);
 					MessageBox.Show("Unable to release the Object " + ex);
 				}
 			}
@@ -560,30 +560,30 @@ namespace LinkedinLeadExtractor
 			try
 			{
 				StopFlag(true, false);
-				for (int i = 0; i < cj.Rows.Count; i++)
+				for (int i = 0; i < dgvResults.Rows.Count; i++)
 				{
-					object id = cj.Rows[i].Cells[16].Value;
-					if (id != null && ak.ContainsKey(id.ToString()))
+					object id = dgvResults.Rows[i].Cells[16].Value;
+					if (id != null && allKeys.ContainsKey(id.ToString()))
 					{
 						object removed;
-						ak.TryRemove(id.ToString(), out removed);
+						allKeys.TryRemove(id.ToString(), out removed);
 					}
 				}
-				cj.Rows.Clear();
-				ck.Text = "";
-				ah = "";
-				if (bn != null)
+				dgvResults.Rows.Clear();
+				txt_keyword.Text = "";
+				fromStr = "";
+				if (_autoSaveFile != null)
 				{
-					bn.Close();
-					bn = null;
+					_autoSaveFile.Close();
+					_autoSaveFile = null;
 				}
-				StreamWriter writer = new StreamWriter(File.Open(iy("GridData.csv"), FileMode.Create), Encoding.UTF8);
+				StreamWriter writer = new StreamWriter(File.Open(GetStgsPath("GridData.csv"), FileMode.Create), Encoding.UTF8);
 				writer.Close();
-				bo = 0;
+				lastAutoSavedRowPos = 0;
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 		}
 
@@ -603,7 +603,7 @@ namespace LinkedinLeadExtractor
 		private void btnStop_Click(object sender, EventArgs e)
 		{
 			StopFlag(true, true);
-			hb(true);
+			EnableDisableControlsSales(true);
 		}
 
 		private void Form_Resize(object sender, EventArgs e)
@@ -611,14 +611,14 @@ namespace LinkedinLeadExtractor
 			df.Visible = false;
 			try
 			{
-				if (cj == null || cj.ColumnCount <= 0)
+				if (dgvResults == null || dgvResults.ColumnCount <= 0)
 				{
 					return;
 				}
-				int width = (cj.Width - 65) / 16;
+				int width = (dgvResults.Width - 65) / 16;
 				for (int i = 0; i < 16; i++)
 				{
-					cj.Columns[i].Width = width;
+					dgvResults.Columns[i].Width = width;
 				}
 				dn.Left = (ClientSize.Width - dn.Width) / 2;
 				dn.Top = (ClientSize.Height - dn.Height) / 2;
@@ -626,29 +626,36 @@ namespace LinkedinLeadExtractor
 			catch (Exception ex)
 			{
 				MessageBox.Show("Resize Exception:" + ex.Message);
-				kg(ex);
+				catch_exception(ex);
 			}
 		}
 
 		private void Form_Load(object sender, EventArgs e)
 		{
 			WindowState = FormWindowState.Maximized;
-			foreach (Control control in dm.Panel2.Controls)
+			foreach (Control control in splitContainer1.Panel2.Controls)
 			{
 				control.Enabled = false;
 			}
 			Process process = Process.GetCurrentProcess();
+			new Thread(B4AAA).Start();
 			try
 			{
 				process.MaxWorkingSet = (IntPtr)((int)process.MaxWorkingSet - 1);
 				process.MinWorkingSet = (IntPtr)((int)process.MinWorkingSet - 1);
-				new Thread(B4AAA).Start();
 			}
 			catch (Exception ex)
 			{
-				process.MaxWorkingSet = (IntPtr)1413120;
-				process.MinWorkingSet = (IntPtr)204800;
-				kg(ex);
+				catch_exception(ex);
+				try
+				{
+					process.MaxWorkingSet = (IntPtr)1413120;
+					process.MinWorkingSet = (IntPtr)204800;
+				}
+				catch (Win32Exception)
+				{
+					// Mono sets no working set limits.
+				}
 			}
 		}
 
@@ -672,22 +679,22 @@ namespace LinkedinLeadExtractor
 		{
 			try
 			{
-				if (aq.Activate() != B9AAA)
+				if (clsGlobalVariable.Activate() != RegData.STANDARD)
 				{
 					return;
 				}
-				cz.Visible = false;
-				da.Visible = false;
-				ar = B9AAA;
-				cj.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
-				if (!BA0AA.IsBusy)
+				panel2.Visible = false;
+				panel1.Visible = false;
+				activationState = RegData.STANDARD;
+				dgvResults.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
+				if (!backgroundWorker1.IsBusy)
 				{
-					BA0AA.RunWorkerAsync();
+					backgroundWorker1.RunWorkerAsync();
 				}
 			}
 			catch (Exception ex)
 			{
-				kg(ex);
+				catch_exception(ex);
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using LinkedInProcessorLib;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -93,7 +94,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -240,7 +241,7 @@ namespace LinkedinLeadExtractor
                 }
             } catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -252,7 +253,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -275,7 +276,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -296,7 +297,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -325,7 +326,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -341,7 +342,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
             return "";
         }
@@ -350,7 +351,7 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (licType != RegData.STANDARD) return;
+                if (activationState != RegData.STANDARD) return;
                 if (!_saveHistory) return;
 
                 if (historyAutoSaveFile == null)
@@ -388,7 +389,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -396,7 +397,7 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (licType != RegData.STANDARD) return;
+                if (activationState != RegData.STANDARD) return;
                 if (!_saveHistory) return;
                 var loadfile = GetStgsPath("history.dat");
                 if (!File.Exists(loadfile)) return;
@@ -408,7 +409,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -416,7 +417,7 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (licType != RegData.STANDARD) return;
+                if (activationState != RegData.STANDARD) return;
                 if (!_autoSaveData) return;
 
                 if (SetIsDemo())
@@ -476,7 +477,7 @@ namespace LinkedinLeadExtractor
             catch (Exception ex)
             {
                 _isBusyAutoSave = false;
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -510,7 +511,7 @@ namespace LinkedinLeadExtractor
             catch (Exception ex)
             {
                 MessageBox.Show($"Commercial Use:{ex.Message}");
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -518,19 +519,19 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                WritePrivateProfileString("LoginInfo", "cmbSearchType", dkCollectingSearchType.SelectedIndex.ToString(),
+                WritePrivateProfileString("LoginInfo", "cmbSearchType", cmb_content.SelectedIndex.ToString(),
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
                 WritePrivateProfileString("LoginInfo", "checkBoxOutOfNetwork",
                     _outOfNetwork ? "True" : "False",
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                WritePrivateProfileString("LoginInfo", "From", tbFrom.Text,
+                WritePrivateProfileString("LoginInfo", "From", txt_from.Text,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                WritePrivateProfileString("LoginInfo", "To", tbTo.Text,
+                WritePrivateProfileString("LoginInfo", "To", txt_to.Text,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -542,9 +543,9 @@ namespace LinkedinLeadExtractor
                 {
                     WritePrivateProfileString("LoginInfo", "save", "1",
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    WritePrivateProfileString("LoginInfo", "username", tbUsername.Text,
+                    WritePrivateProfileString("LoginInfo", "username", txt_login.Text,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    WritePrivateProfileString("LoginInfo", "password", EncryptText(tbPassword.Text),
+                    WritePrivateProfileString("LoginInfo", "password", EncryptText(txt_password.Text),
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
                 }
                 else
@@ -559,7 +560,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -597,7 +598,7 @@ namespace LinkedinLeadExtractor
             }
             catch (Exception ex)
             {
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 
@@ -612,7 +613,7 @@ namespace LinkedinLeadExtractor
                 var tmp1 = string.Empty;
                 var temp1 = tmp.TakeWhile(x => x != 0)
                     .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
-                dkCollectingSearchType.SelectedIndex = Convert.ToInt32(temp1);
+                cmb_content.SelectedIndex = Convert.ToInt32(temp1);
 
 
                 temp = new byte[1000];
@@ -692,14 +693,14 @@ namespace LinkedinLeadExtractor
                 tmp1 = string.Empty;
                 temp1 = tmp.TakeWhile(x => x != 0)
                     .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
-                tbFrom.Text = Convert.ToInt32(temp1).ToString();
+                txt_from.Text = Convert.ToInt32(temp1).ToString();
                 i = GetPrivateProfileString("LoginInfo", "To", "50", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
                 tmp = temp;
                 tmp1 = string.Empty;
                 temp1 = tmp.TakeWhile(x => x != 0)
                     .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
-                tbTo.Text = Convert.ToInt32(temp1).ToString();
+                txt_to.Text = Convert.ToInt32(temp1).ToString();
 
                 temp = new byte[1000];
                 i = GetPrivateProfileString("LoginInfo", "save", "0", temp, 10000,
@@ -720,7 +721,7 @@ namespace LinkedinLeadExtractor
                     tmp1 = string.Empty;
                     temp1 = tmp.TakeWhile(x => x != 0)
                         .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
-                    tbUsername.Text = temp1;
+                    txt_login.Text = temp1;
 
 
                     temp = new byte[1000];
@@ -730,7 +731,7 @@ namespace LinkedinLeadExtractor
                     tmp1 = string.Empty;
                     temp1 = tmp.TakeWhile(x => x != 0)
                         .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
-                    tbPassword.Text = DecryptText(temp1);
+                    txt_password.Text = DecryptText(temp1);
 
                     temp = new byte[1000];
                     i = GetPrivateProfileString("LoginInfo", "dontshow", "", temp, 10000,
@@ -745,7 +746,7 @@ namespace LinkedinLeadExtractor
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                imEx(ex);
+                catch_exception(ex);
             }
         }
 

@@ -24,7 +24,7 @@ namespace LinkedinLeadExtractor
         /// </summary>
         public static string DecryptText(string encryptedText)
         {
-            string PassPhrase = "PASSPHRASE_PLACEHOLDER";
+            string PassPhrase = "ENCRYPTION_KEY_PLACEHOLDER";
             byte[] cipherTextBytes = Convert.FromBase64String(encryptedText);
             using (var encryptor = Aes.Create())
             {
@@ -50,12 +50,12 @@ namespace LinkedinLeadExtractor
 
         private void EnableExtract_new(object sender, EventArgs e)
         {
-            // These controls are enabled exactly when ey is unchecked; eh follows only while co is
+            // These controls are enabled exactly when ey is unchecked; btn_extract follows only while btn_login is
             // disabled and is otherwise left as is.
-            ck.Enabled = !ey.Checked;
-            if (!co.Enabled)
+            txt_keyword.Enabled = !ey.Checked;
+            if (!btn_login.Enabled)
             {
-                eh.Enabled = !ey.Checked;
+                btn_extract.Enabled = !ey.Checked;
             }
             el.Enabled = !ey.Checked;
         }
@@ -97,10 +97,10 @@ namespace LinkedinLeadExtractor
             try
             {
                 if (be.ShowDialog() != DialogResult.OK) { return; }
-                // Settings come back through the ref arguments only after OK; jh() then runs with
+                // Settings come back through the ref arguments only after OK; SaveAdvSettings() then runs with
                 // them.
-                be.GetConfigurations(ref bi, ref bh, ref bj, ref bp, ref bm, ref bq, ref br);
-                jh();
+                be.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
+                SaveAdvSettings();
             }
             catch (Exception ex)
             {
@@ -303,8 +303,8 @@ namespace LinkedinLeadExtractor
             try
             {
                 if (be.ShowDialog() != DialogResult.OK) { return; }
-                be.GetConfigurations(ref bi, ref bh, ref bj, ref bp, ref bm, ref bq, ref br);
-                jh();
+                be.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
+                SaveAdvSettings();
             }
             catch (Exception ex)
             {
@@ -369,16 +369,16 @@ namespace LinkedinLeadExtractor
             {
                 if (MessageBox.Show("On clearing history, already viewed profiles will be viewed again. Are you sure to clear the history?", "History Clearance", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) { return; }
                 // The in-memory history is replaced first; the file is truncated only if it
-                // exists. Any open BCAAA writer is closed so the file can be reopened with
+                // exists. Any open historyAutoSaveFile writer is closed so the file can be reopened with
                 // FileMode.Create.
-                ak.Clear();
-                ak = new ConcurrentDictionary<string, Object>();
-                string file_path = iy("history.dat");
+                allKeys.Clear();
+                allKeys = new ConcurrentDictionary<string, Object>();
+                string file_path = GetStgsPath("history.dat");
                 if (!File.Exists(file_path)) { return; }
-                if (BCAAA != null) { BCAAA.Close(); BCAAA = null; }
-                BCAAA = new StreamWriter(File.Open(iy("history.dat"), FileMode.Create), Encoding.UTF8);
-                BCAAA.Close();
-                BCAAA = null;
+                if (historyAutoSaveFile != null) { historyAutoSaveFile.Close(); historyAutoSaveFile = null; }
+                historyAutoSaveFile = new StreamWriter(File.Open(GetStgsPath("history.dat"), FileMode.Create), Encoding.UTF8);
+                historyAutoSaveFile.Close();
+                historyAutoSaveFile = null;
             }
             catch (Exception ex) { catch_exception(ex); }
         }
@@ -387,32 +387,32 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                // When C3AA1(0) is true, GridData.csv is truncated by FileMode.Create if bn is not
-                // yet open, bn is closed, and no rows are loaded.
-                if (C3AA1(0))
+                // When SetIsDemo(0) is true, GridData.csv is truncated by FileMode.Create if _autoSaveFile is not
+                // yet open, _autoSaveFile is closed, and no rows are loaded.
+                if (SetIsDemo(0))
                 {
-                    if (bn == null) { bn = new StreamWriter(File.Open(iy("GridData.csv"), FileMode.Create), Encoding.UTF8); }
-                    if (bn == null) { return; }
-                    bn.Close();
+                    if (_autoSaveFile == null) { _autoSaveFile = new StreamWriter(File.Open(GetStgsPath("GridData.csv"), FileMode.Create), Encoding.UTF8); }
+                    if (_autoSaveFile == null) { return; }
+                    _autoSaveFile.Close();
                     return;
                 }
-                string GridDataFilePath = iy("GridData.csv");
+                string GridDataFilePath = GetStgsPath("GridData.csv");
                 if (!File.Exists(GridDataFilePath)) { return; }
                 bool ignore_header = false;
                 // Column 16 values already in the grid are collected so reloading the file does
                 // not add them twice.
-                int size = cj.Rows.Count;
+                int size = dgvResults.Rows.Count;
                 ConcurrentDictionary<string, Object> ExistingKeyValues = new ConcurrentDictionary<string, Object>();
                 for (int i = 0; i < size; i++)
                 {
-                    if (cj.Rows[i].Cells[16].Value != null)
+                    if (dgvResults.Rows[i].Cells[16].Value != null)
                     {
-                        ExistingKeyValues.TryAdd(cj.Rows[i].Cells[16].Value.ToString(), "");
+                        ExistingKeyValues.TryAdd(dgvResults.Rows[i].Cells[16].Value.ToString(), "");
                     }
                 }
-                // Lines are split on ';'. The first line passing the length filter is treated as a
+                // Lines are split on ','. The first line passing the length filter is treated as a
                 // header and skipped.
-                foreach (string[] split_value in File.ReadLines(GridDataFilePath).Select(x => x.Split(';')).Where(o => o.Length < 0 || o.Length > 12))
+                foreach (string[] split_value in File.ReadLines(GridDataFilePath).Select(x => x.Split(',')).Where(o => o.Length < 0 || o.Length > 12))
                 {
                     if (ignore_header)
                     {
@@ -421,7 +421,7 @@ namespace LinkedinLeadExtractor
                         // only the first such row is added.
                         if (ExistingKeyValues.TryAdd(split_value[16].Length > 0 ? split_value[16].Replace(Environment.NewLine, "") : "", ""))
                         {
-                            cj.Rows.Add(split_value[0].Length > 0 ? split_value[0].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[1].Length > 0 ? split_value[1].Replace(Environment.NewLine, "").Replace(";", ",") : "",
+                            dgvResults.Rows.Add(split_value[0].Length > 0 ? split_value[0].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[1].Length > 0 ? split_value[1].Replace(Environment.NewLine, "").Replace(";", ",") : "",
                                 split_value[2].Length > 0 ? split_value[2].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[3].Length > 0 ? split_value[3].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[4].Length > 0 ? split_value[4].Replace(Environment.NewLine, "").Replace(";", ",") : "",
                                 split_value[5].Length > 0 ? split_value[5].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[6].Length > 0 ? split_value[6].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[7].Length > 0 ? split_value[7].Replace(Environment.NewLine, "").Replace(";", ",") : ""
                                                  , split_value[8].Length > 0 ? split_value[8].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[9].Length > 0 ? split_value[9].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[10].Length > 0 ? split_value[10].Replace(Environment.NewLine, "").Replace(";", ",") : ""
@@ -430,7 +430,7 @@ namespace LinkedinLeadExtractor
                         }
                         // History keys come from column 13, and only for rows with a non-empty
                         // column 16, even when the row itself was skipped as a duplicate.
-                        if (split_value[16].Length > 0 && split_value[16].Replace(Environment.NewLine, "").Length > 0) { ak.TryAdd(split_value[13].Replace(Environment.NewLine, ""), ""); }
+                        if (split_value[16].Length > 0 && split_value[16].Replace(Environment.NewLine, "").Length > 0) { allKeys.TryAdd(split_value[13].Replace(Environment.NewLine, ""), ""); }
                     }
                     else { ignore_header = true; }
                 }
@@ -443,11 +443,11 @@ namespace LinkedinLeadExtractor
 
         private void btnExtract_Click(object sender, EventArgs e)
         {
-            if (!co.Enabled)
+            if (!btn_login.Enabled)
             {
-                de.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(hi);
+                de.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
                 // Index 1 opens the /sales/ page; any other selection opens the home page.
-                de.Navigate(fe.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
+                de.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
             }
         }
 
@@ -457,17 +457,17 @@ namespace LinkedinLeadExtractor
             {
                 if (CCAA1 == null)
                 {
-                    CCAA1 = new StreamWriter(File.Open(iy("log.dat"), FileMode.Append), Encoding.UTF8);
+                    CCAA1 = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Append), Encoding.UTF8);
                 }
                 if (CCAA1 == null) { return; }
-                long file_size = new System.IO.FileInfo(iy("log.dat")).Length;
+                long file_size = new System.IO.FileInfo(GetStgsPath("log.dat")).Length;
                 // Above 50 MB (52428800 = 50 × 1024 × 1024 bytes) the log is reopened with
                 // FileMode.Create, discarding earlier entries. Size is checked before writing, so
                 // the file can exceed the limit by one entry.
                 if ((file_size > (52428800)))
                 {
                     CCAA1.Close();
-                    CCAA1 = new StreamWriter(File.Open(iy("log.dat"), FileMode.Create), Encoding.UTF8);
+                    CCAA1 = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Create), Encoding.UTF8);
                 }
                 StackTrace st = new StackTrace(ex, true);
                 StackFrame sf = st.GetFrame(0);

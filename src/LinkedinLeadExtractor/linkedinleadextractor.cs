@@ -1,8 +1,15 @@
+using LinkedInProcessorLib;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -10,6 +17,185 @@ namespace LinkedinLeadExtractor
 {
 	public partial class LinkedinLeadExtractor : Form
 	{
+		/// <summary>
+		/// Indexes of the grid columns, in the order of Rows.Add.
+		/// </summary>
+		private enum GridColumns
+		{
+			profileLink = 0,
+			firstName = 1,
+			lastName = 2,
+			email = 3,
+			phone = 4,
+			twitter = 5,
+			messenger = 6,
+			location = 12
+		}
+
+		private string fromStr = "";
+		private ConcurrentDictionary<string, object> allKeys = new ConcurrentDictionary<string, object>();
+		private int lastPageTotal;
+		private int fromPageTotal;
+		private RegData activationState = clsGlobalVariable.CheckGridVals();
+		private bool checkInternetActivationMessage;
+		private bool needToCheckActivation;
+		private int resultsFound;
+		private readonly object activationLock = new object();
+		private readonly string closeMessageDlg = "The demo version extracts up to 100 contacts in a search. Please activate Linkedin Lead Extractor to extract all the contacts.";
+		private bool _outOfNetwork = true;
+		private bool _dontCrawlTwice;
+		private bool _autoSaveData = true;
+		private int _iDelay;
+		private bool _saveHistory;
+		private bool _emailAnyLoc;
+		private int _autoSaveNumRecords = 10;
+		private int lastAutoSavedRowPos;
+		private StreamWriter _autoSaveFile;
+		private StreamWriter historyAutoSaveFile;
+		private string profilePageUrl = "";
+		private string email = "";
+		private string imAccount = "";
+		private string connections = "";
+		private string fullname = "";
+		private string fname = "";
+		private string lname = "";
+		private string phone = "";
+		private string address = "";
+		private string twitter = "";
+		private string title = "";
+		private string company = "";
+		private string location = "";
+		private string industry = "";
+		private string profileUrl = "";
+		private string skills = "";
+		private string websites = "";
+		private bool ai;
+		private readonly Brush al = new SolidBrush(Color.Black);
+		private bool ap;
+		private readonly object bg = new object();
+		private readonly AdvancedSettings be = new AdvancedSettings();
+		private StreamWriter CCAA1;
+		private readonly object timerLock = new object();
+		private bool timerRunning;
+		private Thread timerThread;
+		private Stopwatch stopwatch;
+		private bool userCancelled;
+		private int fromPageFirstTime;
+		private readonly Regex linkRegex = new Regex("/redir/redirect\\?url=[^\"'<>\\s]+");
+		private bool _is_Demo;
+		private readonly object MyLock = new object();
+		private readonly string registerHost = ConfigurationManager.AppSettings["registerHost"];
+		private string registerQuery = "?key=";
+		private readonly int iCheckOnlineInterval = 3600000;
+		private readonly Filter _frmFilter = new Filter();
+		private bool _isBusyAutoSave;
+		private bool _dontshowRegForm;
+
+#if WINDOWS
+		[DllImport("kernel32")]
+		private static extern int GetPrivateProfileString(string section, string key, string def, byte[] retVal, int size, string filePath);
+
+		[DllImport("kernel32")]
+		private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+#endif
+
+		public LinkedinLeadExtractor()
+		{
+			InitializeComponent();
+			LoadSettings();
+			LoadHistory();
+			NavigateToLogin();
+		}
+
+		/// <summary>
+		/// Enables or disables the controls that start or shape a search; Stop stays enabled.
+		/// </summary>
+		private void EnableDisableControlsSales(bool enable)
+		{
+			btn_search.Enabled = enable;
+			btn_extract.Enabled = enable;
+			btn_links.Enabled = enable;
+			cmb_content.Enabled = enable;
+			txt_keyword.Enabled = enable;
+			txt_from.Enabled = enable;
+			txt_to.Enabled = enable;
+			ey.Enabled = enable;
+		}
+
+		private void Clear_lbls()
+		{
+			lbl_status.Text = "";
+			lbl_time.Text = "";
+			en.Text = "";
+		}
+
+		/// <summary>
+		/// Saves the search settings, then opens the people search for the keyword in de and waits
+		/// for it; nothing is opened when extracting from history or when the keyword is empty.
+		/// </summary>
+		private void SearchText()
+		{
+			SaveSettings();
+			if (ey.Checked || txt_keyword.Text.Trim() == "")
+			{
+				return;
+			}
+			string keyword = Uri.EscapeDataString(txt_keyword.Text.Trim());
+			de.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/search?keywords=" + keyword : "https://www.linkedin.com/vsearch/f?keywords=" + keyword);
+			while (de.ReadyState != WebBrowserReadyState.Complete)
+			{
+				Thread.Sleep(500);
+				Application.DoEvents();
+			}
+		}
+
+		/// <summary>
+		/// From history, opens the saved profiles and ends the run; otherwise the "Search" branch
+		/// of webBrowser_DocumentCompleted starts the walk of fa through hx and hy.
+		/// </summary>
+		private void StartMyTimerStandard()
+		{
+			ap = true;
+			if (ey.Checked)
+			{
+				hu();
+				IsTimerRunning(true);
+				MessageBox.Show("Lead Extraction has Finished");
+				EnableDisableControlsSales(true);
+				return;
+			}
+			webBrowser_DocumentCompleted(de, null);
+		}
+
+		private void StartSaveThread()
+		{
+			new Thread(() =>
+			{
+				if (lastAutoSavedRowPos == 0)
+				{
+					SaveGridResultsFst();
+				}
+				SaveGridResultsTimer();
+			}).Start();
+		}
+
+		private void B4AAA()
+		{
+			try
+			{
+				registerQuery += get_machine_key();
+			}
+			catch (Exception ex)
+			{
+				catch_exception(ex);
+			}
+		}
+
+		private void resetLCounter(object sender, EventArgs e)
+		{
+			lbl_contacts.Text = "Contacts Found: " + (dgvResults.RowCount - 1);
+		}
+
 		private void Search_Click(object sender, EventArgs e)
 		{
 			try
@@ -37,14 +223,14 @@ namespace LinkedinLeadExtractor
 					this.fromPageTotal = Convert.ToInt32(this.txt_from.Text);
 					this.lastPageTotal = Convert.ToInt32(this.txt_to.Text);
 					this.fromPageFirstTime = this.lastPageTotal;
-					if (this.commonFunctions.IsInternetAvailable() == 0)
+					if (clsGlobalVariable.IsInternetAvailable() == 0)
 					{
 						this.lbl_status.Text = "Internet is not available";
 					}
 					else
 					{
 						this.lbl_status.Text = "Internet is available";
-						if (this.IsRegistrationRevoked(0))
+						if (this.SetIsDemo(0))
 						{
 							MessageBox.Show(this.Parent, "Your registration has been canceled due to refunding amount or any reason. Your software copy will not work properly." + Environment.NewLine + "Please contact support@vendor.example with your purchase information.", "Registeraton Cancelled");
 						}
@@ -52,18 +238,18 @@ namespace LinkedinLeadExtractor
 						{
 							this.needToCheckActivation = true;
 							this.checkInternetActivationMessage = false;
-							if (this.commonFunctions.IsInternetAvailable() == 0)
+							if (clsGlobalVariable.IsInternetAvailable() == 0)
 							{
 								MessageBox.Show("Internet connection is not available. Please check your internet connection.", "Internet Failure", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							}
-							else if (this.moform != null)
+							else if (this.de != null)
 							{
-								HtmlDocument doc = this.moform.Document;
+								HtmlDocument doc = this.de.Document;
 								if (!(doc == null))
 								{
-									this.EnableDisableControls(true, false);
+									this.StopFlag(true, false);
 									// Index 1 reads the keyword from the filter box and uses
-									// StartMyTimer. Other choices try the main search box, then
+									// ProcessResultsPage. Other choices try the main search box, then
 									// the advanced keywords box, and use StartMyTimerStandard.
 									if (this.cmb_content.SelectedIndex == 1)
 									{
@@ -78,7 +264,7 @@ namespace LinkedinLeadExtractor
 										this.timerThread = new Thread(this.ShowTimerProcess);
 										this.timerThread.Start();
 										this.EnableDisableControlsSales(false);
-										this.StartMyTimer();
+										this.ProcessResultsPage();
 									}
 									else
 									{
@@ -111,7 +297,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				this.ShowException(ex);
+				this.catch_exception(ex);
 			}
 		}
 
@@ -194,7 +380,7 @@ namespace LinkedinLeadExtractor
 				browser.DocumentCompleted -= webBrowser1_DocumentCompleted;
 				HtmlDocument doc = browser.Document;
 				if (doc == null) return;
-				string url = moform.Url.ToString();
+				string url = de.Url.ToString();
 				// With the content choice at index 1, landing on a home URL without "sales" shows
 				// the account-type warning.
 				if (cmb_content.SelectedIndex == 1 && url.Contains("home") && !url.Contains("sales"))
@@ -204,7 +390,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 			}
 		}
 
@@ -219,24 +405,24 @@ namespace LinkedinLeadExtractor
 				if (doc == null) return;
 				if (fromStr == "Search")
 				{
-					String nextUrl = moform.Url.ToString();
+					String nextUrl = de.Url.ToString();
 					nextUrl = nextUrl.Replace("vsearch/f", "vsearch/p");
-					if (moform.Document != null)
+					if (de.Document != null)
 					{
 						// Clicks only the first matching link, after a 500 ms pause.
-						foreach (HtmlElement item in moform.Document.GetElementsByTagName("a").Cast<HtmlElement>().Where(IsNextPageLink))
+						foreach (HtmlElement item in de.Document.GetElementsByTagName("a").Cast<HtmlElement>().Where(IsSearchPeopleLink))
 						{
 							Thread.Sleep(500);
 							item.InvokeMember("click");
 							break;
 						}
 					}
-					meform.DocumentCompleted += wbs1_DocumentCompleted;
-					meform.Navigate(nextUrl);
+					fa.DocumentCompleted += hx;
+					fa.Navigate(nextUrl);
 					// Waits for the navigation by polling every 500 ms. Application.DoEvents pumps
 					// the message queue so the browser can finish loading on this UI thread, but
 					// any other queued event handler can also run inside this loop.
-					while (meform.ReadyState != WebBrowserReadyState.Complete) { Thread.Sleep(500); Application.DoEvents(); }
+					while (fa.ReadyState != WebBrowserReadyState.Complete) { Thread.Sleep(500); Application.DoEvents(); }
 					// Cleared so that later page loads do not repeat this step.
 					fromStr = "";
 				}
@@ -260,8 +446,8 @@ namespace LinkedinLeadExtractor
 						btn_links.Enabled = true;
 						btn_search.Enabled = true;
 						btn_extract.Enabled = true;
-						meform.Visible = false;
-						moform.Visible = true;
+						fa.Visible = false;
+						de.Visible = true;
 						cmb_content.Enabled = true;
 					}
 					// These controls are enabled whether or not a login error was shown.
@@ -274,7 +460,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 			}
 		}
 
@@ -299,7 +485,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 				return text;
 			}
 			return text;
@@ -343,7 +529,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 				return text;
 			}
 			return text;
@@ -371,7 +557,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 				return text;
 			}
 			return text;
@@ -392,7 +578,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 			}
 			return "";
 		}
@@ -412,7 +598,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 				return false;
 			}
 			try
@@ -424,7 +610,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 				return false;
 			}
 		}
@@ -501,13 +687,13 @@ namespace LinkedinLeadExtractor
 			skills = "";
 			try
 			{
-				if (this.IsRegistrationRevoked(0))
+				if (this.SetIsDemo(0))
 				{
-					this.EnableDisableControls(true, false);
+					this.StopFlag(true, false);
 				}
 				else if (this.checkInternetActivationMessage)
 				{
-					this.EnableDisableControls(true, false);
+					this.StopFlag(true, false);
 				}
 				else
 				{
@@ -517,7 +703,7 @@ namespace LinkedinLeadExtractor
 						// Unsubscribing makes this handler run once per subscription rather than
 						// on every later load in this browser.
 						webBrowser.DocumentCompleted -= web_save_DocumentCompleted;
-						if (!this.EnableDisableControls(false, false))
+						if (!this.StopFlag(false, false))
 						{
 							if (!(profilePageUrl == ""))
 							{
@@ -535,7 +721,7 @@ namespace LinkedinLeadExtractor
 									// ToDictionary throws on a repeated key. The catch then leaves
 									// the profile id empty and extraction carries on.
 									Dictionary<string, string> dictionary = Query.Split(separator).ToDictionary<string, string, string>(GetQueryKey, GetQueryValue);
-									foreach (KeyValuePair<string, string> item in dictionary.Where(IsProfileIdParameter))
+									foreach (KeyValuePair<string, string> item in dictionary.Where(IsIdKey))
 									{
 										text = item.Value;
 										break;
@@ -543,7 +729,7 @@ namespace LinkedinLeadExtractor
 								}
 								catch (Exception ex)
 								{
-									ShowException(ex);
+									catch_exception(ex);
 								}
 								HtmlDocument doc = webBrowser.Document;
 								profileUrl = (this.GetPublicProfileUrl(webBrowser.DocumentText).Trim());
@@ -557,7 +743,7 @@ namespace LinkedinLeadExtractor
 								}
 								try
 								{
-									foreach (IEnumerable<HtmlElement> item3 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsEndorsementsElement).Select(GetEndorsementItems))
+									foreach (IEnumerable<HtmlElement> item3 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsSkillsSection).Select(GetChildElements))
 									{
 										foreach (HtmlElement item4 in item3)
 										{
@@ -601,14 +787,14 @@ namespace LinkedinLeadExtractor
 									{
 										email = email.Replace("\r\n", "  ");
 									}
-									else if (string.IsNullOrEmpty(email) && needToRemoveEMailFromPhoneUrl)
+									else if (string.IsNullOrEmpty(email) && _emailAnyLoc)
 									{
-										email = ExtractEBSCEmail(webBrowser.DocumentText);
+										email = ExtractEmails(webBrowser.DocumentText);
 									}
 								}
-								else if (this.needToRemoveEMailFromPhoneUrl)
+								else if (this._emailAnyLoc)
 								{
-									email = ExtractEBSCEmail(webBrowser.DocumentText);
+									email = ExtractEmails(webBrowser.DocumentText);
 								}
 								// The greedy group cannot cross a line break. The two patterns and
 								// the element scan are tried in turn as fallbacks.
@@ -634,7 +820,7 @@ namespace LinkedinLeadExtractor
 									}
 									else
 									{
-										foreach (HtmlElement item5 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsConnectionsElement))
+										foreach (HtmlElement item5 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsMemberConnections))
 										{
 											connections = item5.InnerText.Replace("connections", "").Trim();
 											break;
@@ -777,7 +963,7 @@ namespace LinkedinLeadExtractor
 									}
 									catch (Exception ex3)
 									{
-										ShowException(ex3);
+										catch_exception(ex3);
 									}
 								}
 								HtmlElement htmlElement11 = doc.GetElementById("location");
@@ -826,9 +1012,9 @@ namespace LinkedinLeadExtractor
 								// is then rejected for holding the login e-mail or having no name.
 								// Every profile whose id could not be read shares the same empty
 								// key, so only the first of them is added.
-								if (this.eformUrls.TryAdd(text, null) && !email.Contains(this.txt_login.Text.Trim()) && (fname != "" || lname != ""))
+								if (this.allKeys.TryAdd(text, null) && !email.Contains(this.txt_login.Text.Trim()) && (fname != "" || lname != ""))
 								{
-									this.dataGridView2.Rows.Add(new object[]
+									this.dgvResults.Rows.Add(new object[]
 									{
 										profileUrl,
 										fname,
@@ -849,10 +1035,10 @@ namespace LinkedinLeadExtractor
 										text
 									});
 									this.resultsFound = 1;
-									this.lbl_contacts.Text = "Contacts Found: " + (this.dataGridView2.RowCount - 1);
-									// A save starts each time the grid grows saveBatchSize rows
-									// beyond savedRowCount.
-									if (this.dataGridView2.RowCount >= this.savedRowCount + this.saveBatchSize)
+									this.lbl_contacts.Text = "Contacts Found: " + (this.dgvResults.RowCount - 1);
+									// A save starts each time the grid grows _autoSaveNumRecords rows
+									// beyond lastAutoSavedRowPos.
+									if (this.dgvResults.RowCount >= this.lastAutoSavedRowPos + this._autoSaveNumRecords)
 									{
 										this.StartSaveThread();
 									}
@@ -862,9 +1048,9 @@ namespace LinkedinLeadExtractor
 								// passes 100 rows. needToCheckActivation is cleared under the
 								// lock, so it runs once per search; Search_Click sets the flag
 								// again.
-								if (this.activationState != this.activatedState)
+								if (this.activationState != RegData.STANDARD)
 								{
-									if (this.dataGridView2.RowCount > 100)
+									if (this.dgvResults.RowCount > 100)
 									{
 										bool lockTaken = false;
 										object lockObject = null;
@@ -874,19 +1060,19 @@ namespace LinkedinLeadExtractor
 											if (this.needToCheckActivation)
 											{
 												checkInternetActivationMessage = true;
-												EnableDisableControls(true, false);
+												StopFlag(true, false);
 												needToCheckActivation = false;
 												MessageBox.Show(this.closeMessageDlg);
-												if (this.commonFunctions.Activate() == this.activatedState)
+												if (clsGlobalVariable.Activate() == RegData.STANDARD)
 												{
-													this.activationState = this.activatedState;
+													this.activationState = RegData.STANDARD;
 													this.panel2.Visible = false;
 													this.panel1.Visible = false;
 													if (!this.backgroundWorker1.IsBusy)
 													{
 														this.backgroundWorker1.RunWorkerAsync();
 													}
-													this.dataGridView2.Invoke(new MethodInvoker(() => { this.dataGridView2.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText; }));
+													this.dgvResults.Invoke(new MethodInvoker(() => { this.dgvResults.ClipboardCopyMode = DataGridViewClipboardCopyMode.EnableWithoutHeaderText; }));
 												}
 											}
 										}
@@ -906,7 +1092,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex4)
 			{
-				ShowException(ex4);
+				catch_exception(ex4);
 			}
 		}
 
@@ -976,7 +1162,7 @@ namespace LinkedinLeadExtractor
 			}
 			catch (Exception ex)
 			{
-				ShowException(ex);
+				catch_exception(ex);
 			}
 		}
 	}
