@@ -638,7 +638,6 @@ namespace LinkedinLeadExtractor
 				control.Enabled = false;
 			}
 			Process process = Process.GetCurrentProcess();
-			new Thread(B4AAA).Start();
 			try
 			{
 				process.MaxWorkingSet = (IntPtr)((int)process.MaxWorkingSet - 1);
@@ -657,6 +656,7 @@ namespace LinkedinLeadExtractor
 					// Mono sets no working set limits.
 				}
 			}
+			new Thread(B4AAA).Start();
 		}
 
 		private void exitToolStripMenuItem_Click(object sender, EventArgs e)

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -15,23 +18,47 @@ namespace LinkedinLeadExtractor.Tests
 	/// </summary>
 	internal static class Ui
 	{
+		/// <summary>Where the program keeps settings.ini: its base directory and the name.</summary>
+		public static readonly string SettingsFile = AppDomain.CurrentDomain.BaseDirectory + "settings.ini";
+
+		private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+
+		static Ui()
+		{
+			Thread thread = new Thread(() =>
+			{
+				foreach (Action next in work.GetConsumingEnumerable())
+				{
+					next();
+				}
+			});
+			thread.IsBackground = true;
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+		}
+
+		/// <summary>
+		/// Runs the body on the one UI thread that all the tests share, as the program has one.
+		/// </summary>
 		public static void Run(Action body)
 		{
 			Exception failure = null;
-			Thread thread = new Thread(() =>
+			using (ManualResetEventSlim done = new ManualResetEventSlim())
 			{
-				try
+				work.Add(() =>
 				{
-					body();
-				}
-				catch (Exception ex)
-				{
-					failure = ex;
-				}
-			});
-			thread.SetApartmentState(ApartmentState.STA);
-			thread.Start();
-			thread.Join();
+					try
+					{
+						body();
+					}
+					catch (Exception ex)
+					{
+						failure = ex;
+					}
+					done.Set();
+				});
+				done.Wait();
+			}
 			if (failure != null)
 			{
 				throw new Exception("UI thread failed", failure);
@@ -48,6 +75,32 @@ namespace LinkedinLeadExtractor.Tests
 			owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
 		}
 
+		/// <summary>
+		/// A new main form, shown, with the login page loaded and no settings.ini left by another
+		/// test.
+		/// </summary>
+		public static LinkedinLeadExtractor Start(bool keepSettings = false)
+		{
+			if (!keepSettings)
+			{
+				File.Delete(Ui.SettingsFile);
+			}
+			var form = new LinkedinLeadExtractor();
+			form.Show();
+			WebBrowser browser = Field<WebBrowser>(form, "de");
+			Assert.True(WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
+			return form;
+		}
+
+		public static void SignIn(LinkedinLeadExtractor form, string user, string password)
+		{
+			Field<TextBox>(form, "txt_login").Text = user;
+			Field<TextBox>(form, "txt_password").Text = password;
+			Field<Button>(form, "btn_login").PerformClick();
+			WebBrowser browser = Field<WebBrowser>(form, "de");
+			Assert.True(WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete && browser.Url.AbsolutePath != "/uas/login"));
+		}
+
 		/// <summary>Pumps messages until the condition holds or the time runs out.</summary>
 		public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
 		{
@@ -62,6 +115,41 @@ namespace LinkedinLeadExtractor.Tests
 				Thread.Sleep(20);
 			}
 			return true;
+		}
+	}
+}
+
+namespace LinkedinLeadExtractor.Tests
+{
+	/// <summary>
+	/// Answers every modal box that opens while it lives, from a WinForms timer on the UI thread,
+	/// and keeps the message of each.
+	/// </summary>
+	internal sealed class Boxes : IDisposable
+	{
+		public readonly List<string> Texts = new List<string>();
+		private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+		private readonly Func<string, DialogResult> answer;
+
+		public Boxes(Func<string, DialogResult> answer = null)
+		{
+			this.answer = answer ?? (text => DialogResult.OK);
+			timer.Tick += (sender, e) =>
+			{
+				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+				{
+					FieldInfo message = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+					string text = message != null ? (string)message.GetValue(box) : box.Text;
+					Texts.Add(text);
+					box.DialogResult = this.answer(text);
+				}
+			};
+			timer.Start();
+		}
+
+		public void Dispose()
+		{
+			timer.Dispose();
 		}
 	}
 }
