@@ -83,7 +83,7 @@ namespace LinkedinLeadExtractor
 			}
 			string text = Url + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine,
 				(Document.Body != null ? Document.Body.InnerText : "").Split('\n').Select(line => line.Trim()).Where(line => line != ""));
-			TextRenderer.DrawText(e.Graphics, text, Font, new Rectangle(8, 8, Width - 16, Height - 16), ForeColor, TextFormatFlags.WordBreak);
+			TextRenderer.DrawText(e.Graphics, text, Font, new Rectangle(8, 8, Width - 16, Height - 16), ForeColor, TextFormatFlags.WordBreak | TextFormatFlags.NoPrefix);
 		}
 	}
 }
