@@ -403,7 +403,7 @@ namespace LinkedinLeadExtractor
 				{
 					try
 					{
-						Excel.Application excel = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+						Excel.Application excel = new Excel.Application();
 						Excel.Workbook workbook = excel.Workbooks.Add(Type.Missing);
 						Excel.Worksheet sheet = (Excel.Worksheet)workbook.ActiveSheet;
 						Excel.Range cells = sheet.Cells;
@@ -461,7 +461,7 @@ namespace LinkedinLeadExtractor
 				}
 				using (StreamWriter writer = new StreamWriter(File.Open(dialog.FileName.Trim(), FileMode.Create), Encoding.UTF8))
 				{
-					int rowCount = dgvResults.Rows.Count;
+					int rowCount = dgvResults.Rows.Count - 1;
 					StringBuilder sb = new StringBuilder();
 					int buffered = 0;
 					if (dialog.FileName.ToLower().EndsWith(".txt"))

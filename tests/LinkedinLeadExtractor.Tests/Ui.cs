@@ -106,6 +106,41 @@ namespace LinkedinLeadExtractor.Tests
 			Assert.True(WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete && browser.Url.AbsolutePath != "/uas/login"));
 		}
 
+		/// <summary>
+		/// Runs the body with the stored licence set to STANDARD, as an activation would leave it,
+		/// and puts the demo back afterwards.
+		/// </summary>
+		public static void Licensed(Action body)
+		{
+			FieldInfo licence = typeof(LinkedInProcessorLib.clsGlobalVariable).GetField("licenceType", BindingFlags.Static | BindingFlags.NonPublic);
+			licence.SetValue(null, LinkedInProcessorLib.RegData.STANDARD);
+			try
+			{
+				body();
+			}
+			finally
+			{
+				licence.SetValue(null, LinkedInProcessorLib.RegData.DEMO);
+			}
+		}
+
+		/// <summary>
+		/// How many entries of the program's log name the method: Mono hands no URL or folder to a
+		/// desktop handler, so each hand-over the program attempts ends as a logged exception.
+		/// </summary>
+		public static int Logged(LinkedinLeadExtractor form, string method)
+		{
+			string log = (string)Call(form, "GetStgsPath", "log.dat");
+			return File.Exists(log) ? File.ReadAllText(log).Split('\n').Count(line => line.Contains("LinkedinLeadExtractor." + method + " ")) : 0;
+		}
+
+		/// <summary>Adds a row as a search does, in the grid's column order.</summary>
+		public static void AddRow(LinkedinLeadExtractor form, string id, string firstName, string email, string phone = "+1 555 0100")
+		{
+			Field<DataGridView>(form, "dgvResults").Rows.Add("https://www.linkedin.com/in/" + id, firstName, "Doe", email, phone, "@" + firstName, "",
+				"Engineer", "Acme, Inc.", "", "Software", "1 Main St", "Oslo", "120", "C#", "engineer", id);
+		}
+
 		/// <summary>Pumps messages until the condition holds or the time runs out.</summary>
 		public static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
 		{
@@ -136,6 +171,9 @@ namespace LinkedinLeadExtractor.Tests
 		private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 		private readonly Func<string, DialogResult> answer;
 
+		/// <summary>The file name typed into a Save As dialog before Save is pressed.</summary>
+		public string SaveAs;
+
 		public Boxes(Func<string, DialogResult> answer = null)
 		{
 			this.answer = answer ?? (text => DialogResult.OK);
@@ -143,6 +181,18 @@ namespace LinkedinLeadExtractor.Tests
 			{
 				foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
 				{
+					if (box.Text == "Save As")
+					{
+						Texts.Add(box.Text);
+						Controls<ComboBox>(box).First(c => c.GetType() == typeof(ComboBox) && !c.Text.StartsWith("Save as")).Text = SaveAs;
+						Controls<Button>(box).First(b => b.Text == "Save").PerformClick();
+						continue;
+					}
+					if (box is Filter && Filter != null)
+					{
+						Filter((Filter)box);
+						continue;
+					}
 					FieldInfo message = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
 					string text = message != null ? (string)message.GetValue(box) : box.Text;
 					Texts.Add(text);
@@ -150,6 +200,24 @@ namespace LinkedinLeadExtractor.Tests
 				}
 			};
 			timer.Start();
+		}
+
+		/// <summary>Fills and answers the Filter dialog.</summary>
+		public Action<Filter> Filter;
+
+		public static IEnumerable<T> Controls<T>(Control parent) where T : Control
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is T)
+				{
+					yield return (T)child;
+				}
+				foreach (T inner in Controls<T>(child))
+				{
+					yield return inner;
+				}
+			}
 		}
 
 		public void Dispose()
