@@ -132,11 +132,11 @@ namespace LinkedinLeadExtractor.Tests
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
 					Button filter = Ui.Field<Button>(form, "bFilter");
 
-					boxes.Filter = dialog => dialog.DialogResult = DialogResult.Cancel;
+					boxes.Dialog = dialog => dialog.DialogResult = DialogResult.Cancel;
 					filter.PerformClick();
 					Assert.Equal(5, grid.RowCount);
 
-					boxes.Filter = dialog =>
+					boxes.Dialog = dialog =>
 					{
 						Ui.Field<TextBox>(dialog, "txtEmailFilter").Text = "spam\r\n\r\n  cid ";
 						Ui.Field<CheckBox>(dialog, "chkEmail").Checked = true;

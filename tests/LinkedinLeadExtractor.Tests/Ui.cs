@@ -188,9 +188,10 @@ namespace LinkedinLeadExtractor.Tests
 						Controls<Button>(box).First(b => b.Text == "Save").PerformClick();
 						continue;
 					}
-					if (box is Filter && Filter != null)
+					if (Dialog != null && (box is Filter || box is AdvancedSettings))
 					{
-						Filter((Filter)box);
+						Texts.Add(box.Text);
+						Dialog(box);
 						continue;
 					}
 					FieldInfo message = box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -202,8 +203,8 @@ namespace LinkedinLeadExtractor.Tests
 			timer.Start();
 		}
 
-		/// <summary>Fills and answers the Filter dialog.</summary>
-		public Action<Filter> Filter;
+		/// <summary>Fills and answers the program's own dialogs (Filter, AdvancedSettings).</summary>
+		public Action<Form> Dialog;
 
 		public static IEnumerable<T> Controls<T>(Control parent) where T : Control
 		{
