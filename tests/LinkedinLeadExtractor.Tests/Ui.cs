@@ -188,7 +188,7 @@ namespace LinkedinLeadExtractor.Tests
 						Controls<Button>(box).First(b => b.Text == "Save").PerformClick();
 						continue;
 					}
-					if (Dialog != null && (box is Filter || box is AdvancedSettings))
+					if (Dialog != null && box.GetType().Name != "MessageBoxForm")
 					{
 						Texts.Add(box.Text);
 						Dialog(box);
@@ -203,7 +203,7 @@ namespace LinkedinLeadExtractor.Tests
 			timer.Start();
 		}
 
-		/// <summary>Fills and answers the program's own dialogs (Filter, AdvancedSettings).</summary>
+		/// <summary>Fills and answers the dialogs that are no message box (Filter, settings, input box).</summary>
 		public Action<Form> Dialog;
 
 		public static IEnumerable<T> Controls<T>(Control parent) where T : Control
