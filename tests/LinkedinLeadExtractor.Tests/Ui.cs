@@ -134,6 +134,12 @@ namespace LinkedinLeadExtractor.Tests
 			return File.Exists(log) ? File.ReadAllText(log).Split('\n').Count(line => line.Contains("LinkedinLeadExtractor." + method + " ")) : 0;
 		}
 
+		/// <summary>Raises a control's or menu item's event as the mouse would.</summary>
+		public static void Raise(object target, string method)
+		{
+			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(EventArgs) }, null).Invoke(target, new object[] { EventArgs.Empty });
+		}
+
 		/// <summary>Adds a row as a search does, in the grid's column order.</summary>
 		public static void AddRow(LinkedinLeadExtractor form, string id, string firstName, string email, string phone = "+1 555 0100")
 		{
