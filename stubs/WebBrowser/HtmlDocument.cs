@@ -131,16 +131,6 @@ namespace LinkedinLeadExtractor
 			elements = nodes.Select(node => new HtmlElement(browser, node)).ToList();
 		}
 
-		public int Count
-		{
-			get { return elements.Count; }
-		}
-
-		public HtmlElement this[int index]
-		{
-			get { return elements[index]; }
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return elements.GetEnumerator();
