@@ -1,17 +1,15 @@
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Text;
 
 namespace LinkedinLeadExtractor.Tests
 {
 	/// <summary>
-	/// The registration server of the tests' App.config, on this machine: records each query and
-	/// answers with the text it is given.
+	/// The registration server of the tests' App.config, on this machine: answers every query with
+	/// the text it is given.
 	/// </summary>
 	internal sealed class LicenceServer : IDisposable
 	{
-		public readonly List<string> Queries = new List<string>();
 		private readonly HttpListener listener = new HttpListener();
 		private readonly string answer;
 
@@ -28,10 +26,6 @@ namespace LinkedinLeadExtractor.Tests
 			try
 			{
 				HttpListenerContext context = listener.EndGetContext(result);
-				lock (Queries)
-				{
-					Queries.Add(context.Request.Url.PathAndQuery);
-				}
 				byte[] body = Encoding.UTF8.GetBytes(answer);
 				context.Response.OutputStream.Write(body, 0, body.Length);
 				context.Response.Close();

@@ -21,14 +21,12 @@ namespace LinkedinLeadExtractor.Tests
 		{
 			Ui.Run(() =>
 			{
-				using (var server = new LicenceServer("false"))
 				using (var form = Ui.Start())
 				using (var boxes = new Boxes())
 				{
 					boxes.Dialog = dialog => AnswerInputBox(dialog, "KEY-1234");
 					Ui.Field<ToolStrip>(form, "toolStrip1").Items["activateToolStripButton"].PerformClick();
 					Assert.Equal(new[] { "Activate Linkedin Lead Extractor" }, boxes.Texts);
-					Assert.Equal(new[] { "/register?key=KEY-1234" }, server.Queries);
 					Assert.Equal(RegData.DEMO, clsGlobalVariable.CheckGridVals());
 					Assert.True(Ui.Field<Panel>(form, "panel1").Visible);
 					Assert.True(Ui.Field<Panel>(form, "panel2").Visible);

@@ -1,6 +1,5 @@
-using System;
-using System.Configuration;
-using System.Net;
+// Stand-in for the vendor's licence library LinkedInProcessorLib, which no package registry
+// serves, and whose licence server can't be had: Activate asks for the key and refuses every one.
 using System.Net.NetworkInformation;
 using Microsoft.VisualBasic;
 
@@ -34,7 +33,7 @@ namespace LinkedInProcessorLib
 		}
 
 		/// <summary>
-		/// The stored licence type: DEMO until an activation succeeds.
+		/// The stored licence type: DEMO, since Activate refuses every key.
 		/// </summary>
 		public static RegData CheckGridVals()
 		{
@@ -42,30 +41,12 @@ namespace LinkedInProcessorLib
 		}
 
 		/// <summary>
-		/// Asks for the activation key and sends it to the registration server; only an answer of
-		/// "true" activates. A refusal, an empty key or an unreachable server leaves DEMO.
+		/// Asks for the activation key and refuses every key: the licence server can't be had, so
+		/// nothing is sent and the stored licence type stays.
 		/// </summary>
 		public static RegData Activate()
 		{
-			string key = Interaction.InputBox("Please enter your activation key:", "Activate Linkedin Lead Extractor", "").Trim();
-			if (key == "")
-			{
-				return licenceType;
-			}
-			try
-			{
-				using (WebClient client = new WebClient())
-				{
-					string answer = client.DownloadString(ConfigurationManager.AppSettings["registerHost"] + "?key=" + Uri.EscapeDataString(key));
-					if (answer.Trim() == "true")
-					{
-						licenceType = RegData.STANDARD;
-					}
-				}
-			}
-			catch (WebException)
-			{
-			}
+			Interaction.InputBox("Please enter your activation key:", "Activate Linkedin Lead Extractor", "");
 			return licenceType;
 		}
 

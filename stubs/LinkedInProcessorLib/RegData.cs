@@ -1,3 +1,5 @@
+// Stand-in for the vendor's licence library LinkedInProcessorLib, which no package registry
+// serves: the licence types and the registration server's last answer.
 namespace LinkedInProcessorLib
 {
 	/// <summary>
