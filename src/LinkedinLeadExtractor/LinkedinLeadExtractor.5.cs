@@ -428,9 +428,9 @@ namespace LinkedinLeadExtractor
                                                  , split_value[11].Length > 0 ? split_value[11].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[12].Length > 0 ? split_value[12].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[13].Length > 0 ? split_value[13].Replace(Environment.NewLine, "").Replace(";", ",") : ""
                                                  , split_value[14].Length > 0 ? split_value[14].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[15].Length > 0 ? split_value[15].Replace(Environment.NewLine, "").Replace(";", ",") : "", split_value[16].Length > 0 ? split_value[16].Replace(Environment.NewLine, "").Replace(";", ",") : "");
                         }
-                        // History keys come from column 13, and only for rows with a non-empty
+                        // History keys come from column 16, and only for rows with a non-empty
                         // column 16, even when the row itself was skipped as a duplicate.
-                        if (split_value[16].Length > 0 && split_value[16].Replace(Environment.NewLine, "").Length > 0) { allKeys.TryAdd(split_value[13].Replace(Environment.NewLine, ""), ""); }
+                        if (split_value[16].Length > 0 && split_value[16].Replace(Environment.NewLine, "").Length > 0) { allKeys.TryAdd(split_value[16].Replace(Environment.NewLine, ""), ""); }
                     }
                     else { ignore_header = true; }
                 }

@@ -135,6 +135,7 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.Equal(9, grid.RowCount - 1);
 					Assert.Equal("Berlin, Germany", grid.Rows[0].Cells[12].Value);
 					Assert.Equal("1009", grid.Rows[8].Cells[16].Value);
+					Assert.Equal(Enumerable.Range(1001, 9).Select(id => id.ToString()), Ui.Field<ConcurrentDictionary<string, object>>(form, "allKeys").Keys.OrderBy(id => id));
 
 					Ui.SetField(form, "_is_Demo", true);
 					load.PerformClick();
