@@ -1,6 +1,6 @@
 // Stand-in for Microsoft Excel's COM interop (Excel is a host program reached by COM, and there
 // is no COM here): only the members the program calls. SaveAs writes the cells to a real .xlsx
-// workbook; fonts, widths and number formats are accepted and not written.
+// workbook, replacing an existing file; fonts, widths and number formats are accepted and not written.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -68,7 +68,7 @@ namespace Microsoft.Office.Interop.Excel
 
 		public void SaveAs(object fileName, object fileFormat, object password, object writeResPassword, object readOnlyRecommended, object createBackup, XlSaveAsAccessMode accessMode, object conflictResolution, object addToMru, object textCodepage, object textVisualLayout, object local)
 		{
-			using (ZipArchive zip = ZipFile.Open(fileName.ToString(), ZipArchiveMode.Create))
+			using (ZipArchive zip = new ZipArchive(File.Create(fileName.ToString()), ZipArchiveMode.Create))
 			{
 				Write(zip, "[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
 				Write(zip, "_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");

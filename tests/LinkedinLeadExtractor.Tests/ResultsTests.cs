@@ -44,6 +44,7 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.StartsWith("https://www.linkedin.com/in/2\t\t     Bob\t\t     Doe\t\tbob@example.com", txt[1]);
 
 					boxes.SaveAs = NewFile(".xlsx");
+					File.WriteAllText(boxes.SaveAs, "old");
 					save.PerformClick();
 					using (ZipArchive xlsx = ZipFile.OpenRead(boxes.SaveAs))
 					{

@@ -176,6 +176,7 @@ namespace LinkedinLeadExtractor.Tests
 		public readonly List<string> Texts = new List<string>();
 		private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
 		private readonly Func<string, DialogResult> answer;
+		private readonly HashSet<Form> saving = new HashSet<Form>();
 
 		/// <summary>The file name typed into a Save As dialog before Save is pressed.</summary>
 		public string SaveAs;
@@ -189,9 +190,14 @@ namespace LinkedinLeadExtractor.Tests
 				{
 					if (box.Text == "Save As")
 					{
-						Texts.Add(box.Text);
-						Controls<ComboBox>(box).First(c => c.GetType() == typeof(ComboBox) && !c.Text.StartsWith("Save as")).Text = SaveAs;
-						Controls<Button>(box).First(b => b.Text == "Save").PerformClick();
+						if (saving.Add(box))
+						{
+							Texts.Add(box.Text);
+							Controls<ComboBox>(box).First(c => c.GetType() == typeof(ComboBox) && !c.Text.StartsWith("Save as")).Text = SaveAs;
+							// Clicked once this tick has returned, so that a later tick answers the
+							// question whether to overwrite a file.
+							box.BeginInvoke((Action)Controls<Button>(box).First(b => b.Text == "Save").PerformClick);
+						}
 						continue;
 					}
 					if (Dialog != null && box.GetType().Name != "MessageBoxForm")
