@@ -193,7 +193,7 @@ namespace LinkedinLeadExtractor
 
 		private void resetLCounter(object sender, EventArgs e)
 		{
-			lbl_contacts.Text = "Contacts Found: " + (dgvResults.RowCount - 1);
+			lbl_contacts.Text = "Contacts Found: " + Math.Max(0, dgvResults.RowCount - 1);
 		}
 
 		private void Search_Click(object sender, EventArgs e)

@@ -16,6 +16,7 @@ namespace LinkedinLeadExtractor.Tests
 					Application.DoEvents();
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
 					Assert.Equal(17, grid.Columns.Count);
+					Assert.Equal("Contacts Found: 0", Ui.Field<Label>(form, "lbl_contacts").Text);
 					Assert.Equal("Profile Link", grid.Columns[0].HeaderText);
 					Assert.False(grid.Columns[16].Visible);
 					Assert.True(Ui.Field<TextBox>(form, "txt_login").Enabled);
