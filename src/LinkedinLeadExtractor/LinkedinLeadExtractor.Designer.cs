@@ -131,7 +131,7 @@ namespace LinkedinLeadExtractor
 			this.SuspendLayout();
 
 			this.menuStrip1.BackColor = Color.FromArgb(0, 119, 181);
-			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.ToolStripMenuItem3, this.helpToolStripMenuItem });
+			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.ToolStripMenuItem3, this.helpToolStripMenuItem, this.C10A1, this.et });
 			this.menuStrip1.Location = new Point(0, 0);
 			this.menuStrip1.Name = "menuStrip1";
 			this.menuStrip1.Size = new Size(1200, 24);
@@ -159,7 +159,6 @@ namespace LinkedinLeadExtractor
 			this.ToolStripMenuItem3.Text = "Settings";
 			this.ToolStripMenuItem3.Click += new System.EventHandler(this.ToolStripMenuItem3_Click);
 
-			this.helpToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.C10A1, this.et });
 			this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
 			this.helpToolStripMenuItem.Text = "Help";
 			this.helpToolStripMenuItem.Click += new System.EventHandler(this.HelpToolStripMenuItem_Click);

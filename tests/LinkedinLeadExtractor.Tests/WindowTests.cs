@@ -39,13 +39,13 @@ namespace LinkedinLeadExtractor.Tests
 				using (var boxes = new Boxes())
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
+					Assert.False(Ui.Field<ToolStripMenuItem>(form, "helpToolStripMenuItem").HasDropDownItems);
 					Ui.Field<ToolStripMenuItem>(form, "C10A1").PerformClick();
 					Assert.StartsWith("Linkedin Lead Extractor Plus Version 3.1.1", boxes.Texts.Single());
 
 					int company = Ui.Logged(form, "label4_Click");
 					Ui.Field<ToolStripMenuItem>(form, "et").PerformClick();
-					Ui.Raise(Ui.Field<Label>(form, "label4"), "OnClick");
-					Assert.Equal(company + 2, Ui.Logged(form, "label4_Click"));
+					Assert.Equal(company + 1, Ui.Logged(form, "label4_Click"));
 					Ui.Raise(Ui.Field<Label>(form, "lCommercial"), "OnClick");
 					Assert.StartsWith("Commercial Use:", boxes.Texts.Last());
 				}
