@@ -88,8 +88,8 @@ namespace LinkedinLeadExtractor
 		}
 
 		/// <summary>
-		/// "click" follows an anchor's href, or submits the form around the element with the names
-		/// and values of its inputs.
+		/// "click" follows an anchor's href, or posts the form around the element with the names and
+		/// values of its inputs.
 		/// </summary>
 		public object InvokeMember(string memberName)
 		{
@@ -109,15 +109,7 @@ namespace LinkedinLeadExtractor
 			}
 			string data = string.Join("&", form.Descendants("input").Where(input => input.GetAttributeValue("name", "") != "")
 				.Select(input => Uri.EscapeDataString(input.GetAttributeValue("name", "")) + "=" + Uri.EscapeDataString(Hap.HtmlEntity.DeEntitize(input.GetAttributeValue("value", "")))));
-			Uri action = new Uri(browser.Url, Hap.HtmlEntity.DeEntitize(form.GetAttributeValue("action", browser.Url.ToString())));
-			if (form.GetAttributeValue("method", "get").Equals("post", StringComparison.OrdinalIgnoreCase))
-			{
-				browser.Navigate(action.ToString(), data);
-			}
-			else
-			{
-				browser.Navigate(action.GetLeftPart(UriPartial.Path) + "?" + data);
-			}
+			browser.Navigate(new Uri(browser.Url, Hap.HtmlEntity.DeEntitize(form.GetAttributeValue("action", browser.Url.ToString()))).ToString(), data);
 			return null;
 		}
 	}
