@@ -229,7 +229,7 @@ namespace LinkedinLeadExtractor
 			StringBuilder body = new StringBuilder("<form action=\"/sales/search\" method=\"get\"><input id=\"filter-by-keywords\" name=\"keywords\" value=\"" + Encode(keyword) + "\"></form>\n<ul id=\"results\">\n");
 			foreach (Member m in found.Skip(start).Take(count))
 			{
-				string link = Site + "/sales/profile/" + m.Id + "," + m.Token + ",NAME_SEARCH?authType=" + (m.OutOfNetwork ? "OUT_OF_NETWORK" : "NAME_SEARCH");
+				string link = Site + "/sales/profile/" + m.Id + "%2C" + m.Token + "%2CNAME_SEARCH?authType=" + (m.OutOfNetwork ? "OUT_OF_NETWORK" : "NAME_SEARCH");
 				body.Append("<li><a href=\"" + Encode(link) + "\">" + Encode(m.FirstName + " " + m.LastName) + "</a> " + Encode(m.Title) + "</li>\n");
 			}
 			body.Append("</ul>\n<div class=\"pagination\">");

@@ -8,7 +8,7 @@ namespace LinkedinLeadExtractor.Tests
 {
 	public class SearchTests
 	{
-		private static void Search(LinkedinLeadExtractor form, int type, string keyword, string from = "1", string to = "50")
+		internal static void Search(LinkedinLeadExtractor form, int type, string keyword, string from = "1", string to = "50")
 		{
 			Ui.Field<ComboBox>(form, "cmb_content").SelectedIndex = type;
 			Ui.Field<TextBox>(form, "txt_keyword").Text = keyword;
@@ -60,7 +60,7 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.Equal(25, grid.RowCount - 1);
 					Assert.Equal(new object[] { "https://www.linkedin.com/in/anna-adler", "Anna", "Adler", "anna.adler@example.com", "+49 30 1000000",
 						"@annaadler", "", "Software Engineer", "Acme Corp", "http://www.annaadler.example.com", "Computer Software",
-						"Berlin, Germany", "Berlin, Germany", "500+", "Java, Project Management", "engineer", "1001,T000,NAME_SEARCH" },
+						"Berlin, Germany", "Berlin, Germany", "500+", "Java, Project Management", "engineer", "1001%2CT000%2CNAME_SEARCH" },
 						Row(grid, "Anna").Cells.Cast<DataGridViewCell>().Select(cell => cell.Value));
 					Assert.Equal("121", Row(grid, "Ben").Cells[13].Value);
 				}
