@@ -497,6 +497,7 @@ namespace LinkedinLeadExtractor
 			this.dgvResults.TabIndex = 3;
 			this.dgvResults.CellDoubleClick += new DataGridViewCellEventHandler(this.dgvResults_CellDoubleClick);
 			this.dgvResults.RowPostPaint += new DataGridViewRowPostPaintEventHandler(this.dataGridView_RowPostPaint);
+			this.dgvResults.RowsAdded += new DataGridViewRowsAddedEventHandler(this.resetLCounter);
 			this.dgvResults.RowsRemoved += new DataGridViewRowsRemovedEventHandler(this.resetLCounter);
 
 			this.panel1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;

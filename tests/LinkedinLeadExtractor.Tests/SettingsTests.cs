@@ -115,31 +115,36 @@ namespace LinkedinLeadExtractor.Tests
 				using (var form = Ui.Start())
 				using (var boxes = new Boxes())
 				{
-					Ui.SignIn(form, "member@example.com", "Member1");
+					Ui.SignIn(form, "sales@example.com", "Navigator1");
 					gridData = (string)Ui.Call(form, "GetStgsPath", "GridData.csv");
 					File.Delete(gridData);
-					ExtractFromHistory(form, Enumerable.Range(1001, 12).Select(id => id.ToString()).ToArray());
-					Assert.True(Ui.WaitFor(() => File.Exists(gridData) && File.ReadAllLines(gridData).Length == 10));
+					SearchTests.Search(form, 1, "engineer");
+					Assert.True(Ui.WaitFor(() => File.Exists(gridData) && File.ReadAllLines(gridData).Length == 19));
 					string[] lines = File.ReadAllLines(gridData);
 					Assert.StartsWith("Profile Link,First Name,", lines[0]);
 					Assert.EndsWith(",Keyword,ID", lines[0]);
 					Assert.Equal("https://www.linkedin.com/in/anna-adler,Anna,Adler,anna.adler@example.com", string.Join(",", lines[1].Split(',').Take(4)));
 				}
 				using (var form = Ui.Start())
+				using (var boxes = new Boxes())
 				{
-					Ui.SignIn(form, "member@example.com", "Member1");
+					Ui.SignIn(form, "sales@example.com", "Navigator1");
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
 					Button load = Ui.Field<Button>(form, "deleteTempFilesButton");
 					load.PerformClick();
 					load.PerformClick();
-					Assert.Equal(9, grid.RowCount - 1);
+					Assert.Equal(18, grid.RowCount - 1);
+					Assert.Equal("Contacts Found: 18", Ui.Field<Label>(form, "lbl_contacts").Text);
 					Assert.Equal("Berlin, Germany", grid.Rows[0].Cells[12].Value);
-					Assert.Equal("1009", grid.Rows[8].Cells[16].Value);
-					Assert.Equal(Enumerable.Range(1001, 9).Select(id => id.ToString()), Ui.Field<ConcurrentDictionary<string, object>>(form, "allKeys").Keys.OrderBy(id => id));
 
 					Ui.SetField(form, "_is_Demo", true);
 					load.PerformClick();
 					Assert.Equal("", File.ReadAllText(gridData));
+					Ui.SetField(form, "_is_Demo", false);
+
+					// The same search adds only the profiles that were not loaded.
+					SearchTests.Search(form, 1, "engineer");
+					Assert.Equal(25, grid.RowCount - 1);
 				}
 			}));
 		}
