@@ -135,7 +135,7 @@ namespace LinkedinLeadExtractor
 			}
 			if (path == "/profile/view")
 			{
-				return Profile(Get(query, "id"));
+				return Profile(Get(query, "id").Split(',')[0]);
 			}
 			return Page("Page Not Found | LinkedIn", "<p>This page doesn't exist.</p>");
 		}

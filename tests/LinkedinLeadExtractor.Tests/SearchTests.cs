@@ -76,7 +76,7 @@ namespace LinkedinLeadExtractor.Tests
 				using (var boxes = new Boxes())
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
-					File.WriteAllLines((string)Ui.Call(form, "GetStgsPath", "history.dat"), new[] { "1002", "1003" });
+					File.WriteAllLines((string)Ui.Call(form, "GetStgsPath", "history.dat"), new[] { "1002", "1003%2CT002%2CNAME_SEARCH" });
 					Ui.Field<CheckBox>(form, "ey").Checked = true;
 					Search(form, 0, "");
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
