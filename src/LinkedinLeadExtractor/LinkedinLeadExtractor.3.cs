@@ -233,6 +233,11 @@ namespace LinkedinLeadExtractor
 			try
 			{
 				de.Navigate("https://www.linkedin.com/uas/logout?session_full_logout=&csrfToken=ajax%3A0000000000000000000&trk=nav_account_sub_nav_signout");
+				while (de.ReadyState != WebBrowserReadyState.Complete)
+				{
+					Thread.Sleep(500);
+					Application.DoEvents();
+				}
 				NavigateToLogin();
 				txt_login.ReadOnly = false;
 				txt_password.ReadOnly = false;

@@ -36,8 +36,7 @@ namespace LinkedinLeadExtractor
 
 		/// <summary>
 		/// Starts loading and returns at once: the page is requested when the message queue is next
-		/// pumped. A newer navigation supersedes one whose page has not been shown yet, though its
-		/// request is still made.
+		/// pumped. A newer navigation cancels one whose page has not been requested yet.
 		/// </summary>
 		internal void Navigate(string url, string postData)
 		{
@@ -49,6 +48,10 @@ namespace LinkedinLeadExtractor
 
 		private void Load(int current, string url, string postData)
 		{
+			if (current != navigation || IsDisposed)
+			{
+				return;
+			}
 			Uri target = new Uri(url);
 			string html;
 			if (target.Host.Equals("www.linkedin.com", StringComparison.OrdinalIgnoreCase))
@@ -58,10 +61,6 @@ namespace LinkedinLeadExtractor
 			else
 			{
 				html = "<html><head><title>Cannot display the page</title></head><body><h1>This page can't be displayed</h1><p>" + System.Security.SecurityElement.Escape(url) + "</p></body></html>";
-			}
-			if (current != navigation || IsDisposed)
-			{
-				return;
 			}
 			Url = target;
 			DocumentText = html;

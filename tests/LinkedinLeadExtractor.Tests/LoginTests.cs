@@ -102,6 +102,9 @@ namespace LinkedinLeadExtractor.Tests
 					WebBrowser browser = Ui.Field<WebBrowser>(form, "de");
 					Assert.True(Ui.WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
 					Assert.Equal("/uas/login", browser.Url.AbsolutePath);
+					browser.Navigate("https://www.linkedin.com/home");
+					Assert.True(Ui.WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
+					Assert.Equal("/uas/login", browser.Url.AbsolutePath);
 					Assert.False(Ui.Field<TextBox>(form, "txt_login").ReadOnly);
 					Assert.True(Ui.Field<Button>(form, "btn_login").Enabled);
 					Assert.False(Ui.Field<Button>(form, "btn_search").Enabled);
