@@ -632,10 +632,17 @@ namespace LinkedinLeadExtractor
                         }
                         // Runs hy again on the page the click loaded, without opening this page's
                         // profiles. That page has page_num set, so the branch below can jump to
-                        // page fromPageTotal.
+                        // page fromPageTotal. With no page 2 to click, the run finishes here.
                         if (!ey.Checked && ap && fromPageTotal > 2)
                         {
-                            hy();
+                            if (isClicked)
+                            {
+                                hy();
+                                return;
+                            }
+                            IsTimerRunning(true);
+                            MessageBox.Show("Lead Extraction has Finished");
+                            EnableDisableControlsSales(true);
                             return;
                         }
                     }
@@ -778,8 +785,9 @@ namespace LinkedinLeadExtractor
         }
 
         /// <summary>
-        /// Same walk as hy but on de. On the first page it recurses whenever fromPageTotal &gt; 2, and it
-        /// jumps ahead whenever the current page is below fromPageTotal.
+        /// Same walk as hy but on de. On the first page, when fromPageTotal &gt; 2, it recurses once page 2
+        /// is clicked and finishes when there is none, and it jumps ahead whenever the current page is
+        /// below fromPageTotal.
         /// </summary>
         private void ia()
         {
@@ -814,7 +822,14 @@ namespace LinkedinLeadExtractor
                         }
                         if (fromPageTotal > 2)
                         {
-                            ia();
+                            if (isClicked)
+                            {
+                                ia();
+                                return;
+                            }
+                            IsTimerRunning(true);
+                            MessageBox.Show("Lead Extraction has Finished");
+                            EnableDisableControlsSales(true);
                             return;
                         }
                     }

@@ -57,7 +57,14 @@ namespace LinkedinLeadExtractor
 							}
 							if (fromPageTotal > 2)
 							{
-								ProcessResultsPage();
+								if (nextPageClicked)
+								{
+									ProcessResultsPage();
+									return;
+								}
+								IsTimerRunning(true);
+								MessageBox.Show("Lead Extraction has Finished");
+								EnableDisableControlsSales(true);
 								return;
 							}
 						}

@@ -152,6 +152,16 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.Equal(6, grid.RowCount);
 					Assert.Equal("Page No.: 3", Ui.Field<Label>(form, "en").Text);
 				}
+				using (var form = Ui.Start())
+				using (var boxes = new Boxes())
+				{
+					Ui.SignIn(form, "sales@example.com", "Navigator1");
+					Search(form, 0, "civil", from: "3");
+					Search(form, 1, "civil", from: "3");
+					Assert.Equal(new[] { "Lead Extraction has Finished", "Lead Extraction has Finished" }, boxes.Texts);
+					Assert.Equal(1, Ui.Field<DataGridView>(form, "dgvResults").RowCount);
+					Assert.True(Ui.Field<Button>(form, "btn_search").Enabled);
+				}
 			});
 		}
 
