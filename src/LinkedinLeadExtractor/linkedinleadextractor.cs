@@ -861,7 +861,7 @@ namespace LinkedinLeadExtractor
 										if (fullname.Contains(' '))
 										{
 											fname = fullname.Substring(0, fullname.IndexOf(' '));
-											lname = fullname.Replace(fname, "").Trim();
+											lname = fullname.Substring(fname.Length).Trim();
 										}
 										else
 										{
