@@ -413,9 +413,10 @@ namespace LinkedinLeadExtractor
 				string lineBreaks = "\\r\\n|\\n|\\r|" + Environment.NewLine;
 				if (dialog.FileName.ToLower().Trim().EndsWith(".xlsx"))
 				{
+					Excel.Application excel = null;
 					try
 					{
-						Excel.Application excel = new Excel.Application();
+						excel = new Excel.Application();
 						Excel.Workbook workbook = excel.Workbooks.Add(Type.Missing);
 						Excel.Worksheet sheet = (Excel.Worksheet)workbook.ActiveSheet;
 						Excel.Range cells = sheet.Cells;
@@ -468,6 +469,11 @@ namespace LinkedinLeadExtractor
 					catch (Exception ex)
 					{
 						MessageBox.Show(ex.Message);
+						if (excel != null)
+						{
+							excel.Quit();
+							ReleaseObject(excel);
+						}
 					}
 					return;
 				}
