@@ -26,17 +26,17 @@ namespace LinkedinLeadExtractor
 		{
 			try
 			{
-				string url = de.Url.ToString();
-				if (de.Document != null)
+				string url = mainBrowser.Url.ToString();
+				if (mainBrowser.Document != null)
 				{
-					if (de.Document.Body != null)
+					if (mainBrowser.Document.Body != null)
 					{
-						string html = de.Document.Body.InnerHtml;
+						string html = mainBrowser.Document.Body.InnerHtml;
 						bool nextPageClicked = false;
 						if (!url.Contains("start="))
 						{
-							en.Text = "Page No.: 1";
-							HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
+							lblPage.Text = "Page No.: 1";
+							HtmlElementCollection anchors = mainBrowser.Document.GetElementsByTagName("a");
 							foreach (HtmlElement anchor in anchors.Cast<HtmlElement>().Where(IsPageTwoHashLink))
 							{
 								anchor.InvokeMember("click");
@@ -75,13 +75,13 @@ namespace LinkedinLeadExtractor
 							int page = hw(url, ref start, ref pageSize);
 							if (page > 0)
 							{
-								en.Text = "Page No.: " + page;
+								lblPage.Text = "Page No.: " + page;
 								if (fromPageTotal > 2 && page < fromPageTotal)
 								{
 									string target = url.Replace("start=" + start, "start=" + ((fromPageTotal - 1) * pageSize));
-									de.DocumentCompleted += ib;
-									de.Navigate(target);
-									while (de.ReadyState != WebBrowserReadyState.Complete)
+									mainBrowser.DocumentCompleted += ib;
+									mainBrowser.Navigate(target);
+									while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
 									{
 										Thread.Sleep(500);
 										Application.DoEvents();
@@ -91,7 +91,7 @@ namespace LinkedinLeadExtractor
 								int nextPage = page + 1;
 								if (nextPage <= lastPageTotal)
 								{
-									HtmlElementCollection anchors = de.Document.GetElementsByTagName("a");
+									HtmlElementCollection anchors = mainBrowser.Document.GetElementsByTagName("a");
 									foreach (HtmlElement anchor in anchors)
 									{
 										if (StopFlag(false, false))
@@ -128,12 +128,12 @@ namespace LinkedinLeadExtractor
 							if (_outOfNetwork || link.Contains("authType=OUT_OF_NETWORK"))
 							{
 								profilePageUrl = link;
-								df = new WebBrowser();
-								df.ScriptErrorsSuppressed = true;
-								df.DocumentCompleted += C1AA1;
-								df.Navigate(profilePageUrl);
+								profileBrowser = new WebBrowser();
+								profileBrowser.ScriptErrorsSuppressed = true;
+								profileBrowser.DocumentCompleted += C1AA1;
+								profileBrowser.Navigate(profilePageUrl);
 								resultsFound = 0;
-								while (df.ReadyState != WebBrowserReadyState.Complete)
+								while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
 								{
 									Thread.Sleep(500);
 									if (resultsFound == 1)
@@ -142,7 +142,7 @@ namespace LinkedinLeadExtractor
 									}
 									Application.DoEvents();
 								}
-								df.Dispose();
+								profileBrowser.Dispose();
 								if (_iDelay > 0 && !StopFlag(false, false))
 								{
 									int delay = _iDelay * 1000;
@@ -188,15 +188,15 @@ namespace LinkedinLeadExtractor
 			{
 				if (txt_login.Text.Trim() != "" && txt_password.Text.Trim() != "")
 				{
-					HtmlDocument document = de.Document;
+					HtmlDocument document = mainBrowser.Document;
 					if (document != null)
 					{
 						HtmlElement userField = document.GetElementById("session_key-login");
 						if (userField == null)
 						{
-							de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
+							mainBrowser.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
 							resultsFound = 0;
-							while (de.ReadyState != WebBrowserReadyState.Complete)
+							while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
 							{
 								Thread.Sleep(500);
 								if (resultsFound == 1)
@@ -205,10 +205,10 @@ namespace LinkedinLeadExtractor
 								}
 								Application.DoEvents();
 							}
-							document = de.Document;
+							document = mainBrowser.Document;
 							userField = document.GetElementById("session_key-login");
 						}
-						de.DocumentCompleted += webBrowser_DocumentCompleted;
+						mainBrowser.DocumentCompleted += webBrowser_DocumentCompleted;
 						HtmlElement passwordField = document.GetElementById("session_password-login");
 						HtmlElement loginButton = document.GetElementById("btn-primary");
 						userField.SetAttribute("value", txt_login.Text.Trim());
@@ -231,16 +231,16 @@ namespace LinkedinLeadExtractor
 
 		private void NavigateToLogin()
 		{
-			de.DocumentCompleted += webBrowser_DocumentCompleted;
-			de.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
+			mainBrowser.DocumentCompleted += webBrowser_DocumentCompleted;
+			mainBrowser.Navigate("https://www.linkedin.com/uas/login?goback=&trk=hb_signin");
 		}
 
 		private void btnLogout_Click(object sender, EventArgs e)
 		{
 			try
 			{
-				de.Navigate("https://www.linkedin.com/uas/logout?session_full_logout=&csrfToken=ajax%3A0000000000000000000&trk=nav_account_sub_nav_signout");
-				while (de.ReadyState != WebBrowserReadyState.Complete)
+				mainBrowser.Navigate("https://www.linkedin.com/uas/logout?session_full_logout=&csrfToken=ajax%3A0000000000000000000&trk=nav_account_sub_nav_signout");
+				while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
 				{
 					Thread.Sleep(500);
 					Application.DoEvents();
@@ -251,13 +251,13 @@ namespace LinkedinLeadExtractor
 				btn_login.Enabled = true;
 				btn_extract.Enabled = false;
 				btn_search.Enabled = false;
-				btn_links.Enabled = false;
+				btn_logout.Enabled = false;
 				foreach (Control control in splitContainer1.Panel2.Controls)
 				{
 					control.Enabled = false;
 				}
-				fa.Visible = false;
-				de.Visible = true;
+				resultsBrowser.Visible = false;
+				mainBrowser.Visible = true;
 				cmb_content.SelectedIndex = 0;
 				cmb_content.Enabled = false;
 			}
@@ -626,7 +626,7 @@ namespace LinkedinLeadExtractor
 
 		private void Form_Resize(object sender, EventArgs e)
 		{
-			df.Visible = false;
+			profileBrowser.Visible = false;
 			try
 			{
 				if (dgvResults == null || dgvResults.ColumnCount <= 0)
@@ -638,8 +638,8 @@ namespace LinkedinLeadExtractor
 				{
 					dgvResults.Columns[i].Width = width;
 				}
-				dn.Left = (ClientSize.Width - dn.Width) / 2;
-				dn.Top = (ClientSize.Height - dn.Height) / 2;
+				lblCenter.Left = (ClientSize.Width - lblCenter.Width) / 2;
+				lblCenter.Top = (ClientSize.Height - lblCenter.Height) / 2;
 			}
 			catch (Exception ex)
 			{

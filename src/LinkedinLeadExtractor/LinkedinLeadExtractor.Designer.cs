@@ -6,16 +6,16 @@ namespace LinkedinLeadExtractor
 {
 	public partial class LinkedinLeadExtractor
 	{
-		private IContainer CEAA1 = null;
+		private IContainer components = null;
 		private MenuStrip menuStrip1;
 		private ToolStripMenuItem fileToolStripMenuItem;
 		private ToolStripMenuItem openTempFolderToolStripMenuItem;
 		private ToolStripMenuItem deleteHistoryToolStripMenuItem;
-		private ToolStripMenuItem es;
-		private ToolStripMenuItem ToolStripMenuItem3;
+		private ToolStripMenuItem exitToolStripMenuItem;
+		private ToolStripMenuItem settingsToolStripMenuItem;
 		private ToolStripMenuItem helpToolStripMenuItem;
-		private ToolStripMenuItem C10A1;
-		private ToolStripMenuItem et;
+		private ToolStripMenuItem aboutToolStripMenuItem;
+		private ToolStripMenuItem companyToolStripMenuItem;
 		private ToolStrip toolStrip1;
 		private ToolStripButton activateToolStripButton;
 		private SplitContainer splitContainer1;
@@ -27,14 +27,14 @@ namespace LinkedinLeadExtractor
 		private TextBox txt_password;
 		private CheckBox cbLogin;
 		private Button btn_login;
-		private Button btn_links;
-		private WebBrowser de;
-		private WebBrowser fa;
-		private WebBrowser df;
+		private Button btn_logout;
+		private WebBrowser mainBrowser;
+		private WebBrowser resultsBrowser;
+		private WebBrowser profileBrowser;
 		private ComboBox cmb_content;
-		private Label el;
+		private Label lblKeyword;
 		private TextBox txt_keyword;
-		private CheckBox ey;
+		private CheckBox chkExtractFromHistory;
 		private Label lblFrom;
 		private TextBox txt_from;
 		private Label lblTo;
@@ -45,9 +45,9 @@ namespace LinkedinLeadExtractor
 		private Button btnSave;
 		private Button btnClear;
 		private Button bFilter;
-		private Button deleteTempFilesButton;
+		private Button btnLoadTempData;
 		private Button bHelp;
-		private Label en;
+		private Label lblPage;
 		private Label lbl_contacts;
 		private Label lbl_status;
 		private Label lbl_time;
@@ -58,21 +58,21 @@ namespace LinkedinLeadExtractor
 		private Panel panel2;
 		private Label lblDemo1;
 		private Label lblDemo2;
-		private Label dn;
+		private Label lblCenter;
 		private BackgroundWorker backgroundWorker1;
 
 		private void InitializeComponent()
 		{
-			this.CEAA1 = new Container();
+			this.components = new Container();
 			this.menuStrip1 = new MenuStrip();
 			this.fileToolStripMenuItem = new ToolStripMenuItem();
 			this.openTempFolderToolStripMenuItem = new ToolStripMenuItem();
 			this.deleteHistoryToolStripMenuItem = new ToolStripMenuItem();
-			this.es = new ToolStripMenuItem();
-			this.ToolStripMenuItem3 = new ToolStripMenuItem();
+			this.exitToolStripMenuItem = new ToolStripMenuItem();
+			this.settingsToolStripMenuItem = new ToolStripMenuItem();
 			this.helpToolStripMenuItem = new ToolStripMenuItem();
-			this.C10A1 = new ToolStripMenuItem();
-			this.et = new ToolStripMenuItem();
+			this.aboutToolStripMenuItem = new ToolStripMenuItem();
+			this.companyToolStripMenuItem = new ToolStripMenuItem();
 			this.toolStrip1 = new ToolStrip();
 			this.activateToolStripButton = new ToolStripButton();
 			this.splitContainer1 = new SplitContainer();
@@ -84,14 +84,14 @@ namespace LinkedinLeadExtractor
 			this.txt_password = new TextBox();
 			this.cbLogin = new CheckBox();
 			this.btn_login = new Button();
-			this.btn_links = new Button();
-			this.de = new WebBrowser();
-			this.fa = new WebBrowser();
-			this.df = new WebBrowser();
+			this.btn_logout = new Button();
+			this.mainBrowser = new WebBrowser();
+			this.resultsBrowser = new WebBrowser();
+			this.profileBrowser = new WebBrowser();
 			this.cmb_content = new ComboBox();
-			this.el = new Label();
+			this.lblKeyword = new Label();
 			this.txt_keyword = new TextBox();
-			this.ey = new CheckBox();
+			this.chkExtractFromHistory = new CheckBox();
 			this.lblFrom = new Label();
 			this.txt_from = new TextBox();
 			this.lblTo = new Label();
@@ -102,9 +102,9 @@ namespace LinkedinLeadExtractor
 			this.btnSave = new Button();
 			this.btnClear = new Button();
 			this.bFilter = new Button();
-			this.deleteTempFilesButton = new Button();
+			this.btnLoadTempData = new Button();
 			this.bHelp = new Button();
-			this.en = new Label();
+			this.lblPage = new Label();
 			this.lbl_contacts = new Label();
 			this.lbl_status = new Label();
 			this.lbl_time = new Label();
@@ -115,7 +115,7 @@ namespace LinkedinLeadExtractor
 			this.panel2 = new Panel();
 			this.lblDemo1 = new Label();
 			this.lblDemo2 = new Label();
-			this.dn = new Label();
+			this.lblCenter = new Label();
 			this.backgroundWorker1 = new BackgroundWorker();
 			this.menuStrip1.SuspendLayout();
 			this.toolStrip1.SuspendLayout();
@@ -131,13 +131,13 @@ namespace LinkedinLeadExtractor
 			this.SuspendLayout();
 
 			this.menuStrip1.BackColor = Color.FromArgb(0, 119, 181);
-			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.ToolStripMenuItem3, this.helpToolStripMenuItem, this.C10A1, this.et });
+			this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.settingsToolStripMenuItem, this.helpToolStripMenuItem, this.aboutToolStripMenuItem, this.companyToolStripMenuItem });
 			this.menuStrip1.Location = new Point(0, 0);
 			this.menuStrip1.Name = "menuStrip1";
 			this.menuStrip1.Size = new Size(1200, 24);
 			this.menuStrip1.TabIndex = 0;
 
-			this.fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.openTempFolderToolStripMenuItem, this.deleteHistoryToolStripMenuItem, this.es });
+			this.fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.openTempFolderToolStripMenuItem, this.deleteHistoryToolStripMenuItem, this.exitToolStripMenuItem });
 			this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
 			this.fileToolStripMenuItem.Text = "File";
 
@@ -149,31 +149,31 @@ namespace LinkedinLeadExtractor
 			this.deleteHistoryToolStripMenuItem.Text = "Delete History";
 			this.deleteHistoryToolStripMenuItem.Click += new System.EventHandler(this.DeleteHistoryToolStripMenuItem_Click);
 
-			this.es.Name = "es";
-			this.es.Text = "Exit";
-			this.es.Click += new System.EventHandler(this.ExitToolStripMenuItem_Click);
-			this.es.MouseEnter += new System.EventHandler(this.ExitToolStripMenuItem_MouseEnter);
-			this.es.MouseLeave += new System.EventHandler(this.ExitToolStripMenuItem_MouseLeave);
+			this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
+			this.exitToolStripMenuItem.Text = "Exit";
+			this.exitToolStripMenuItem.Click += new System.EventHandler(this.ExitToolStripMenuItem_Click);
+			this.exitToolStripMenuItem.MouseEnter += new System.EventHandler(this.ExitToolStripMenuItem_MouseEnter);
+			this.exitToolStripMenuItem.MouseLeave += new System.EventHandler(this.ExitToolStripMenuItem_MouseLeave);
 
-			this.ToolStripMenuItem3.Name = "ToolStripMenuItem3";
-			this.ToolStripMenuItem3.Text = "Settings";
-			this.ToolStripMenuItem3.Click += new System.EventHandler(this.ToolStripMenuItem3_Click);
+			this.settingsToolStripMenuItem.Name = "settingsToolStripMenuItem";
+			this.settingsToolStripMenuItem.Text = "Settings";
+			this.settingsToolStripMenuItem.Click += new System.EventHandler(this.SettingsToolStripMenuItem_Click);
 
 			this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
 			this.helpToolStripMenuItem.Text = "Help";
 			this.helpToolStripMenuItem.Click += new System.EventHandler(this.HelpToolStripMenuItem_Click);
 
-			this.C10A1.Name = "C10A1";
-			this.C10A1.Text = "About";
-			this.C10A1.Click += new System.EventHandler(this.AboutToolStripMenuItem_Click);
-			this.C10A1.MouseEnter += new System.EventHandler(this.AboutToolStripMenuItem_MouseEnter);
-			this.C10A1.MouseLeave += new System.EventHandler(this.AboutToolStripMenuItem_MouseLeave);
+			this.aboutToolStripMenuItem.Name = "aboutToolStripMenuItem";
+			this.aboutToolStripMenuItem.Text = "About";
+			this.aboutToolStripMenuItem.Click += new System.EventHandler(this.AboutToolStripMenuItem_Click);
+			this.aboutToolStripMenuItem.MouseEnter += new System.EventHandler(this.AboutToolStripMenuItem_MouseEnter);
+			this.aboutToolStripMenuItem.MouseLeave += new System.EventHandler(this.AboutToolStripMenuItem_MouseLeave);
 
-			this.et.Name = "et";
-			this.et.Text = "Company";
-			this.et.Click += new System.EventHandler(this.label4_Click);
-			this.et.MouseEnter += new System.EventHandler(this.CompanyToolStripMenuItem_MouseEnter);
-			this.et.MouseLeave += new System.EventHandler(this.CompanyToolStripMenuItem_MouseLeave);
+			this.companyToolStripMenuItem.Name = "companyToolStripMenuItem";
+			this.companyToolStripMenuItem.Text = "Company";
+			this.companyToolStripMenuItem.Click += new System.EventHandler(this.label4_Click);
+			this.companyToolStripMenuItem.MouseEnter += new System.EventHandler(this.CompanyToolStripMenuItem_MouseEnter);
+			this.companyToolStripMenuItem.MouseLeave += new System.EventHandler(this.CompanyToolStripMenuItem_MouseLeave);
 
 			this.toolStrip1.Items.AddRange(new ToolStripItem[] { this.activateToolStripButton });
 			this.toolStrip1.Location = new Point(0, 24);
@@ -190,14 +190,14 @@ namespace LinkedinLeadExtractor
 			this.splitContainer1.FixedPanel = FixedPanel.Panel2;
 			this.splitContainer1.Location = new Point(0, 49);
 			this.splitContainer1.Name = "splitContainer1";
-			this.splitContainer1.Panel1.Controls.Add(this.de);
-			this.splitContainer1.Panel1.Controls.Add(this.fa);
-			this.splitContainer1.Panel1.Controls.Add(this.df);
+			this.splitContainer1.Panel1.Controls.Add(this.mainBrowser);
+			this.splitContainer1.Panel1.Controls.Add(this.resultsBrowser);
+			this.splitContainer1.Panel1.Controls.Add(this.profileBrowser);
 			this.splitContainer1.Panel1.Controls.Add(this.tblLogin);
 			this.splitContainer1.Panel2.Controls.Add(this.cmb_content);
-			this.splitContainer1.Panel2.Controls.Add(this.el);
+			this.splitContainer1.Panel2.Controls.Add(this.lblKeyword);
 			this.splitContainer1.Panel2.Controls.Add(this.txt_keyword);
-			this.splitContainer1.Panel2.Controls.Add(this.ey);
+			this.splitContainer1.Panel2.Controls.Add(this.chkExtractFromHistory);
 			this.splitContainer1.Panel2.Controls.Add(this.lblFrom);
 			this.splitContainer1.Panel2.Controls.Add(this.txt_from);
 			this.splitContainer1.Panel2.Controls.Add(this.lblTo);
@@ -208,9 +208,9 @@ namespace LinkedinLeadExtractor
 			this.splitContainer1.Panel2.Controls.Add(this.btnSave);
 			this.splitContainer1.Panel2.Controls.Add(this.btnClear);
 			this.splitContainer1.Panel2.Controls.Add(this.bFilter);
-			this.splitContainer1.Panel2.Controls.Add(this.deleteTempFilesButton);
+			this.splitContainer1.Panel2.Controls.Add(this.btnLoadTempData);
 			this.splitContainer1.Panel2.Controls.Add(this.bHelp);
-			this.splitContainer1.Panel2.Controls.Add(this.en);
+			this.splitContainer1.Panel2.Controls.Add(this.lblPage);
 			this.splitContainer1.Panel2.Controls.Add(this.lbl_contacts);
 			this.splitContainer1.Panel2.Controls.Add(this.lbl_status);
 			this.splitContainer1.Panel2.Controls.Add(this.lbl_time);
@@ -232,7 +232,7 @@ namespace LinkedinLeadExtractor
 			this.tblLogin.Panel2.Controls.Add(this.txt_password);
 			this.tblLogin.Panel2.Controls.Add(this.cbLogin);
 			this.tblLogin.Panel2.Controls.Add(this.btn_login);
-			this.tblLogin.Panel2.Controls.Add(this.btn_links);
+			this.tblLogin.Panel2.Controls.Add(this.btn_logout);
 			this.tblLogin.Size = new Size(860, 90);
 			this.tblLogin.SplitterDistance = 22;
 			this.tblLogin.TabIndex = 0;
@@ -288,31 +288,31 @@ namespace LinkedinLeadExtractor
 			this.btn_login.UseVisualStyleBackColor = true;
 			this.btn_login.Click += new System.EventHandler(this.btnLogin_Click);
 
-			this.btn_links.Enabled = false;
-			this.btn_links.Location = new Point(670, 7);
-			this.btn_links.Name = "btn_links";
-			this.btn_links.Size = new Size(90, 25);
-			this.btn_links.TabIndex = 6;
-			this.btn_links.Text = "Logout";
-			this.btn_links.UseVisualStyleBackColor = true;
-			this.btn_links.Click += new System.EventHandler(this.btnLogout_Click);
+			this.btn_logout.Enabled = false;
+			this.btn_logout.Location = new Point(670, 7);
+			this.btn_logout.Name = "btn_logout";
+			this.btn_logout.Size = new Size(90, 25);
+			this.btn_logout.TabIndex = 6;
+			this.btn_logout.Text = "Logout";
+			this.btn_logout.UseVisualStyleBackColor = true;
+			this.btn_logout.Click += new System.EventHandler(this.btnLogout_Click);
 
-			this.de.Dock = DockStyle.Fill;
-			this.de.Name = "de";
-			this.de.ScriptErrorsSuppressed = true;
-			this.de.TabIndex = 1;
+			this.mainBrowser.Dock = DockStyle.Fill;
+			this.mainBrowser.Name = "mainBrowser";
+			this.mainBrowser.ScriptErrorsSuppressed = true;
+			this.mainBrowser.TabIndex = 1;
 
-			this.fa.Dock = DockStyle.Fill;
-			this.fa.Name = "fa";
-			this.fa.ScriptErrorsSuppressed = true;
-			this.fa.TabIndex = 2;
-			this.fa.Visible = false;
+			this.resultsBrowser.Dock = DockStyle.Fill;
+			this.resultsBrowser.Name = "resultsBrowser";
+			this.resultsBrowser.ScriptErrorsSuppressed = true;
+			this.resultsBrowser.TabIndex = 2;
+			this.resultsBrowser.Visible = false;
 
-			this.df.Dock = DockStyle.Fill;
-			this.df.Name = "df";
-			this.df.ScriptErrorsSuppressed = true;
-			this.df.TabIndex = 3;
-			this.df.Visible = false;
+			this.profileBrowser.Dock = DockStyle.Fill;
+			this.profileBrowser.Name = "profileBrowser";
+			this.profileBrowser.ScriptErrorsSuppressed = true;
+			this.profileBrowser.TabIndex = 3;
+			this.profileBrowser.Visible = false;
 
 			this.cmb_content.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.cmb_content.Items.AddRange(new object[] { new ComboboxItem { Text = "LinkedIn", Value = 0 }, new ComboboxItem { Text = "Sales Navigator", Value = 1 } });
@@ -321,26 +321,26 @@ namespace LinkedinLeadExtractor
 			this.cmb_content.Size = new Size(300, 21);
 			this.cmb_content.TabIndex = 0;
 
-			this.el.AutoSize = true;
-			this.el.Location = new Point(12, 44);
-			this.el.Name = "el";
-			this.el.Size = new Size(51, 13);
-			this.el.TabIndex = 1;
-			this.el.Text = "Keyword:";
+			this.lblKeyword.AutoSize = true;
+			this.lblKeyword.Location = new Point(12, 44);
+			this.lblKeyword.Name = "lblKeyword";
+			this.lblKeyword.Size = new Size(51, 13);
+			this.lblKeyword.TabIndex = 1;
+			this.lblKeyword.Text = "Keyword:";
 
 			this.txt_keyword.Location = new Point(80, 41);
 			this.txt_keyword.Name = "txt_keyword";
 			this.txt_keyword.Size = new Size(232, 20);
 			this.txt_keyword.TabIndex = 2;
 
-			this.ey.AutoSize = true;
-			this.ey.Location = new Point(12, 70);
-			this.ey.Name = "ey";
-			this.ey.Size = new Size(130, 17);
-			this.ey.TabIndex = 3;
-			this.ey.Text = "Extract from history";
-			this.ey.UseVisualStyleBackColor = true;
-			this.ey.CheckedChanged += new System.EventHandler(this.EnableExtract_new);
+			this.chkExtractFromHistory.AutoSize = true;
+			this.chkExtractFromHistory.Location = new Point(12, 70);
+			this.chkExtractFromHistory.Name = "chkExtractFromHistory";
+			this.chkExtractFromHistory.Size = new Size(130, 17);
+			this.chkExtractFromHistory.TabIndex = 3;
+			this.chkExtractFromHistory.Text = "Extract from history";
+			this.chkExtractFromHistory.UseVisualStyleBackColor = true;
+			this.chkExtractFromHistory.CheckedChanged += new System.EventHandler(this.EnableExtract_new);
 
 			this.lblFrom.AutoSize = true;
 			this.lblFrom.Location = new Point(12, 100);
@@ -416,13 +416,13 @@ namespace LinkedinLeadExtractor
 			this.bFilter.UseVisualStyleBackColor = true;
 			this.bFilter.Click += new System.EventHandler(this.bFilter_Click);
 
-			this.deleteTempFilesButton.Location = new Point(12, 238);
-			this.deleteTempFilesButton.Name = "deleteTempFilesButton";
-			this.deleteTempFilesButton.Size = new Size(145, 30);
-			this.deleteTempFilesButton.TabIndex = 14;
-			this.deleteTempFilesButton.Text = "Load temp data";
-			this.deleteTempFilesButton.UseVisualStyleBackColor = true;
-			this.deleteTempFilesButton.Click += new System.EventHandler(this.deleteTempFilesButtonClick);
+			this.btnLoadTempData.Location = new Point(12, 238);
+			this.btnLoadTempData.Name = "btnLoadTempData";
+			this.btnLoadTempData.Size = new Size(145, 30);
+			this.btnLoadTempData.TabIndex = 14;
+			this.btnLoadTempData.Text = "Load temp data";
+			this.btnLoadTempData.UseVisualStyleBackColor = true;
+			this.btnLoadTempData.Click += new System.EventHandler(this.btnLoadTempData_Click);
 
 			this.bHelp.Location = new Point(167, 238);
 			this.bHelp.Name = "bHelp";
@@ -432,11 +432,11 @@ namespace LinkedinLeadExtractor
 			this.bHelp.UseVisualStyleBackColor = true;
 			this.bHelp.Click += new System.EventHandler(this.bHelp_Click);
 
-			this.en.AutoSize = true;
-			this.en.Location = new Point(12, 280);
-			this.en.Name = "en";
-			this.en.Size = new Size(0, 13);
-			this.en.TabIndex = 16;
+			this.lblPage.AutoSize = true;
+			this.lblPage.Location = new Point(12, 280);
+			this.lblPage.Name = "lblPage";
+			this.lblPage.Size = new Size(0, 13);
+			this.lblPage.TabIndex = 16;
 
 			this.lbl_contacts.AutoSize = true;
 			this.lbl_contacts.Location = new Point(12, 300);
@@ -526,10 +526,10 @@ namespace LinkedinLeadExtractor
 			this.lblDemo2.Text = "The demo extracts up to 100 contacts in a search. Click Activate to enter your key.";
 			this.lblDemo2.TextAlign = ContentAlignment.MiddleCenter;
 
-			this.dn.AutoSize = true;
-			this.dn.Name = "dn";
-			this.dn.Size = new Size(0, 13);
-			this.dn.TabIndex = 6;
+			this.lblCenter.AutoSize = true;
+			this.lblCenter.Name = "lblCenter";
+			this.lblCenter.Size = new Size(0, 13);
+			this.lblCenter.TabIndex = 6;
 
 			this.backgroundWorker1.DoWork += new DoWorkEventHandler(this.BgwCheckOnline_DoWork);
 			this.backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.BgCheckOK_RunWorkerCompleted);
@@ -537,7 +537,7 @@ namespace LinkedinLeadExtractor
 			this.AutoScaleDimensions = new SizeF(6f, 13f);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.ClientSize = new Size(1200, 800);
-			this.Controls.Add(this.dn);
+			this.Controls.Add(this.lblCenter);
 			this.Controls.Add(this.panel1);
 			this.Controls.Add(this.panel2);
 			this.Controls.Add(this.splitContainer1);

@@ -50,14 +50,14 @@ namespace LinkedinLeadExtractor
 
         private void EnableExtract_new(object sender, EventArgs e)
         {
-            // These controls are enabled exactly when ey is unchecked; btn_extract follows only while btn_login is
+            // These controls are enabled exactly when chkExtractFromHistory is unchecked; btn_extract follows only while btn_login is
             // disabled and is otherwise left as is.
-            txt_keyword.Enabled = !ey.Checked;
+            txt_keyword.Enabled = !chkExtractFromHistory.Checked;
             if (!btn_login.Enabled)
             {
-                btn_extract.Enabled = !ey.Checked;
+                btn_extract.Enabled = !chkExtractFromHistory.Checked;
             }
-            el.Enabled = !ey.Checked;
+            lblKeyword.Enabled = !chkExtractFromHistory.Checked;
         }
         private void mails_postal_code_KeyPress(object sender, KeyPressEventArgs e)
         {
@@ -92,7 +92,7 @@ namespace LinkedinLeadExtractor
             }
         }
 
-        private void ToolStripMenuItem3_Click(object sender, EventArgs e)
+        private void SettingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
@@ -298,7 +298,7 @@ namespace LinkedinLeadExtractor
             }
         }
 
-        private void ToolStripMenuItem3_Click_1(object sender, EventArgs e)
+        private void SettingsToolStripMenuItem_Click_1(object sender, EventArgs e)
         {
             try
             {
@@ -335,32 +335,32 @@ namespace LinkedinLeadExtractor
 
         private void ExitToolStripMenuItem_MouseEnter(object sender, EventArgs e)
         {
-            es.ForeColor = Color.White;
+            exitToolStripMenuItem.ForeColor = Color.White;
         }
 
         private void ExitToolStripMenuItem_MouseLeave(object sender, EventArgs e)
         {
-            es.ForeColor = Color.Black;
+            exitToolStripMenuItem.ForeColor = Color.Black;
         }
 
         private void AboutToolStripMenuItem_MouseEnter(object sender, EventArgs e)
         {
-            C10A1.ForeColor = Color.White;
+            aboutToolStripMenuItem.ForeColor = Color.White;
         }
 
         private void AboutToolStripMenuItem_MouseLeave(object sender, EventArgs e)
         {
-            C10A1.ForeColor = Color.Black;
+            aboutToolStripMenuItem.ForeColor = Color.Black;
         }
 
         private void CompanyToolStripMenuItem_MouseEnter(object sender, EventArgs e)
         {
-            et.ForeColor = Color.White;
+            companyToolStripMenuItem.ForeColor = Color.White;
         }
 
         private void CompanyToolStripMenuItem_MouseLeave(object sender, EventArgs e)
         {
-            et.ForeColor = Color.Black;
+            companyToolStripMenuItem.ForeColor = Color.Black;
         }
 
         private void DeleteHistoryToolStripMenuItem_Click(object sender, EventArgs e)
@@ -383,7 +383,7 @@ namespace LinkedinLeadExtractor
             catch (Exception ex) { catch_exception(ex); }
         }
 
-        private void deleteTempFilesButtonClick(object sender, EventArgs e)
+        private void btnLoadTempData_Click(object sender, EventArgs e)
         {
             try
             {
@@ -445,9 +445,9 @@ namespace LinkedinLeadExtractor
         {
             if (!btn_login.Enabled)
             {
-                de.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
+                mainBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
                 // Index 1 opens the /sales/ page; any other selection opens the home page.
-                de.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
+                mainBrowser.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
             }
         }
 
@@ -492,10 +492,10 @@ namespace LinkedinLeadExtractor
 
         protected override void Dispose(bool disposing)
         {
-            // CEAA1 is released only on explicit disposal, not from a finalizer.
-            if (disposing && (CEAA1 != null))
+            // components is released only on explicit disposal, not from a finalizer.
+            if (disposing && (components != null))
             {
-                CEAA1.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

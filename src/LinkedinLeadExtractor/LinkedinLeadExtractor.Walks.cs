@@ -418,14 +418,14 @@ namespace LinkedinLeadExtractor
             foreach (string annex in l)
             {
                 profilePageUrl = "https://www.linkedin.com/profile/view?id=" + annex;
-                this.df = new WebBrowser();
-                this.df.ScriptErrorsSuppressed = true;
-                df.DocumentCompleted += web_save_DocumentCompleted;
-                df.Navigate(profilePageUrl);
+                this.profileBrowser = new WebBrowser();
+                this.profileBrowser.ScriptErrorsSuppressed = true;
+                profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                profileBrowser.Navigate(profilePageUrl);
                 resultsFound = 0;
                 // Navigate is asynchronous. The handler runs from the DoEvents in this loop, which
                 // polls every 500 ms and stops early once resultsFound is 1.
-                while (df.ReadyState != WebBrowserReadyState.Complete)
+                while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
                 {
                     Thread.Sleep(500);
                     if (resultsFound == 1)
@@ -435,7 +435,7 @@ namespace LinkedinLeadExtractor
                     Application.DoEvents();
                 }
 
-                df.Dispose();
+                profileBrowser.Dispose();
                 // Pauses _iDelay seconds in 500 ms steps, keeping the UI responsive; for example, _iDelay =
                 // 3 gives six steps. A pause that has started is not cut short by a stop request.
                 if (_iDelay > 0 && !StopFlag(false, false))
@@ -573,8 +573,8 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                this.fa.Visible = true;
-                this.de.Visible = false;
+                this.resultsBrowser.Visible = true;
+                this.mainBrowser.Visible = false;
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
                     webBrowser.DocumentCompleted -= hx;
@@ -588,12 +588,12 @@ namespace LinkedinLeadExtractor
                 MessageBox.Show("Error Message: " + ex.Message);
                 catch_exception(ex);
             }
-            this.fa.Visible = false;
-            this.de.Visible = true;
+            this.resultsBrowser.Visible = false;
+            this.mainBrowser.Visible = true;
         }
 
         /// <summary>
-        /// Handles one results page in fa. HTMLData is captured before the next-page link is
+        /// Handles one results page in resultsBrowser. HTMLData is captured before the next-page link is
         /// clicked, so the profiles opened below come from this page even though the browser has
         /// already moved on; the method then recurses for the newly loaded page.
         /// </summary>
@@ -601,17 +601,17 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string newStart = fa.Url.ToString();
-                if (fa.Document != null)
+                string newStart = resultsBrowser.Url.ToString();
+                if (resultsBrowser.Document != null)
                 {
-                    if (fa.Document.Body == null)
+                    if (resultsBrowser.Document.Body == null)
                         return;
-                    var HTMLData = fa.Document.Body.InnerHtml;
+                    var HTMLData = resultsBrowser.Document.Body.InnerHtml;
                     bool isClicked = false;
                     if (!newStart.Contains("page_num="))
                     {
-                        en.Text = "Page No.: 1";
-                        var elementsByTag = fa.Document.GetElementsByTagName("a");
+                        lblPage.Text = "Page No.: 1";
+                        var elementsByTag = resultsBrowser.Document.GetElementsByTagName("a");
                         var elems = elementsByTag.Cast<HtmlElement>().Where(IsPageTwoLink);
                         foreach (var elem in elems)
                         {
@@ -633,7 +633,7 @@ namespace LinkedinLeadExtractor
                         // Runs hy again on the page the click loaded, without opening this page's
                         // profiles. That page has page_num set, so the branch below can jump to
                         // page fromPageTotal. With no page 2 to click, the run finishes here.
-                        if (!ey.Checked && ap && fromPageTotal > 2)
+                        if (!chkExtractFromHistory.Checked && ap && fromPageTotal > 2)
                         {
                             if (isClicked)
                             {
@@ -649,15 +649,15 @@ namespace LinkedinLeadExtractor
                     else
                     {
                         int pageNumber = hv(newStart);
-                        en.Text = "Page No.: " + pageNumber;
+                        lblPage.Text = "Page No.: " + pageNumber;
                         // Skips ahead by rewriting the page 2 URL to page fromPageTotal; the loaded page is
                         // handled through hx.
                         if (pageNumber == 2 && ap && fromPageTotal > 2)
                         {
                             newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
-                            fa.DocumentCompleted += hx;
-                            fa.Navigate(newStart);
-                            while (fa.ReadyState != WebBrowserReadyState.Complete)
+                            resultsBrowser.DocumentCompleted += hx;
+                            resultsBrowser.Navigate(newStart);
+                            while (resultsBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
                                 Thread.Sleep(500);
                                 Application.DoEvents();
@@ -672,7 +672,7 @@ namespace LinkedinLeadExtractor
                             // lastPageTotal caps the last page followed.
                             if (nextPage <= lastPageTotal)
                             {
-                                var elementsByTag = fa.Document.GetElementsByTagName("a");
+                                var elementsByTag = resultsBrowser.Document.GetElementsByTagName("a");
                                 foreach (HtmlElement item in elementsByTag)
                                 {
                                     if (StopFlag(false, false))
@@ -711,12 +711,12 @@ namespace LinkedinLeadExtractor
                         if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
                             continue;
                         profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
-                        this.df = new WebBrowser();
-                        this.df.ScriptErrorsSuppressed = true;
-                        df.DocumentCompleted += web_save_DocumentCompleted;
-                        df.Navigate(profilePageUrl);
+                        this.profileBrowser = new WebBrowser();
+                        this.profileBrowser.ScriptErrorsSuppressed = true;
+                        profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                        profileBrowser.Navigate(profilePageUrl);
                         resultsFound = 0;
-                        while (df.ReadyState != WebBrowserReadyState.Complete)
+                        while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
                         {
                             Thread.Sleep(500);
                             if (resultsFound == 1)
@@ -725,7 +725,7 @@ namespace LinkedinLeadExtractor
                             }
                             Application.DoEvents();
                         }
-                        df.Dispose();
+                        profileBrowser.Dispose();
                         if (_iDelay > 0 && !StopFlag(false, false))
                         {
                             int delay = _iDelay * 1000;
@@ -785,7 +785,7 @@ namespace LinkedinLeadExtractor
         }
 
         /// <summary>
-        /// Same walk as hy but on de. On the first page, when fromPageTotal &gt; 2, it recurses once page 2
+        /// Same walk as hy but on mainBrowser. On the first page, when fromPageTotal &gt; 2, it recurses once page 2
         /// is clicked and finishes when there is none, and it jumps ahead whenever the current page is
         /// below fromPageTotal.
         /// </summary>
@@ -793,17 +793,17 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string newStart = de.Url.ToString();
-                if (de.Document != null)
+                string newStart = mainBrowser.Url.ToString();
+                if (mainBrowser.Document != null)
                 {
-                    if (de.Document.Body == null)
+                    if (mainBrowser.Document.Body == null)
                         return;
-                    var HTMLData = de.Document.Body.InnerHtml;
+                    var HTMLData = mainBrowser.Document.Body.InnerHtml;
                     bool isClicked = false;
                     if (!newStart.Contains("page_num="))
                     {
-                        en.Text = "Page No.: 1";
-                        var elementsByTag = de.Document.GetElementsByTagName("a");
+                        lblPage.Text = "Page No.: 1";
+                        var elementsByTag = mainBrowser.Document.GetElementsByTagName("a");
                         var elems = elementsByTag.Cast<HtmlElement>().Where(IsPageTwoLinkAlt);
                         foreach (var elem in elems)
                         {
@@ -836,13 +836,13 @@ namespace LinkedinLeadExtractor
                     else
                     {
                         int pageNumber = hv(newStart);
-                        en.Text = "Page No.: " + pageNumber;
+                        lblPage.Text = "Page No.: " + pageNumber;
                         if (fromPageTotal > 2 && pageNumber < fromPageTotal)
                         {
                             newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
-                            de.DocumentCompleted += hz;
-                            de.Navigate(newStart);
-                            while (de.ReadyState != WebBrowserReadyState.Complete)
+                            mainBrowser.DocumentCompleted += hz;
+                            mainBrowser.Navigate(newStart);
+                            while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
                                 Thread.Sleep(500);
                                 Application.DoEvents();
@@ -854,7 +854,7 @@ namespace LinkedinLeadExtractor
                             int nextPage = pageNumber + 1;
                             if (nextPage <= lastPageTotal)
                             {
-                                var elementsByTag = de.Document.GetElementsByTagName("a");
+                                var elementsByTag = mainBrowser.Document.GetElementsByTagName("a");
                                 foreach (HtmlElement item in elementsByTag)
                                 {
                                     if (StopFlag(false, false))
@@ -892,12 +892,12 @@ namespace LinkedinLeadExtractor
                         if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
                             continue;                        
                         profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
-                        this.df = new WebBrowser();
-                        this.df.ScriptErrorsSuppressed = true;
-                        df.DocumentCompleted += web_save_DocumentCompleted;
-                        df.Navigate(profilePageUrl);
+                        this.profileBrowser = new WebBrowser();
+                        this.profileBrowser.ScriptErrorsSuppressed = true;
+                        profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                        profileBrowser.Navigate(profilePageUrl);
                         resultsFound = 0;
-                        while (df.ReadyState != WebBrowserReadyState.Complete)
+                        while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
                         {
                             Thread.Sleep(500);
                             if (resultsFound == 1)
@@ -906,7 +906,7 @@ namespace LinkedinLeadExtractor
                             }
                             Application.DoEvents();
                         }
-                        df.Dispose();
+                        profileBrowser.Dispose();
                         if (_iDelay > 0 && !StopFlag(false, false))
                         {
                             int delay = _iDelay * 1000;

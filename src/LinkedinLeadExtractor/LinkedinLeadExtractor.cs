@@ -114,35 +114,35 @@ namespace LinkedinLeadExtractor
 		{
 			btn_search.Enabled = enable;
 			btn_extract.Enabled = enable;
-			btn_links.Enabled = enable;
+			btn_logout.Enabled = enable;
 			cmb_content.Enabled = enable;
 			txt_keyword.Enabled = enable;
 			txt_from.Enabled = enable;
 			txt_to.Enabled = enable;
-			ey.Enabled = enable;
+			chkExtractFromHistory.Enabled = enable;
 		}
 
 		private void Clear_lbls()
 		{
 			lbl_status.Text = "";
 			lbl_time.Text = "";
-			en.Text = "";
+			lblPage.Text = "";
 		}
 
 		/// <summary>
-		/// Saves the search settings, then opens the people search for the keyword in de and waits
+		/// Saves the search settings, then opens the people search for the keyword in mainBrowser and waits
 		/// for it; nothing is opened when extracting from history or when the keyword is empty.
 		/// </summary>
 		private void SearchText()
 		{
 			SaveSettings();
-			if (ey.Checked || txt_keyword.Text.Trim() == "")
+			if (chkExtractFromHistory.Checked || txt_keyword.Text.Trim() == "")
 			{
 				return;
 			}
 			string keyword = Uri.EscapeDataString(txt_keyword.Text.Trim());
-			de.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/search?keywords=" + keyword : "https://www.linkedin.com/vsearch/f?keywords=" + keyword);
-			while (de.ReadyState != WebBrowserReadyState.Complete)
+			mainBrowser.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/search?keywords=" + keyword : "https://www.linkedin.com/vsearch/f?keywords=" + keyword);
+			while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
 			{
 				Thread.Sleep(500);
 				Application.DoEvents();
@@ -151,12 +151,12 @@ namespace LinkedinLeadExtractor
 
 		/// <summary>
 		/// From history, opens the saved profiles and ends the run; otherwise the "Search" branch
-		/// of webBrowser_DocumentCompleted starts the walk of fa through hx and hy.
+		/// of webBrowser_DocumentCompleted starts the walk of resultsBrowser through hx and hy.
 		/// </summary>
 		private void StartMyTimerStandard()
 		{
 			ap = true;
-			if (ey.Checked)
+			if (chkExtractFromHistory.Checked)
 			{
 				hu();
 				IsTimerRunning(true);
@@ -164,7 +164,7 @@ namespace LinkedinLeadExtractor
 				EnableDisableControlsSales(true);
 				return;
 			}
-			webBrowser_DocumentCompleted(de, null);
+			webBrowser_DocumentCompleted(mainBrowser, null);
 		}
 
 		private void StartSaveThread()
@@ -242,9 +242,9 @@ namespace LinkedinLeadExtractor
 							{
 								MessageBox.Show("Internet connection is not available. Please check your internet connection.", "Internet Failure", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							}
-							else if (this.de != null)
+							else if (this.mainBrowser != null)
 							{
-								HtmlDocument doc = this.de.Document;
+								HtmlDocument doc = this.mainBrowser.Document;
 								if (!(doc == null))
 								{
 									this.StopFlag(true, false);
@@ -380,7 +380,7 @@ namespace LinkedinLeadExtractor
 				browser.DocumentCompleted -= webBrowser1_DocumentCompleted;
 				HtmlDocument doc = browser.Document;
 				if (doc == null) return;
-				string url = de.Url.ToString();
+				string url = mainBrowser.Url.ToString();
 				// With the content choice at index 1, landing on a home URL without "sales" shows
 				// the account-type warning.
 				if (cmb_content.SelectedIndex == 1 && url.Contains("home") && !url.Contains("sales"))
@@ -405,24 +405,24 @@ namespace LinkedinLeadExtractor
 				if (doc == null) return;
 				if (fromStr == "Search")
 				{
-					String nextUrl = de.Url.ToString();
+					String nextUrl = mainBrowser.Url.ToString();
 					nextUrl = nextUrl.Replace("vsearch/f", "vsearch/p");
-					if (de.Document != null)
+					if (mainBrowser.Document != null)
 					{
 						// Clicks only the first matching link, after a 500 ms pause.
-						foreach (HtmlElement item in de.Document.GetElementsByTagName("a").Cast<HtmlElement>().Where(IsSearchPeopleLink))
+						foreach (HtmlElement item in mainBrowser.Document.GetElementsByTagName("a").Cast<HtmlElement>().Where(IsSearchPeopleLink))
 						{
 							Thread.Sleep(500);
 							item.InvokeMember("click");
 							break;
 						}
 					}
-					fa.DocumentCompleted += hx;
-					fa.Navigate(nextUrl);
+					resultsBrowser.DocumentCompleted += hx;
+					resultsBrowser.Navigate(nextUrl);
 					// Waits for the navigation by polling every 500 ms. Application.DoEvents pumps
 					// the message queue so the browser can finish loading on this UI thread, but
 					// any other queued event handler can also run inside this loop.
-					while (fa.ReadyState != WebBrowserReadyState.Complete) { Thread.Sleep(500); Application.DoEvents(); }
+					while (resultsBrowser.ReadyState != WebBrowserReadyState.Complete) { Thread.Sleep(500); Application.DoEvents(); }
 					// Cleared so that later page loads do not repeat this step.
 					fromStr = "";
 				}
@@ -443,11 +443,11 @@ namespace LinkedinLeadExtractor
 						txt_login.ReadOnly = true;
 						txt_password.ReadOnly = true;
 						btn_login.Enabled = false;
-						btn_links.Enabled = true;
+						btn_logout.Enabled = true;
 						btn_search.Enabled = true;
 						btn_extract.Enabled = true;
-						fa.Visible = false;
-						de.Visible = true;
+						resultsBrowser.Visible = false;
+						mainBrowser.Visible = true;
 						cmb_content.Enabled = true;
 					}
 					// These controls are enabled whether or not a login error was shown.

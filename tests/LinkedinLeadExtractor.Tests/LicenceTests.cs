@@ -60,7 +60,7 @@ namespace LinkedinLeadExtractor.Tests
 						boxes.Dialog = dialog => AnswerInputBox(dialog, "");
 						Ui.SignIn(form, "member@example.com", "Member1");
 						File.WriteAllLines((string)Ui.Call(form, "GetStgsPath", "history.dat"), Enumerable.Range(5000, 105).Select(id => id.ToString()));
-						Ui.Field<CheckBox>(form, "ey").Checked = true;
+						Ui.Field<CheckBox>(form, "chkExtractFromHistory").Checked = true;
 						Ui.Field<ComboBox>(form, "cmb_content").SelectedIndex = 0;
 						Ui.Field<Button>(form, "btn_search").PerformClick();
 						Assert.Equal(100, Ui.Field<DataGridView>(form, "dgvResults").RowCount - 1);

@@ -14,7 +14,7 @@ namespace LinkedinLeadExtractor.Tests
 			{
 				using (var form = Ui.Start())
 				{
-					WebBrowser browser = Ui.Field<WebBrowser>(form, "de");
+					WebBrowser browser = Ui.Field<WebBrowser>(form, "mainBrowser");
 					Assert.Equal("/uas/login", browser.Url.AbsolutePath);
 					Assert.NotNull(browser.Document.GetElementById("session_key-login"));
 				}
@@ -29,11 +29,11 @@ namespace LinkedinLeadExtractor.Tests
 				using (var form = Ui.Start())
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
-					Assert.Equal("/home", Ui.Field<WebBrowser>(form, "de").Url.AbsolutePath);
+					Assert.Equal("/home", Ui.Field<WebBrowser>(form, "mainBrowser").Url.AbsolutePath);
 					Assert.True(Ui.Field<TextBox>(form, "txt_login").ReadOnly);
 					Assert.True(Ui.Field<TextBox>(form, "txt_password").ReadOnly);
 					Assert.False(Ui.Field<Button>(form, "btn_login").Enabled);
-					Assert.True(Ui.Field<Button>(form, "btn_links").Enabled);
+					Assert.True(Ui.Field<Button>(form, "btn_logout").Enabled);
 					Assert.True(Ui.Field<Button>(form, "btn_search").Enabled);
 					Assert.True(Ui.Field<Button>(form, "btn_extract").Enabled);
 					foreach (Control control in Ui.Field<SplitContainer>(form, "splitContainer1").Panel2.Controls)
@@ -57,11 +57,11 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.Equal("Please enter username/password.", boxes.Texts[0]);
 
 					Ui.SignIn(form, "member@example.com", "wrong");
-					HtmlElement error = Ui.Field<WebBrowser>(form, "de").Document.GetElementById("session_password-login-error");
+					HtmlElement error = Ui.Field<WebBrowser>(form, "mainBrowser").Document.GetElementById("session_password-login-error");
 					Assert.Contains("not the right password", error.InnerText);
 					Assert.False(Ui.Field<TextBox>(form, "txt_login").ReadOnly);
 					Assert.True(Ui.Field<Button>(form, "btn_login").Enabled);
-					Assert.False(Ui.Field<Button>(form, "btn_links").Enabled);
+					Assert.False(Ui.Field<Button>(form, "btn_logout").Enabled);
 				}
 			});
 		}
@@ -98,8 +98,8 @@ namespace LinkedinLeadExtractor.Tests
 					Ui.SignIn(form, "sales@example.com", "Navigator1");
 					ComboBox searchType = Ui.Field<ComboBox>(form, "cmb_content");
 					searchType.SelectedIndex = 1;
-					Ui.Field<Button>(form, "btn_links").PerformClick();
-					WebBrowser browser = Ui.Field<WebBrowser>(form, "de");
+					Ui.Field<Button>(form, "btn_logout").PerformClick();
+					WebBrowser browser = Ui.Field<WebBrowser>(form, "mainBrowser");
 					Assert.True(Ui.WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
 					Assert.Equal("/uas/login", browser.Url.AbsolutePath);
 					browser.Navigate("https://www.linkedin.com/home");
@@ -122,7 +122,7 @@ namespace LinkedinLeadExtractor.Tests
 				using (var boxes = new Boxes())
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
-					WebBrowser browser = Ui.Field<WebBrowser>(form, "de");
+					WebBrowser browser = Ui.Field<WebBrowser>(form, "mainBrowser");
 					Ui.Field<ComboBox>(form, "cmb_content").SelectedIndex = 0;
 					Ui.Field<Button>(form, "btn_extract").PerformClick();
 					Assert.True(Ui.WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
@@ -139,7 +139,7 @@ namespace LinkedinLeadExtractor.Tests
 					Ui.SignIn(form, "sales@example.com", "Navigator1");
 					Ui.Field<ComboBox>(form, "cmb_content").SelectedIndex = 1;
 					Ui.Field<Button>(form, "btn_extract").PerformClick();
-					WebBrowser browser = Ui.Field<WebBrowser>(form, "de");
+					WebBrowser browser = Ui.Field<WebBrowser>(form, "mainBrowser");
 					Assert.True(Ui.WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete && browser.Url.AbsolutePath == "/sales/"));
 				}
 			});

@@ -77,7 +77,7 @@ namespace LinkedinLeadExtractor.Tests
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
 					File.WriteAllLines((string)Ui.Call(form, "GetStgsPath", "history.dat"), new[] { "1002", "1003%2CT002%2CNAME_SEARCH" });
-					Ui.Field<CheckBox>(form, "ey").Checked = true;
+					Ui.Field<CheckBox>(form, "chkExtractFromHistory").Checked = true;
 					Search(form, 0, "");
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
 					Assert.Equal(new[] { "Lead Extraction has Finished" }, boxes.Texts);
@@ -131,7 +131,7 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.True(Ui.WaitFor(() => boxes.Texts.Count == 3));
 					Assert.Equal(new[] { "'From' field is empty. Please enter start page number", "'To' field is empty. Please enter end page number",
 						"'From' page number must be less than 'To' page number" }, boxes.Texts);
-					Assert.Equal("/home", Ui.Field<WebBrowser>(form, "de").Url.AbsolutePath);
+					Assert.Equal("/home", Ui.Field<WebBrowser>(form, "mainBrowser").Url.AbsolutePath);
 					Assert.Equal(1, Ui.Field<DataGridView>(form, "dgvResults").RowCount);
 				}
 			});
@@ -150,7 +150,7 @@ namespace LinkedinLeadExtractor.Tests
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
 					Assert.Equal(new object[] { "Uwe", "Vera", "Walter", "Xenia", "Yusuf" }, grid.Rows.Cast<DataGridViewRow>().Take(5).Select(row => row.Cells[1].Value));
 					Assert.Equal(6, grid.RowCount);
-					Assert.Equal("Page No.: 3", Ui.Field<Label>(form, "en").Text);
+					Assert.Equal("Page No.: 3", Ui.Field<Label>(form, "lblPage").Text);
 				}
 				using (var form = Ui.Start())
 				using (var boxes = new Boxes())

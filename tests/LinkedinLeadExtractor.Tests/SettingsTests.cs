@@ -11,7 +11,7 @@ namespace LinkedinLeadExtractor.Tests
 		private static void ExtractFromHistory(LinkedinLeadExtractor form, params string[] ids)
 		{
 			File.WriteAllLines((string)Ui.Call(form, "GetStgsPath", "history.dat"), ids);
-			Ui.Field<CheckBox>(form, "ey").Checked = true;
+			Ui.Field<CheckBox>(form, "chkExtractFromHistory").Checked = true;
 			Ui.Field<ComboBox>(form, "cmb_content").SelectedIndex = 0;
 			Ui.Field<Button>(form, "btn_search").PerformClick();
 		}
@@ -29,7 +29,7 @@ namespace LinkedinLeadExtractor.Tests
 				using (var form = Ui.Start())
 				using (var boxes = new Boxes())
 				{
-					ToolStripMenuItem settings = Ui.Field<ToolStripMenuItem>(form, "ToolStripMenuItem3");
+					ToolStripMenuItem settings = Ui.Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem");
 					boxes.Dialog = dialog =>
 					{
 						Ui.Field<CheckBox>(dialog, "chkEmailAnyLoc").Checked = true;
@@ -68,7 +68,7 @@ namespace LinkedinLeadExtractor.Tests
 						shown = Ui.Field<NumericUpDown>(dialog, "numAutoSaveNumRecords").Value;
 						dialog.DialogResult = DialogResult.Cancel;
 					};
-					Ui.Field<ToolStripMenuItem>(form, "ToolStripMenuItem3").PerformClick();
+					Ui.Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem").PerformClick();
 					Assert.Equal(25, shown);
 				}
 			});
@@ -130,7 +130,7 @@ namespace LinkedinLeadExtractor.Tests
 				{
 					Ui.SignIn(form, "sales@example.com", "Navigator1");
 					DataGridView grid = Ui.Field<DataGridView>(form, "dgvResults");
-					Button load = Ui.Field<Button>(form, "deleteTempFilesButton");
+					Button load = Ui.Field<Button>(form, "btnLoadTempData");
 					load.PerformClick();
 					load.PerformClick();
 					Assert.Equal(18, grid.RowCount - 1);

@@ -22,7 +22,7 @@ namespace LinkedinLeadExtractor.Tests
 					Assert.True(Ui.Field<TextBox>(form, "txt_login").Enabled);
 					Assert.True(Ui.Field<Button>(form, "btn_login").Enabled);
 					Assert.False(Ui.Field<Button>(form, "btn_search").Enabled);
-					Assert.False(Ui.Field<Button>(form, "btn_links").Enabled);
+					Assert.False(Ui.Field<Button>(form, "btn_logout").Enabled);
 				}
 			});
 		}

@@ -92,7 +92,7 @@ namespace LinkedinLeadExtractor.Tests
 			}
 			var form = new LinkedinLeadExtractor();
 			form.Show();
-			WebBrowser browser = Field<WebBrowser>(form, "de");
+			WebBrowser browser = Field<WebBrowser>(form, "mainBrowser");
 			Assert.True(WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete));
 			return form;
 		}
@@ -102,7 +102,7 @@ namespace LinkedinLeadExtractor.Tests
 			Field<TextBox>(form, "txt_login").Text = user;
 			Field<TextBox>(form, "txt_password").Text = password;
 			Field<Button>(form, "btn_login").PerformClick();
-			WebBrowser browser = Field<WebBrowser>(form, "de");
+			WebBrowser browser = Field<WebBrowser>(form, "mainBrowser");
 			Assert.True(WaitFor(() => browser.ReadyState == WebBrowserReadyState.Complete && browser.Url.AbsolutePath != "/uas/login"));
 		}
 

@@ -40,11 +40,11 @@ namespace LinkedinLeadExtractor.Tests
 				{
 					Ui.SignIn(form, "member@example.com", "Member1");
 					Assert.False(Ui.Field<ToolStripMenuItem>(form, "helpToolStripMenuItem").HasDropDownItems);
-					Ui.Field<ToolStripMenuItem>(form, "C10A1").PerformClick();
+					Ui.Field<ToolStripMenuItem>(form, "aboutToolStripMenuItem").PerformClick();
 					Assert.StartsWith("Linkedin Lead Extractor Plus Version 3.1.1", boxes.Texts.Single());
 
 					int company = Ui.Logged(form, "label4_Click");
-					Ui.Field<ToolStripMenuItem>(form, "et").PerformClick();
+					Ui.Field<ToolStripMenuItem>(form, "companyToolStripMenuItem").PerformClick();
 					Assert.Equal(company + 1, Ui.Logged(form, "label4_Click"));
 					Ui.Raise(Ui.Field<Label>(form, "lCommercial"), "OnClick");
 					Assert.StartsWith("Commercial Use:", boxes.Texts.Last());
@@ -79,7 +79,7 @@ namespace LinkedinLeadExtractor.Tests
 				var form = Ui.Start();
 				using (var boxes = new Boxes(text => DialogResult.No))
 				{
-					Ui.Field<ToolStripMenuItem>(form, "es").PerformClick();
+					Ui.Field<ToolStripMenuItem>(form, "exitToolStripMenuItem").PerformClick();
 					Assert.Equal(new[] { "Are you sure to close the LinkedIn Lead Extractor?" }, boxes.Texts);
 					Assert.True(form.Visible);
 				}
@@ -111,7 +111,7 @@ namespace LinkedinLeadExtractor.Tests
 					}
 					Assert.Empty(boxes.Texts);
 
-					foreach (string name in new[] { "es", "C10A1", "et" })
+					foreach (string name in new[] { "exitToolStripMenuItem", "aboutToolStripMenuItem", "companyToolStripMenuItem" })
 					{
 						ToolStripMenuItem item = Ui.Field<ToolStripMenuItem>(form, name);
 						Ui.Raise(item, "OnMouseEnter");
