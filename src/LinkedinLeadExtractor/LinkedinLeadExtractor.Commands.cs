@@ -72,14 +72,14 @@ namespace LinkedinLeadExtractor
 						{
 							int start = 0;
 							int pageSize = 0;
-							int page = hw(url, ref start, ref pageSize);
+							int page = GetSalesPageNumber(url, ref start, ref pageSize);
 							if (page > 0)
 							{
 								lblPage.Text = "Page No.: " + page;
 								if (fromPageTotal > 2 && page < fromPageTotal)
 								{
 									string target = url.Replace("start=" + start, "start=" + ((fromPageTotal - 1) * pageSize));
-									mainBrowser.DocumentCompleted += ib;
+									mainBrowser.DocumentCompleted += salesResultsPage_DocumentCompleted;
 									mainBrowser.Navigate(target);
 									while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
 									{
@@ -130,7 +130,7 @@ namespace LinkedinLeadExtractor
 								profilePageUrl = link;
 								profileBrowser = new WebBrowser();
 								profileBrowser.ScriptErrorsSuppressed = true;
-								profileBrowser.DocumentCompleted += C1AA1;
+								profileBrowser.DocumentCompleted += salesProfile_DocumentCompleted;
 								profileBrowser.Navigate(profilePageUrl);
 								resultsFound = 0;
 								while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
@@ -607,14 +607,14 @@ namespace LinkedinLeadExtractor
 
 		private bool StopFlag(bool set = false, bool value = false)
 		{
-			lock (bg)
+			lock (stopLock)
 			{
 				if (set)
 				{
-					ai = value;
+					stopRequested = value;
 					return false;
 				}
-				return ai;
+				return stopRequested;
 			}
 		}
 

@@ -245,7 +245,7 @@ namespace LinkedinLeadExtractor
 			this.lShowHideLogin.Size = new Size(29, 13);
 			this.lShowHideLogin.TabIndex = 0;
 			this.lShowHideLogin.Text = "Hide";
-			this.lShowHideLogin.Click += new System.EventHandler(this.label6_Click);
+			this.lShowHideLogin.Click += new System.EventHandler(this.lShowHideLogin_Click);
 
 			this.lblLogin.AutoSize = true;
 			this.lblLogin.Location = new Point(6, 12);
@@ -340,7 +340,7 @@ namespace LinkedinLeadExtractor
 			this.chkExtractFromHistory.TabIndex = 3;
 			this.chkExtractFromHistory.Text = "Extract from history";
 			this.chkExtractFromHistory.UseVisualStyleBackColor = true;
-			this.chkExtractFromHistory.CheckedChanged += new System.EventHandler(this.EnableExtract_new);
+			this.chkExtractFromHistory.CheckedChanged += new System.EventHandler(this.EnableExtract);
 
 			this.lblFrom.AutoSize = true;
 			this.lblFrom.Location = new Point(12, 100);
@@ -353,7 +353,7 @@ namespace LinkedinLeadExtractor
 			this.txt_from.Name = "txt_from";
 			this.txt_from.Size = new Size(60, 20);
 			this.txt_from.TabIndex = 5;
-			this.txt_from.KeyPress += new KeyPressEventHandler(this.mails_postal_code_KeyPress);
+			this.txt_from.KeyPress += new KeyPressEventHandler(this.txtPage_KeyPress);
 
 			this.lblTo.AutoSize = true;
 			this.lblTo.Location = new Point(160, 100);
@@ -366,7 +366,7 @@ namespace LinkedinLeadExtractor
 			this.txt_to.Name = "txt_to";
 			this.txt_to.Size = new Size(60, 20);
 			this.txt_to.TabIndex = 7;
-			this.txt_to.KeyPress += new KeyPressEventHandler(this.mails_postal_code_KeyPress);
+			this.txt_to.KeyPress += new KeyPressEventHandler(this.txtPage_KeyPress);
 
 			this.btn_search.Location = new Point(12, 130);
 			this.btn_search.Name = "btn_search";
@@ -547,7 +547,7 @@ namespace LinkedinLeadExtractor
 			this.MainMenuStrip = this.menuStrip1;
 			this.Name = "LinkedinLeadExtractor";
 			this.Text = "Linkedin Lead Extractor";
-			this.FormClosing += new FormClosingEventHandler(this.Form2_FormClosing);
+			this.FormClosing += new FormClosingEventHandler(this.Form_FormClosing);
 			this.Load += new System.EventHandler(this.Form_Load);
 			this.Resize += new System.EventHandler(this.Form_Resize);
 			this.menuStrip1.ResumeLayout(false);

@@ -48,7 +48,7 @@ namespace LinkedinLeadExtractor
 
         #region event function definition
 
-        private void EnableExtract_new(object sender, EventArgs e)
+        private void EnableExtract(object sender, EventArgs e)
         {
             // These controls are enabled exactly when chkExtractFromHistory is unchecked; btn_extract follows only while btn_login is
             // disabled and is otherwise left as is.
@@ -59,7 +59,7 @@ namespace LinkedinLeadExtractor
             }
             lblKeyword.Enabled = !chkExtractFromHistory.Checked;
         }
-        private void mails_postal_code_KeyPress(object sender, KeyPressEventArgs e)
+        private void txtPage_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Digits and control characters such as backspace pass; every other key is swallowed.
             if (!Char.IsControl(e.KeyChar) && !Char.IsDigit(e.KeyChar))
@@ -74,7 +74,7 @@ namespace LinkedinLeadExtractor
             {
                 // Draws the 1-based row number 10 pixels right and 4 down from the row's top-left
                 // corner.
-                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.InvariantCulture), e.InheritedRowStyle.Font, al, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
+                e.Graphics.DrawString((e.RowIndex + 1).ToString(CultureInfo.InvariantCulture), e.InheritedRowStyle.Font, rowNumberBrush, e.RowBounds.Location.X + 10, e.RowBounds.Location.Y + 4);
             }
             catch (Exception ex)
             {
@@ -83,7 +83,7 @@ namespace LinkedinLeadExtractor
             }
         }
 
-        private void Form2_FormClosing(object sender, FormClosingEventArgs e)
+        private void Form_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Any answer but Yes cancels closing, including Close from the Exit menu item.
             if (MessageBox.Show("Are you sure to close the LinkedIn Lead Extractor?", "LinkedIn Lead Extractor", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -96,10 +96,10 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (be.ShowDialog() != DialogResult.OK) { return; }
+                if (advancedSettings.ShowDialog() != DialogResult.OK) { return; }
                 // Settings come back through the ref arguments only after OK; SaveAdvSettings() then runs with
                 // them.
-                be.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
+                advancedSettings.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
                 SaveAdvSettings();
             }
             catch (Exception ex)
@@ -302,8 +302,8 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (be.ShowDialog() != DialogResult.OK) { return; }
-                be.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
+                if (advancedSettings.ShowDialog() != DialogResult.OK) { return; }
+                advancedSettings.GetConfigurations(ref _emailAnyLoc, ref _outOfNetwork, ref _dontCrawlTwice, ref _iDelay, ref _autoSaveData, ref _autoSaveNumRecords, ref _saveHistory);
                 SaveAdvSettings();
             }
             catch (Exception ex)
@@ -455,19 +455,19 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                if (CCAA1 == null)
+                if (logWriter == null)
                 {
-                    CCAA1 = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Append), Encoding.UTF8);
+                    logWriter = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Append), Encoding.UTF8);
                 }
-                if (CCAA1 == null) { return; }
+                if (logWriter == null) { return; }
                 long file_size = new System.IO.FileInfo(GetStgsPath("log.dat")).Length;
                 // Above 50 MB (52428800 = 50 × 1024 × 1024 bytes) the log is reopened with
                 // FileMode.Create, discarding earlier entries. Size is checked before writing, so
                 // the file can exceed the limit by one entry.
                 if ((file_size > (52428800)))
                 {
-                    CCAA1.Close();
-                    CCAA1 = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Create), Encoding.UTF8);
+                    logWriter.Close();
+                    logWriter = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Create), Encoding.UTF8);
                 }
                 StackTrace st = new StackTrace(ex, true);
                 StackFrame sf = st.GetFrame(0);
@@ -476,12 +476,12 @@ namespace LinkedinLeadExtractor
                 string msgd = "[" + DateTime.Now.ToString() + "][ " + ex.TargetSite.Name + " ][" + line + @"][Exception Msg: " + ex.Message + " ]" + System.Environment.NewLine + ex.StackTrace.Trim() + System.Environment.NewLine;
                 StringBuilder bodyBuilder = new StringBuilder();
                 bodyBuilder.Append(msgd);
-                CCAA1.Write(bodyBuilder);
+                logWriter.Write(bodyBuilder);
                 bodyBuilder.Clear();
                 // Closing after every entry flushes it at once and keeps no handle open on log.dat
                 // between errors.
-                CCAA1.Close();
-                CCAA1 = null;
+                logWriter.Close();
+                logWriter = null;
             }
             catch (Exception e)
             {

@@ -257,7 +257,7 @@ namespace LinkedinLeadExtractor
             }
         }
 
-        private void label6_Click(object sender, EventArgs e)
+        private void lShowHideLogin_Click(object sender, EventArgs e)
         {
             try
             {

@@ -15,12 +15,12 @@ namespace LinkedinLeadExtractor
     public partial class LinkedinLeadExtractor : Form
     {
         /// <summary>
-        /// Walks a JSON array. Object elements go through B1AAA's filter, nested arrays recurse,
+        /// Walks a JSON array. Object elements go through WalkLeadJson's filter, nested arrays recurse,
         /// and scalar elements are reported under the array's own name, so every string in
         /// "websites" is reported as "websites". Only string elements carry isWebsite; numbers are
         /// always reported with false.
         /// </summary>
-        private void hs(JsonTool.JsonArray array, string name, bool isWebsite = false)
+        private void WalkJsonArray(JsonTool.JsonArray array, string name, bool isWebsite = false)
         {
             try
             {
@@ -37,7 +37,7 @@ namespace LinkedinLeadExtractor
 
                         case JsonTool.EnumJsonValueKind.Object:
                             {
-                                B1AAA(value as JsonTool.JsonObject, index.ToString());
+                                WalkLeadJson(value as JsonTool.JsonObject, index.ToString());
                                 break;
                             }
 
@@ -45,7 +45,7 @@ namespace LinkedinLeadExtractor
                             {
                                 // The flag is passed down, so strings in nested website arrays
                                 // stay flagged.
-                                hs(value as JsonTool.JsonArray, index.ToString(), isWebsite);
+                                WalkJsonArray(value as JsonTool.JsonArray, index.ToString(), isWebsite);
                                 break;
                             }
 
@@ -83,7 +83,7 @@ namespace LinkedinLeadExtractor
         /// Reports every scalar member of obj under its own member name and recurses into nested
         /// objects. Only an array named "websites" turns the website flag on.
         /// </summary>
-        private void ht(JsonTool.JsonObject obj, string name)
+        private void WalkJsonObject(JsonTool.JsonObject obj, string name)
         {
             try
             {
@@ -98,7 +98,7 @@ namespace LinkedinLeadExtractor
 
                         case JsonTool.EnumJsonValueKind.Object:
                             {
-                                ht(member.Value as JsonTool.JsonObject, member.Name);
+                                WalkJsonObject(member.Value as JsonTool.JsonObject, member.Name);
                                 break;
                             }
 
@@ -106,11 +106,11 @@ namespace LinkedinLeadExtractor
                             {
                                 if (member.Name == "websites")
                                 {
-                                    hs(member.Value as JsonTool.JsonArray, member.Name, true);
+                                    WalkJsonArray(member.Value as JsonTool.JsonArray, member.Name, true);
                                 }
                                 else
                                 {
-                                    hs(member.Value as JsonTool.JsonArray, member.Name, false);
+                                    WalkJsonArray(member.Value as JsonTool.JsonArray, member.Name, false);
                                 }
                                 break;
                             }
@@ -146,7 +146,7 @@ namespace LinkedinLeadExtractor
         /// "contactInfo" are descended, and scalars at this level are ignored. Arrays are always
         /// walked, and their object elements come back through this filter.
         /// </summary>
-        private void B1AAA(JsonTool.JsonObject obj, string name)
+        private void WalkLeadJson(JsonTool.JsonObject obj, string name)
         {
             try
             {
@@ -163,14 +163,14 @@ namespace LinkedinLeadExtractor
                             {
                                 if (member.Name == "profile" || member.Name == "currentPosition" || member.Name == "contactInfo")
                                 {
-                                    ht(member.Value as JsonTool.JsonObject, member.Name);
+                                    WalkJsonObject(member.Value as JsonTool.JsonObject, member.Name);
                                 }
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Array:
                             {
-                                hs(member.Value as JsonTool.JsonArray, member.Name, false);
+                                WalkJsonArray(member.Value as JsonTool.JsonArray, member.Name, false);
                                 break;
                             }
 
@@ -202,7 +202,7 @@ namespace LinkedinLeadExtractor
         /// while the JSON is walked; without the reset, a field missing from this profile would
         /// carry the previous lead's value into its row.
         /// </summary>
-        private void C1AA1(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void salesProfile_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             email = "";
             imAccount = "";
@@ -241,7 +241,7 @@ namespace LinkedinLeadExtractor
 
                 // Detaching first means the rest of this body runs once per navigation, even
                 // though the control can raise DocumentCompleted again for frames.
-                webBrowser.DocumentCompleted -= C1AA1;
+                webBrowser.DocumentCompleted -= salesProfile_DocumentCompleted;
                 
                 if (StopFlag(false, false))
                 {
@@ -281,7 +281,7 @@ namespace LinkedinLeadExtractor
                     return;
                 var endHTML = HTMLData.Substring(startIndex, endIndex - startIndex);
                 JsonTool.JsonObject jsonObject = new JsonTool.JsonObject((endHTML).ToString());
-                B1AAA(jsonObject, "");
+                WalkLeadJson(jsonObject, "");
 
                 // Used only when _emailAnyLoc is set and the JSON gave no value for email: ExtractEmail then scans the
                 // raw page text. A null result is normalised to "" so the Contains test below
@@ -305,8 +305,8 @@ namespace LinkedinLeadExtractor
                     {
                         // The argument order has to match the grid's column order.
                         dgvResults.Rows.Add(profileUrl, fname, lname, email, phone, twitter, imAccount, this.title, company, websites, industry, address, location, connections, skills, txt_keyword.Text.Trim(), leadID);
-                        // Setting resultsFound to 1 ends the wait loop in hu, hy or ia that navigated
-                        // here.
+                        // Setting resultsFound to 1 ends the wait loop in OpenHistoryProfiles,
+                        // ProcessPeoplePage or ProcessMainPeoplePage that navigated here.
                         resultsFound = 1;
                         lbl_contacts.Text = "Contacts Found: " + (dgvResults.RowCount - 1);
                         // Once the row count reaches lastAutoSavedRowPos + _autoSaveNumRecords, StartSaveThread runs.
@@ -317,8 +317,9 @@ namespace LinkedinLeadExtractor
                     }
                 }
 
-                // With fromStr cleared, hx, hz and ib do not start another results pass until fromStr is set
-                // to "Search" again.
+                // With fromStr cleared, resultsBrowser_DocumentCompleted, mainPeoplePage_DocumentCompleted
+                // and salesResultsPage_DocumentCompleted do not start another results pass until
+                // fromStr is set to "Search" again.
                 fromStr = "";
                 // The locked block runs only when activationState differs from RegData.STANDARD and the grid holds more
                 // than 100 rows.
@@ -395,7 +396,7 @@ namespace LinkedinLeadExtractor
         /// Clears the seen-lead set, then opens one profile URL per line that passes IsNotEmptyRecord in
         /// history.dat, waiting for each in turn.
         /// </summary>
-        private void hu()
+        private void OpenHistoryProfiles()
         {
             List<string> l = new List<string>();
             allKeys.Clear();
@@ -457,7 +458,7 @@ namespace LinkedinLeadExtractor
         /// "...&amp;page_num=12&amp;sort=1" gives 12. An empty or overflowing number makes Convert
         /// throw, and the catch returns -1.
         /// </summary>
-        private int hv(string url)
+        private int GetPageNumber(string url)
         {
             try
             {
@@ -500,7 +501,7 @@ namespace LinkedinLeadExtractor
         /// and count=25 give page 3. start is written before count is parsed, so it can be updated
         /// even when -1 is returned. A count of 0 throws in the division and returns -1.
         /// </summary>
-        private int hw(string url, ref int start, ref int count)
+        private int GetSalesPageNumber(string url, ref int start, ref int count)
         {
             try
             {
@@ -565,11 +566,11 @@ namespace LinkedinLeadExtractor
         }
 
         /// <summary>
-        /// Detaches itself so hy's own navigations do not re-enter through this handler; hy
+        /// Detaches itself so ProcessPeoplePage's own navigations do not re-enter through this handler; ProcessPeoplePage
         /// re-attaches it before it jumps pages. The visibility swap is undone after the catch, so
         /// it is restored on error too.
         /// </summary>
-        private void hx(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void resultsBrowser_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             try
             {
@@ -577,10 +578,10 @@ namespace LinkedinLeadExtractor
                 this.mainBrowser.Visible = false;
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
-                    webBrowser.DocumentCompleted -= hx;
+                    webBrowser.DocumentCompleted -= resultsBrowser_DocumentCompleted;
                 if (!StopFlag(false, false) && fromStr == "Search")
                 {
-                    hy();
+                    ProcessPeoplePage();
                 }
             }
             catch (Exception ex)
@@ -597,7 +598,7 @@ namespace LinkedinLeadExtractor
         /// clicked, so the profiles opened below come from this page even though the browser has
         /// already moved on; the method then recurses for the newly loaded page.
         /// </summary>
-        private void hy()
+        private void ProcessPeoplePage()
         {
             try
             {
@@ -630,14 +631,14 @@ namespace LinkedinLeadExtractor
                         {
                             MessageBox.Show("LinkedIn given you the message:" + Environment.NewLine + Environment.NewLine + "You’ve reached the commercial use limit on search." + Environment.NewLine + Environment.NewLine + "Please upgrade to LinkedIn Business Plus, Sales Navigator, or Recruiter to get unlimited searches.", "LinkedIn Message", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                         }
-                        // Runs hy again on the page the click loaded, without opening this page's
+                        // Runs ProcessPeoplePage again on the page the click loaded, without opening this page's
                         // profiles. That page has page_num set, so the branch below can jump to
                         // page fromPageTotal. With no page 2 to click, the run finishes here.
-                        if (!chkExtractFromHistory.Checked && ap && fromPageTotal > 2)
+                        if (!chkExtractFromHistory.Checked && jumpToFromPage && fromPageTotal > 2)
                         {
                             if (isClicked)
                             {
-                                hy();
+                                ProcessPeoplePage();
                                 return;
                             }
                             IsTimerRunning(true);
@@ -648,14 +649,14 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        int pageNumber = hv(newStart);
+                        int pageNumber = GetPageNumber(newStart);
                         lblPage.Text = "Page No.: " + pageNumber;
                         // Skips ahead by rewriting the page 2 URL to page fromPageTotal; the loaded page is
-                        // handled through hx.
-                        if (pageNumber == 2 && ap && fromPageTotal > 2)
+                        // handled through resultsBrowser_DocumentCompleted.
+                        if (pageNumber == 2 && jumpToFromPage && fromPageTotal > 2)
                         {
                             newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
-                            resultsBrowser.DocumentCompleted += hx;
+                            resultsBrowser.DocumentCompleted += resultsBrowser_DocumentCompleted;
                             resultsBrowser.Navigate(newStart);
                             while (resultsBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
@@ -664,7 +665,7 @@ namespace LinkedinLeadExtractor
                             }
                             return;
                         }
-                        // A -1 from hv means no next-page click is made, so isClicked stays false
+                        // A -1 from GetPageNumber means no next-page click is made, so isClicked stays false
                         // and the run finishes after this page.
                         if (pageNumber >= 0)
                         {
@@ -742,7 +743,7 @@ namespace LinkedinLeadExtractor
                     // pages walked.
                     if (isClicked)
                     {
-                        hy();
+                        ProcessPeoplePage();
                     }
                     else
                     {
@@ -765,16 +766,16 @@ namespace LinkedinLeadExtractor
             }
         }
 
-        private void hz(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void mainPeoplePage_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             try
             {
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
-                    webBrowser.DocumentCompleted -= hz;
+                    webBrowser.DocumentCompleted -= mainPeoplePage_DocumentCompleted;
                 if (!StopFlag(false, false) && fromStr == "Search")
                 {
-                    ia();
+                    ProcessMainPeoplePage();
                 }
             }
             catch (Exception ex)
@@ -785,11 +786,11 @@ namespace LinkedinLeadExtractor
         }
 
         /// <summary>
-        /// Same walk as hy but on mainBrowser. On the first page, when fromPageTotal &gt; 2, it recurses once page 2
+        /// Same walk as ProcessPeoplePage but on mainBrowser. On the first page, when fromPageTotal &gt; 2, it recurses once page 2
         /// is clicked and finishes when there is none, and it jumps ahead whenever the current page is
         /// below fromPageTotal.
         /// </summary>
-        private void ia()
+        private void ProcessMainPeoplePage()
         {
             try
             {
@@ -824,7 +825,7 @@ namespace LinkedinLeadExtractor
                         {
                             if (isClicked)
                             {
-                                ia();
+                                ProcessMainPeoplePage();
                                 return;
                             }
                             IsTimerRunning(true);
@@ -835,12 +836,12 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        int pageNumber = hv(newStart);
+                        int pageNumber = GetPageNumber(newStart);
                         lblPage.Text = "Page No.: " + pageNumber;
                         if (fromPageTotal > 2 && pageNumber < fromPageTotal)
                         {
                             newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
-                            mainBrowser.DocumentCompleted += hz;
+                            mainBrowser.DocumentCompleted += mainPeoplePage_DocumentCompleted;
                             mainBrowser.Navigate(newStart);
                             while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
@@ -921,7 +922,7 @@ namespace LinkedinLeadExtractor
                     }
                     if (isClicked)
                     {
-                        ia();
+                        ProcessMainPeoplePage();
                     }
                     else
                     {
@@ -947,13 +948,13 @@ namespace LinkedinLeadExtractor
         /// <summary>
         /// Detaches itself and runs ProcessResultsPage only when no stop is reported and fromStr is "Search".
         /// </summary>
-        private void ib(object sender, WebBrowserDocumentCompletedEventArgs e)
+        private void salesResultsPage_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             try
             {
                 var webBrowser = sender as WebBrowser;
                 if (webBrowser != null)
-                    webBrowser.DocumentCompleted -= ib;
+                    webBrowser.DocumentCompleted -= salesResultsPage_DocumentCompleted;
                 if (!StopFlag(false, false) && fromStr == "Search")
                 {
                     ProcessResultsPage();

@@ -69,12 +69,12 @@ namespace LinkedinLeadExtractor
 		private string profileUrl = "";
 		private string skills = "";
 		private string websites = "";
-		private bool ai;
-		private readonly Brush al = new SolidBrush(Color.Black);
-		private bool ap;
-		private readonly object bg = new object();
-		private readonly AdvancedSettings be = new AdvancedSettings();
-		private StreamWriter CCAA1;
+		private bool stopRequested;
+		private readonly Brush rowNumberBrush = new SolidBrush(Color.Black);
+		private bool jumpToFromPage;
+		private readonly object stopLock = new object();
+		private readonly AdvancedSettings advancedSettings = new AdvancedSettings();
+		private StreamWriter logWriter;
 		private readonly object timerLock = new object();
 		private bool timerRunning;
 		private Thread timerThread;
@@ -151,14 +151,15 @@ namespace LinkedinLeadExtractor
 
 		/// <summary>
 		/// From history, opens the saved profiles and ends the run; otherwise the "Search" branch
-		/// of webBrowser_DocumentCompleted starts the walk of resultsBrowser through hx and hy.
+		/// of webBrowser_DocumentCompleted starts the walk of resultsBrowser through
+		/// resultsBrowser_DocumentCompleted and ProcessPeoplePage.
 		/// </summary>
 		private void StartMyTimerStandard()
 		{
-			ap = true;
+			jumpToFromPage = true;
 			if (chkExtractFromHistory.Checked)
 			{
-				hu();
+				OpenHistoryProfiles();
 				IsTimerRunning(true);
 				MessageBox.Show("Lead Extraction has Finished");
 				EnableDisableControlsSales(true);
@@ -417,7 +418,7 @@ namespace LinkedinLeadExtractor
 							break;
 						}
 					}
-					resultsBrowser.DocumentCompleted += hx;
+					resultsBrowser.DocumentCompleted += resultsBrowser_DocumentCompleted;
 					resultsBrowser.Navigate(nextUrl);
 					// Waits for the navigation by polling every 500 ms. Application.DoEvents pumps
 					// the message queue so the browser can finish loading on this UI thread, but
@@ -535,7 +536,7 @@ namespace LinkedinLeadExtractor
 			return text;
 		}
 
-		private string GetLstComapny(string html)
+		private string GetLastCompany(string html)
 		{
 			string text = "";
 			try
