@@ -474,10 +474,7 @@ namespace LinkedinLeadExtractor
                 // This is 0 when no debug symbols are available.
                 int line = sf.GetFileLineNumber();
                 string msgd = "[" + DateTime.Now.ToString() + "][ " + ex.TargetSite.Name + " ][" + line + @"][Exception Msg: " + ex.Message + " ]" + System.Environment.NewLine + ex.StackTrace.Trim() + System.Environment.NewLine;
-                StringBuilder bodyBuilder = new StringBuilder();
-                bodyBuilder.Append(msgd);
-                logWriter.Write(bodyBuilder);
-                bodyBuilder.Clear();
+                logWriter.Write(msgd);
                 // Closing after every entry flushes it at once and keeps no handle open on log.dat
                 // between errors.
                 logWriter.Close();

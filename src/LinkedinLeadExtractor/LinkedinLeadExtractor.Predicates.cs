@@ -21,10 +21,7 @@ namespace LinkedinLeadExtractor
 		/// </summary>
 		private static string GetQueryKey(string pair)
 		{
-			string text = pair;
-			char[] separators = new char[1];
-			separators[0] = '=';
-			return text.Split(separators)[0];
+			return pair.Split('=')[0];
 		}
 		
 		/// <summary>
@@ -33,10 +30,7 @@ namespace LinkedinLeadExtractor
 		/// </summary>
 		private static string GetQueryValue(string pair)
 		{
-			string text = pair;
-			char[] separators = new char[1];
-			separators[0] = '=';
-			return Uri.UnescapeDataString(text.Split(separators)[1]);
+			return Uri.UnescapeDataString(pair.Split('=')[1]);
 		}
 
 		/// <summary>
@@ -99,10 +93,7 @@ namespace LinkedinLeadExtractor
 		
 		private static string GetParamKey(string pair)
 		{
-			string text = pair;
-			char[] separators = new char[1];
-			separators[0] = '=';
-			return text.Split(separators)[0];
+			return pair.Split('=')[0];
 		}
 		
 		/// <summary>
@@ -110,10 +101,7 @@ namespace LinkedinLeadExtractor
 		/// </summary>
 		private static string GetParamValue(string pair)
 		{
-			string text = pair;
-			char[] separators = new char[1];
-			separators[0] = '=';
-			return Uri.UnescapeDataString(text.Split(separators)[1]);
+			return Uri.UnescapeDataString(pair.Split('=')[1]);
 		}
 
 		private static bool IsIdParam(KeyValuePair<string, string> keys)

@@ -287,13 +287,13 @@ namespace LinkedinLeadExtractor
                 if (clsGlobalVariable.CheckGridVals() != RegData.STANDARD) return;
                 if (dgvResults.RowCount < 2)
                     return;
-                if (dgvResults.CurrentRow == null || dgvResults.CurrentRow.Cells[0] == null ||
-                    dgvResults.CurrentRow.Cells[0].Value.Equals(""))
+                if (dgvResults.CurrentRow == null || dgvResults.CurrentRow.Cells[(int) GridColumns.profileLink] == null ||
+                    dgvResults.CurrentRow.Cells[(int) GridColumns.profileLink].Value.Equals(""))
                     return;
-                if (!dgvResults.CurrentRow.Cells[0].Value.ToString().Contains("http"))
-                    Process.Start("http://" + dgvResults.CurrentRow.Cells[0].Value);
+                if (!dgvResults.CurrentRow.Cells[(int) GridColumns.profileLink].Value.ToString().Contains("http"))
+                    Process.Start("http://" + dgvResults.CurrentRow.Cells[(int) GridColumns.profileLink].Value);
                 else
-                    Process.Start(dgvResults.CurrentRow.Cells[0].Value.ToString());
+                    Process.Start(dgvResults.CurrentRow.Cells[(int) GridColumns.profileLink].Value.ToString());
             }
             catch (Exception ex)
             {
@@ -448,7 +448,7 @@ namespace LinkedinLeadExtractor
                     {
                         for (var l = 0; l < dgvResults.Columns.Count; l++)
                         {
-                            if (dgvResults.Rows[i].Cells[0].Value == null) continue;
+                            if (dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value == null) continue;
                             str.Append(dgvResults.Rows[i].Cells[l].Value != null
                                 ? Regex
                                     .Replace(dgvResults.Rows[i].Cells[l].Value.ToString().Replace(',', ';'),
@@ -607,139 +607,111 @@ namespace LinkedinLeadExtractor
             try
             {
                 var temp = new byte[1000];
-                var i = GetPrivateProfileString("LoginInfo", "cmbSearchType", "1", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "cmbSearchType", "1", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                var tmp = temp;
-                var tmp1 = string.Empty;
-                var temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                var temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 cmb_content.SelectedIndex = Convert.ToInt32(temp1);
 
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "checkBoxOutOfNetwork", "True", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "checkBoxOutOfNetwork", "True", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (temp1.Contains("False"))
                     _outOfNetwork = false;
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc", "False", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc", "False", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (temp1.Contains("True"))
                     _emailAnyLoc = true;
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "checkBoxDontRecrawl", "False", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "checkBoxDontRecrawl", "False", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (temp1.Contains("True"))
                     _dontCrawlTwice = true;
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "iDelay", "0", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "iDelay", "0", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 _iDelay = Convert.ToInt32(temp1);
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "AutoSaveNumRecords", "10", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "AutoSaveNumRecords", "10", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 _autoSaveNumRecords = Convert.ToInt32(temp1);
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "autoSaveData", "True", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "autoSaveData", "True", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (temp1.Contains("False"))
                     _autoSaveData = false;
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "saveHistory", "False", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "saveHistory", "False", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (temp1.Contains("True"))
                     _saveHistory = true;
                 clsGlobalVariable.setConfigurations(_emailAnyLoc, _outOfNetwork, _dontCrawlTwice, _iDelay, _autoSaveData,
                     _autoSaveNumRecords, _saveHistory);
 
 
-                i = GetPrivateProfileString("LoginInfo", "From", "1", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "From", "1", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 txt_from.Text = Convert.ToInt32(temp1).ToString();
-                i = GetPrivateProfileString("LoginInfo", "To", "50", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "To", "50", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 txt_to.Text = Convert.ToInt32(temp1).ToString();
 
                 temp = new byte[1000];
-                i = GetPrivateProfileString("LoginInfo", "save", "0", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "save", "0", temp, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                tmp = temp;
-                tmp1 = string.Empty;
-                temp1 = tmp.TakeWhile(x => x != 0)
-                    .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                temp1 = temp.TakeWhile(x => x != 0)
+                    .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                 if (Convert.ToInt32(temp1) != 1) return;
                 {
                     cbLogin.Checked = true;
 
 
                     temp = new byte[1000];
-                    i = GetPrivateProfileString("LoginInfo", "username", "", temp, 10000,
+                    GetPrivateProfileString("LoginInfo", "username", "", temp, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    tmp = temp;
-                    tmp1 = string.Empty;
-                    temp1 = tmp.TakeWhile(x => x != 0)
-                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    temp1 = temp.TakeWhile(x => x != 0)
+                        .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                     txt_login.Text = temp1;
 
 
                     temp = new byte[1000];
-                    i = GetPrivateProfileString("LoginInfo", "password", "", temp, 10000,
+                    GetPrivateProfileString("LoginInfo", "password", "", temp, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    tmp = temp;
-                    tmp1 = string.Empty;
-                    temp1 = tmp.TakeWhile(x => x != 0)
-                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    temp1 = temp.TakeWhile(x => x != 0)
+                        .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                     txt_password.Text = DecryptText(temp1);
 
                     temp = new byte[1000];
-                    i = GetPrivateProfileString("LoginInfo", "dontshow", "", temp, 10000,
+                    GetPrivateProfileString("LoginInfo", "dontshow", "", temp, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    tmp = temp;
-                    tmp1 = string.Empty;
-                    temp1 = tmp.TakeWhile(x => x != 0)
-                        .Aggregate(tmp1, (current, b) => current + System.Convert.ToChar(b));
+                    temp1 = temp.TakeWhile(x => x != 0)
+                        .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
                     _dontshowRegForm = temp1.Contains("1");
                 }
             }

@@ -117,19 +117,19 @@ namespace LinkedinLeadExtractor
 
                         case JsonTool.EnumJsonValueKind.String:
                             {
-                                SetVar(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, member.Value.ToString(), false);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Int:
                             {
-                                SetVar(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, member.Value.ToString(), false);
                                 break;
                             }
 
                         case JsonTool.EnumJsonValueKind.Double:
                             {
-                                SetVar(member.Name, ((object)member.Value).ToString(), false);
+                                SetVar(member.Name, member.Value.ToString(), false);
                                 break;
                             }
                     }

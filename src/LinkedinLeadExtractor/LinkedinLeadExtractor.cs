@@ -348,27 +348,19 @@ namespace LinkedinLeadExtractor
 
 		private void TimerProcess()
 		{
-			MethodInvoker mi = null;
+			// Checked again so that no update is posted after a stop.
+			if (!this.IsTimerRunning(false))
 			{
-				// Checked again so that no update is posted after a stop.
-				if (!this.IsTimerRunning(false))
-				{
-					return;
-				}
-				TimeSpan elapsed = this.stopwatch.Elapsed;
-				// For example, 1 hour, 2 minutes and 5 seconds shows as "Time Elapse: 01:02:05".
-				// Whole days are not shown.
-				string elapsedTime = String.Format("Time Elapse: {0:00}:{1:00}:{2:00}", elapsed.Hours, elapsed.Minutes, elapsed.Seconds);
-				if (this.lbl_time.InvokeRequired)
-				{
-					Label label = this.lbl_time;
-					if (mi == null)
-					{
-						mi = (() => { this.lbl_time.Text = elapsedTime; });
-					}
-					// Invoke blocks this thread until the UI thread has run the update.
-					label.Invoke(mi);
-				}
+				return;
+			}
+			TimeSpan elapsed = this.stopwatch.Elapsed;
+			// For example, 1 hour, 2 minutes and 5 seconds shows as "Time Elapse: 01:02:05".
+			// Whole days are not shown.
+			string elapsedTime = String.Format("Time Elapse: {0:00}:{1:00}:{2:00}", elapsed.Hours, elapsed.Minutes, elapsed.Seconds);
+			if (this.lbl_time.InvokeRequired)
+			{
+				// Invoke blocks this thread until the UI thread has run the update.
+				this.lbl_time.Invoke(new MethodInvoker(() => { this.lbl_time.Text = elapsedTime; }));
 			}
 		}
 
@@ -714,14 +706,9 @@ namespace LinkedinLeadExtractor
 								string text = "";
 								try
 								{
-									string Query = uri.Query;
-									char[] separator = new char[]
-									{
-										'&'
-									};
 									// ToDictionary throws on a repeated key. The catch then leaves
 									// the profile id empty and extraction carries on.
-									Dictionary<string, string> dictionary = Query.Split(separator).ToDictionary<string, string, string>(GetQueryKey, GetQueryValue);
+									Dictionary<string, string> dictionary = uri.Query.Split('&').ToDictionary<string, string, string>(GetQueryKey, GetQueryValue);
 									foreach (KeyValuePair<string, string> item in dictionary.Where(IsIdKey))
 									{
 										text = item.Value;
@@ -750,12 +737,11 @@ namespace LinkedinLeadExtractor
 										{
 											string text2 = item4.InnerText.Replace("\r\n", "").Replace("Remove Endorsement", "").Replace("Endorse", "").Trim();
 											int num = 0;
-											string Value = text2;
 											// Strips a leading run of digits and '+' signs, for
 											// example "99+Java" becomes "Java".
-											for (int i = 0; i < Value.Length; i++)
+											for (int i = 0; i < text2.Length; i++)
 											{
-												char c = Value[i];
+												char c = text2[i];
 												if ((c <= '/' || c >= ':') && c != '+')
 												{
 													break;
