@@ -24,16 +24,16 @@ namespace LinkedinLeadExtractor
         /// </summary>
         public static string DecryptText(string encryptedText)
         {
-            string PassPhrase = "ENCRYPTION_KEY_PLACEHOLDER";
+            string passPhrase = "ENCRYPTION_KEY_PLACEHOLDER";
             byte[] cipherTextBytes = Convert.FromBase64String(encryptedText);
-            using (var encryptor = Aes.Create())
+            using (var aes = Aes.Create())
             {
-                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(PassPhrase, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
-                encryptor.Key = pdb.GetBytes(32);
-                encryptor.IV = pdb.GetBytes(16);
+                Rfc2898DeriveBytes pdb = new Rfc2898DeriveBytes(passPhrase, new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 });
+                aes.Key = pdb.GetBytes(32);
+                aes.IV = pdb.GetBytes(16);
                 using (var ms = new MemoryStream())
                 {
-                    using (var cs = new CryptoStream(ms, encryptor.CreateDecryptor(), CryptoStreamMode.Write))
+                    using (var cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
                     {
                         cs.Write(cipherTextBytes, 0, cipherTextBytes.Length);
                     }
@@ -321,12 +321,12 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string key = AppDomain.CurrentDomain.FriendlyName;
+                string folderName = AppDomain.CurrentDomain.FriendlyName;
                 // The folder name is the executable name up to its first '.', plus "Plus", under
                 // the temp path. A name without '.' makes IndexOf return -1 and Substring throw;
                 // that is logged.
-                key = key.Substring(0, key.IndexOf('.')) + "Plus";
-                string app_data_folder = Path.Combine(Path.GetTempPath(), key);
+                folderName = folderName.Substring(0, folderName.IndexOf('.')) + "Plus";
+                string app_data_folder = Path.Combine(Path.GetTempPath(), folderName);
                 Directory.CreateDirectory(app_data_folder);
                 Process.Start(app_data_folder);
             }
@@ -469,12 +469,12 @@ namespace LinkedinLeadExtractor
                     logWriter.Close();
                     logWriter = new StreamWriter(File.Open(GetStgsPath("log.dat"), FileMode.Create), Encoding.UTF8);
                 }
-                StackTrace st = new StackTrace(ex, true);
-                StackFrame sf = st.GetFrame(0);
+                StackTrace trace = new StackTrace(ex, true);
+                StackFrame frame = trace.GetFrame(0);
                 // This is 0 when no debug symbols are available.
-                int line = sf.GetFileLineNumber();
-                string msgd = "[" + DateTime.Now.ToString() + "][ " + ex.TargetSite.Name + " ][" + line + @"][Exception Msg: " + ex.Message + " ]" + System.Environment.NewLine + ex.StackTrace.Trim() + System.Environment.NewLine;
-                logWriter.Write(msgd);
+                int line = frame.GetFileLineNumber();
+                string entry = "[" + DateTime.Now.ToString() + "][ " + ex.TargetSite.Name + " ][" + line + @"][Exception Msg: " + ex.Message + " ]" + System.Environment.NewLine + ex.StackTrace.Trim() + System.Environment.NewLine;
+                logWriter.Write(entry);
                 // Closing after every entry flushes it at once and keeps no handle open on log.dat
                 // between errors.
                 logWriter.Close();

@@ -110,74 +110,74 @@ namespace LinkedinLeadExtractor
             {
                 var frmfltr = _frmFilter;
                 if (frmfltr.ShowDialog() != DialogResult.OK) return;
-                var txt = Regex.Replace(frmfltr._filters.ToLower(), @"\t|\n|\r", "\r");
+                var text = Regex.Replace(frmfltr._filters.ToLower(), @"\t|\n|\r", "\r");
 
-                var alfilters = from lns in txt.Split('\r')
-                                select lns.Trim()
+                var filterLines = from line in text.Split('\r')
+                                  select line.Trim()
                     into trimmedLine
-                                where !string.IsNullOrEmpty(trimmedLine)
-                                select trimmedLine;
-                var tmpList = alfilters.ToList();
+                                  where !string.IsNullOrEmpty(trimmedLine)
+                                  select trimmedLine;
+                var filters = filterLines.ToList();
 
-                var l = dgvResults.Rows.Count;
-                for (var i = 0; i < l; i++)
+                var rowCount = dgvResults.Rows.Count;
+                for (var i = 0; i < rowCount; i++)
                 {
                     if (dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value == null) continue;
                     var toRemove = false;
-                    if (tmpList.Any())
+                    if (filters.Any())
                     {
                         if (!toRemove && frmfltr._chkProfileLink &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkfName &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.firstName].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chklName &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.lastName].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkEmail &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.email].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.email].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkPhone &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.phone].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkTwitter &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.twitter].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkMessenger &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.messenger].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
 
                         if (!toRemove && frmfltr._chkAddress &&
                             dgvResults.Rows[i].Cells[(int) GridColumns.location].Value != null)
-                            if (tmpList.Any(x =>
+                            if (filters.Any(x =>
                                 dgvResults.Rows[i].Cells[(int) GridColumns.location].Value.ToString().ToLower()
                                     .Contains(x)))
                                 toRemove = true;
@@ -236,7 +236,7 @@ namespace LinkedinLeadExtractor
 
                     if (!toRemove) continue;
                     dgvResults.Rows.RemoveAt(i);
-                    l--;
+                    rowCount--;
                     i--;
                 }
             } catch (Exception ex)
@@ -311,17 +311,17 @@ namespace LinkedinLeadExtractor
                     _autoSaveFile.Close();
                     _autoSaveFile = null;
                 }
-                var fs = File.Open(GetStgsPath("GridData.csv"), FileMode.Create);
-                var auS = new StreamWriter(fs, Encoding.UTF8);
+                var stream = File.Open(GetStgsPath("GridData.csv"), FileMode.Create);
+                var writer = new StreamWriter(stream, Encoding.UTF8);
                 var headerRow = new StringBuilder();
                 for (var j = 0; j < dgvResults.Columns.Count; j++)
                     headerRow.Append(j != dgvResults.Columns.Count - 1
                         ? dgvResults.Columns[j].HeaderText + ","
                         : dgvResults.Columns[j].HeaderText);
                 headerRow.AppendLine("");
-                auS.Write(headerRow);
+                writer.Write(headerRow);
                 headerRow.Clear();
-                auS.Close();
+                writer.Close();
                 lastAutoSavedRowPos = 0;
             }
             catch (Exception ex)
@@ -361,25 +361,25 @@ namespace LinkedinLeadExtractor
 
                 if (historyAutoSaveFile == null) return;
                 {
-                    var headerRow = new StringBuilder();
+                    var keys = new StringBuilder();
                     var j = 0;
-                    foreach (var cKey in allKeys)
+                    foreach (var key in allKeys)
                     {
-                        headerRow.Append(cKey.Key);
-                        headerRow.AppendLine("");
+                        keys.Append(key.Key);
+                        keys.AppendLine("");
                         j++;
                         if (j < 100) continue;
-                        historyAutoSaveFile.Write(headerRow);
+                        historyAutoSaveFile.Write(keys);
                         historyAutoSaveFile.Flush();
-                        headerRow.Clear();
+                        keys.Clear();
                         j = 0;
                     }
 
                     if (j > 0)
                     {
-                        historyAutoSaveFile.Write(headerRow);
+                        historyAutoSaveFile.Write(keys);
                         historyAutoSaveFile.Flush();
-                        headerRow.Clear();
+                        keys.Clear();
                     }
 
                     historyAutoSaveFile.Flush();
@@ -441,32 +441,32 @@ namespace LinkedinLeadExtractor
                         File.Open(GetStgsPath("GridData.csv"), FileMode.Append),
                         Encoding.UTF8);
                 if (_autoSaveFile == null) return;
-                var str = new StringBuilder();
+                var rows = new StringBuilder();
                 var j = 0;
                 {
                     for (var i = lastAutoSavedRowPos; i < dgvResults.Rows.Count - 1; i++)
                     {
-                        for (var l = 0; l < dgvResults.Columns.Count; l++)
+                        for (var column = 0; column < dgvResults.Columns.Count; column++)
                         {
                             if (dgvResults.Rows[i].Cells[(int) GridColumns.profileLink].Value == null) continue;
-                            str.Append(dgvResults.Rows[i].Cells[l].Value != null
+                            rows.Append(dgvResults.Rows[i].Cells[column].Value != null
                                 ? Regex
-                                    .Replace(dgvResults.Rows[i].Cells[l].Value.ToString().Replace(',', ';'),
+                                    .Replace(dgvResults.Rows[i].Cells[column].Value.ToString().Replace(',', ';'),
                                         @"\r\n|\n|\r|" + Environment.NewLine, "")
                                 : "");
-                            if (l < dgvResults.Columns.Count - 1) str.Append(",");
+                            if (column < dgvResults.Columns.Count - 1) rows.Append(",");
                         }
 
-                        str.AppendLine("");
+                        rows.AppendLine("");
                         j++;
                         if (j <= 100) continue;
-                        _autoSaveFile.Write(str);
-                        str.Clear();
+                        _autoSaveFile.Write(rows);
+                        rows.Clear();
                         j = 0;
                     }
 
-                    _autoSaveFile.Write(str);
-                    str.Clear();
+                    _autoSaveFile.Write(rows);
+                    rows.Clear();
                     _autoSaveFile.Close();
                     _autoSaveFile = null;
                     _isBusyAutoSave = false;
@@ -606,113 +606,113 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                var temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "cmbSearchType", "1", temp, 10000,
+                var buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "cmbSearchType", "1", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                var temp1 = temp.TakeWhile(x => x != 0)
+                var value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                cmb_content.SelectedIndex = Convert.ToInt32(temp1);
+                cmb_content.SelectedIndex = Convert.ToInt32(value);
 
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "checkBoxOutOfNetwork", "True", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "checkBoxOutOfNetwork", "True", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (temp1.Contains("False"))
+                if (value.Contains("False"))
                     _outOfNetwork = false;
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc", "False", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "checkBoxEmailAnyLoc", "False", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (temp1.Contains("True"))
+                if (value.Contains("True"))
                     _emailAnyLoc = true;
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "checkBoxDontRecrawl", "False", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "checkBoxDontRecrawl", "False", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (temp1.Contains("True"))
+                if (value.Contains("True"))
                     _dontCrawlTwice = true;
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "iDelay", "0", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "iDelay", "0", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                _iDelay = Convert.ToInt32(temp1);
+                _iDelay = Convert.ToInt32(value);
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "AutoSaveNumRecords", "10", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "AutoSaveNumRecords", "10", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                _autoSaveNumRecords = Convert.ToInt32(temp1);
+                _autoSaveNumRecords = Convert.ToInt32(value);
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "autoSaveData", "True", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "autoSaveData", "True", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (temp1.Contains("False"))
+                if (value.Contains("False"))
                     _autoSaveData = false;
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "saveHistory", "False", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "saveHistory", "False", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (temp1.Contains("True"))
+                if (value.Contains("True"))
                     _saveHistory = true;
                 clsGlobalVariable.setConfigurations(_emailAnyLoc, _outOfNetwork, _dontCrawlTwice, _iDelay, _autoSaveData,
                     _autoSaveNumRecords, _saveHistory);
 
 
-                GetPrivateProfileString("LoginInfo", "From", "1", temp, 10000,
+                GetPrivateProfileString("LoginInfo", "From", "1", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                txt_from.Text = Convert.ToInt32(temp1).ToString();
-                GetPrivateProfileString("LoginInfo", "To", "50", temp, 10000,
+                txt_from.Text = Convert.ToInt32(value).ToString();
+                GetPrivateProfileString("LoginInfo", "To", "50", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                txt_to.Text = Convert.ToInt32(temp1).ToString();
+                txt_to.Text = Convert.ToInt32(value).ToString();
 
-                temp = new byte[1000];
-                GetPrivateProfileString("LoginInfo", "save", "0", temp, 10000,
+                buffer = new byte[1000];
+                GetPrivateProfileString("LoginInfo", "save", "0", buffer, 10000,
                     AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                temp1 = temp.TakeWhile(x => x != 0)
+                value = buffer.TakeWhile(x => x != 0)
                     .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                if (Convert.ToInt32(temp1) != 1) return;
+                if (Convert.ToInt32(value) != 1) return;
                 {
                     cbLogin.Checked = true;
 
 
-                    temp = new byte[1000];
-                    GetPrivateProfileString("LoginInfo", "username", "", temp, 10000,
+                    buffer = new byte[1000];
+                    GetPrivateProfileString("LoginInfo", "username", "", buffer, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    temp1 = temp.TakeWhile(x => x != 0)
+                    value = buffer.TakeWhile(x => x != 0)
                         .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                    txt_login.Text = temp1;
+                    txt_login.Text = value;
 
 
-                    temp = new byte[1000];
-                    GetPrivateProfileString("LoginInfo", "password", "", temp, 10000,
+                    buffer = new byte[1000];
+                    GetPrivateProfileString("LoginInfo", "password", "", buffer, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    temp1 = temp.TakeWhile(x => x != 0)
+                    value = buffer.TakeWhile(x => x != 0)
                         .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                    txt_password.Text = DecryptText(temp1);
+                    txt_password.Text = DecryptText(value);
 
-                    temp = new byte[1000];
-                    GetPrivateProfileString("LoginInfo", "dontshow", "", temp, 10000,
+                    buffer = new byte[1000];
+                    GetPrivateProfileString("LoginInfo", "dontshow", "", buffer, 10000,
                         AppDomain.CurrentDomain.BaseDirectory + "settings.ini");
-                    temp1 = temp.TakeWhile(x => x != 0)
+                    value = buffer.TakeWhile(x => x != 0)
                         .Aggregate(string.Empty, (current, b) => current + System.Convert.ToChar(b));
-                    _dontshowRegForm = temp1.Contains("1");
+                    _dontshowRegForm = value.Contains("1");
                 }
             }
             catch (Exception ex)
@@ -725,13 +725,13 @@ namespace LinkedinLeadExtractor
         public static string EncryptText(string openText)
         {
             //createKEY
-            var pvpkey = "ENCRYPTION_KEY_PLACEHOLDER";
+            var passPhrase = "ENCRYPTION_KEY_PLACEHOLDER";
 
             var enc = Encoding.Unicode;
-            var pToEncrypt = enc.GetBytes(openText);
+            var plainBytes = enc.GetBytes(openText);
             using (var aes = Aes.Create())
             {
-                var pdb = new Rfc2898DeriveBytes(pvpkey, new byte[]
+                var pdb = new Rfc2898DeriveBytes(passPhrase, new byte[]
                 {
                     0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00,
                     0x00, 0x00, 0x00, 0x00
@@ -743,7 +743,7 @@ namespace LinkedinLeadExtractor
                     using (var cs = new CryptoStream(ms, aes.CreateEncryptor(),
                         CryptoStreamMode.Write))
                     {
-                        cs.Write(pToEncrypt, 0, pToEncrypt.Length);
+                        cs.Write(plainBytes, 0, plainBytes.Length);
                     }
 
                     openText = Convert.ToBase64String(ms.ToArray());

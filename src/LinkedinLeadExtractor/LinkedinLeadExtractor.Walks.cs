@@ -279,8 +279,8 @@ namespace LinkedinLeadExtractor
                 int endIndex = HTMLData.IndexOf(endKey, startIndex);
                 if (endIndex < startIndex)
                     return;
-                var endHTML = HTMLData.Substring(startIndex, endIndex - startIndex);
-                JsonTool.JsonObject jsonObject = new JsonTool.JsonObject((endHTML).ToString());
+                var json = HTMLData.Substring(startIndex, endIndex - startIndex);
+                JsonTool.JsonObject jsonObject = new JsonTool.JsonObject(json);
                 WalkLeadJson(jsonObject, "");
 
                 // Used only when _emailAnyLoc is set and the JSON gave no value for email: ExtractEmail then scans the
@@ -398,7 +398,7 @@ namespace LinkedinLeadExtractor
         /// </summary>
         private void OpenHistoryProfiles()
         {
-            List<string> l = new List<string>();
+            List<string> ids = new List<string>();
             allKeys.Clear();
 
             try
@@ -406,8 +406,8 @@ namespace LinkedinLeadExtractor
                 string filePath = GetStgsPath("history.dat");
                 if (!File.Exists(filePath))
                     return;
-                foreach (var ann in File.ReadLines(filePath).Where(IsNotEmptyRecord))
-                    l.Add(ann);
+                foreach (var line in File.ReadLines(filePath).Where(IsNotEmptyRecord))
+                    ids.Add(line);
             }
             catch (Exception ex)
             {
@@ -416,9 +416,9 @@ namespace LinkedinLeadExtractor
                 MessageBox.Show("Loading Save data exception: " + ex.Message);
             }
 
-            foreach (string annex in l)
+            foreach (string id in ids)
             {
-                profilePageUrl = "https://www.linkedin.com/profile/view?id=" + annex;
+                profilePageUrl = "https://www.linkedin.com/profile/view?id=" + id;
                 this.profileBrowser = new WebBrowser();
                 this.profileBrowser.ScriptErrorsSuppressed = true;
                 profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
@@ -462,11 +462,11 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string ann = url.ToLower();
-                int start = ann.IndexOf("page_num=") + "page_num=".Length;
-                char[] array = ann.ToCharArray();
-                int end = ann.Length;
-                for (int j = start; j < ann.Length; j++)
+                string lowerUrl = url.ToLower();
+                int start = lowerUrl.IndexOf("page_num=") + "page_num=".Length;
+                char[] array = lowerUrl.ToCharArray();
+                int end = lowerUrl.Length;
+                for (int j = start; j < lowerUrl.Length; j++)
                 {
                     if (!char.IsDigit(array[j]))
                     {
@@ -478,16 +478,16 @@ namespace LinkedinLeadExtractor
                 {
                     return -1;
                 }
-                string item = ann.Substring(start, end - start);
-                array = item.ToCharArray();
-                for (int j = item.Length - 1; j >= 0; j--)
+                string digits = lowerUrl.Substring(start, end - start);
+                array = digits.ToCharArray();
+                for (int j = digits.Length - 1; j >= 0; j--)
                 {
                     if (!char.IsDigit(array[j]))
                     {
                         return -1;
                     }
                 }
-                return Convert.ToInt32(item);
+                return Convert.ToInt32(digits);
             }
             catch (Exception ex)
             {
@@ -505,11 +505,11 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string ann = url.ToLower();
-                int newStart = ann.IndexOf("start=") + "start=".Length;
-                char[] array = ann.ToCharArray();
-                int newEnd = ann.Length;
-                for (int j = newStart; j < ann.Length; j++)
+                string lowerUrl = url.ToLower();
+                int newStart = lowerUrl.IndexOf("start=") + "start=".Length;
+                char[] array = lowerUrl.ToCharArray();
+                int newEnd = lowerUrl.Length;
+                for (int j = newStart; j < lowerUrl.Length; j++)
                 {
                     if (!char.IsDigit(array[j]))
                     {
@@ -521,20 +521,20 @@ namespace LinkedinLeadExtractor
                 {
                     return -1;
                 }
-                string arg = ann.Substring(newStart, newEnd - newStart);
-                array = arg.ToCharArray();
-                for (int j = arg.Length - 1; j >= 0; j--)
+                string startDigits = lowerUrl.Substring(newStart, newEnd - newStart);
+                array = startDigits.ToCharArray();
+                for (int j = startDigits.Length - 1; j >= 0; j--)
                 {
                     if (!char.IsDigit(array[j]))
                     {
                         return -1;
                     }
                 }
-                start = Convert.ToInt32(arg);
-                newStart = ann.IndexOf("count=") + "count=".Length;
-                array = ann.ToCharArray();
-                newEnd = ann.Length;
-                for (int j = newStart; j < ann.Length; j++)
+                start = Convert.ToInt32(startDigits);
+                newStart = lowerUrl.IndexOf("count=") + "count=".Length;
+                array = lowerUrl.ToCharArray();
+                newEnd = lowerUrl.Length;
+                for (int j = newStart; j < lowerUrl.Length; j++)
                 {
                     if (!char.IsDigit(array[j]))
                     {
@@ -546,16 +546,16 @@ namespace LinkedinLeadExtractor
                 {
                     return -1;
                 }
-                string arg2 = ann.Substring(newStart, newEnd - newStart);
-                array = arg2.ToCharArray();
-                for (int j = arg2.Length - 1; j >= 0; j--)
+                string countDigits = lowerUrl.Substring(newStart, newEnd - newStart);
+                array = countDigits.ToCharArray();
+                for (int j = countDigits.Length - 1; j >= 0; j--)
                 {
                     if (!char.IsDigit(array[j]))
                     {
                         return -1;
                     }
                 }
-                count = Convert.ToInt32(arg2);
+                count = Convert.ToInt32(countDigits);
                 return start / count + 1;
             }
             catch (Exception ex)
@@ -602,14 +602,14 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string newStart = resultsBrowser.Url.ToString();
+                string url = resultsBrowser.Url.ToString();
                 if (resultsBrowser.Document != null)
                 {
                     if (resultsBrowser.Document.Body == null)
                         return;
                     var HTMLData = resultsBrowser.Document.Body.InnerHtml;
                     bool isClicked = false;
-                    if (!newStart.Contains("page_num="))
+                    if (!url.Contains("page_num="))
                     {
                         lblPage.Text = "Page No.: 1";
                         var elementsByTag = resultsBrowser.Document.GetElementsByTagName("a");
@@ -649,15 +649,15 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        int pageNumber = GetPageNumber(newStart);
+                        int pageNumber = GetPageNumber(url);
                         lblPage.Text = "Page No.: " + pageNumber;
                         // Skips ahead by rewriting the page 2 URL to page fromPageTotal; the loaded page is
                         // handled through resultsBrowser_DocumentCompleted.
                         if (pageNumber == 2 && jumpToFromPage && fromPageTotal > 2)
                         {
-                            newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
+                            url = url.Replace("page_num=2", "page_num=" + fromPageTotal);
                             resultsBrowser.DocumentCompleted += resultsBrowser_DocumentCompleted;
-                            resultsBrowser.Navigate(newStart);
+                            resultsBrowser.Navigate(url);
                             while (resultsBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
                                 Thread.Sleep(500);
@@ -674,7 +674,7 @@ namespace LinkedinLeadExtractor
                             if (nextPage <= lastPageTotal)
                             {
                                 var elementsByTag = resultsBrowser.Document.GetElementsByTagName("a");
-                                foreach (HtmlElement item in elementsByTag)
+                                foreach (HtmlElement anchor in elementsByTag)
                                 {
                                     if (StopFlag(false, false))
                                     {
@@ -683,9 +683,9 @@ namespace LinkedinLeadExtractor
                                         EnableDisableControlsSales(true);
                                         return;
                                     }
-                                    if (item.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
+                                    if (anchor.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
                                     {
-                                        item.InvokeMember("click");
+                                        anchor.InvokeMember("click");
                                         for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                                         {
                                             Thread.Sleep(100);
@@ -698,8 +698,8 @@ namespace LinkedinLeadExtractor
                             }
                         }
                     }
-                    var jsArray = ExtractProfileLinks(HTMLData);
-                    foreach (var item2 in jsArray)
+                    var profileLinks = ExtractProfileLinks(HTMLData);
+                    foreach (var link in profileLinks)
                     {
                         if (StopFlag(false, false))
                         {
@@ -709,9 +709,9 @@ namespace LinkedinLeadExtractor
                             return;
                         }
                         // When _outOfNetwork is false, only links marked authType=OUT_OF_NETWORK are opened.
-                        if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
+                        if (!_outOfNetwork && !link.Contains("authType=OUT_OF_NETWORK"))
                             continue;
-                        profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
+                        profilePageUrl = link.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.profileBrowser = new WebBrowser();
                         this.profileBrowser.ScriptErrorsSuppressed = true;
                         profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
@@ -794,14 +794,14 @@ namespace LinkedinLeadExtractor
         {
             try
             {
-                string newStart = mainBrowser.Url.ToString();
+                string url = mainBrowser.Url.ToString();
                 if (mainBrowser.Document != null)
                 {
                     if (mainBrowser.Document.Body == null)
                         return;
                     var HTMLData = mainBrowser.Document.Body.InnerHtml;
                     bool isClicked = false;
-                    if (!newStart.Contains("page_num="))
+                    if (!url.Contains("page_num="))
                     {
                         lblPage.Text = "Page No.: 1";
                         var elementsByTag = mainBrowser.Document.GetElementsByTagName("a");
@@ -836,13 +836,13 @@ namespace LinkedinLeadExtractor
                     }
                     else
                     {
-                        int pageNumber = GetPageNumber(newStart);
+                        int pageNumber = GetPageNumber(url);
                         lblPage.Text = "Page No.: " + pageNumber;
                         if (fromPageTotal > 2 && pageNumber < fromPageTotal)
                         {
-                            newStart = newStart.Replace("page_num=2", "page_num=" + fromPageTotal);
+                            url = url.Replace("page_num=2", "page_num=" + fromPageTotal);
                             mainBrowser.DocumentCompleted += mainPeoplePage_DocumentCompleted;
-                            mainBrowser.Navigate(newStart);
+                            mainBrowser.Navigate(url);
                             while (mainBrowser.ReadyState != WebBrowserReadyState.Complete)
                             {
                                 Thread.Sleep(500);
@@ -856,7 +856,7 @@ namespace LinkedinLeadExtractor
                             if (nextPage <= lastPageTotal)
                             {
                                 var elementsByTag = mainBrowser.Document.GetElementsByTagName("a");
-                                foreach (HtmlElement item in elementsByTag)
+                                foreach (HtmlElement anchor in elementsByTag)
                                 {
                                     if (StopFlag(false, false))
                                     {
@@ -865,9 +865,9 @@ namespace LinkedinLeadExtractor
                                         EnableDisableControlsSales(true);
                                         return;
                                     }
-                                    if (item.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
+                                    if (anchor.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
                                     {
-                                        item.InvokeMember("click");
+                                        anchor.InvokeMember("click");
                                         for (int j = 0; j < 0x50 && !StopFlag(false, false); j++)
                                         {
                                             Thread.Sleep(100);
@@ -880,8 +880,8 @@ namespace LinkedinLeadExtractor
                             }
                         }
                     }
-                    var jsArray = ExtractProfileLinks(HTMLData);
-                    foreach (var item2 in jsArray)
+                    var profileLinks = ExtractProfileLinks(HTMLData);
+                    foreach (var link in profileLinks)
                     {
                         if (StopFlag(false, false))
                         {
@@ -890,9 +890,9 @@ namespace LinkedinLeadExtractor
                             EnableDisableControlsSales(true);
                             return;
                         }
-                        if (!_outOfNetwork && !item2.Contains("authType=OUT_OF_NETWORK"))
+                        if (!_outOfNetwork && !link.Contains("authType=OUT_OF_NETWORK"))
                             continue;                        
-                        profilePageUrl = item2.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
+                        profilePageUrl = link.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.profileBrowser = new WebBrowser();
                         this.profileBrowser.ScriptErrorsSuppressed = true;
                         profileBrowser.DocumentCompleted += web_save_DocumentCompleted;

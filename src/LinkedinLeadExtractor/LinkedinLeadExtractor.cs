@@ -468,12 +468,12 @@ namespace LinkedinLeadExtractor
 			string text = "";
 			try
 			{
-				int num = html.IndexOf("class=\"public-profile\"><dt>Public Profile</dt><dd><a href=\"");
-				int num2 = "class=\"public-profile\"><dt>Public Profile</dt><dd><a href=\"".Length;
-				int num3 = html.IndexOf("\" class=\"view-public-profile\">");
-				if (num > 0 && num3 > 0 && num3 - (num + num2) > 0)
+				int start = html.IndexOf("class=\"public-profile\"><dt>Public Profile</dt><dd><a href=\"");
+				int markerLength = "class=\"public-profile\"><dt>Public Profile</dt><dd><a href=\"".Length;
+				int end = html.IndexOf("\" class=\"view-public-profile\">");
+				if (start > 0 && end > 0 && end - (start + markerLength) > 0)
 				{
-					text = html.Substring(num + num2, num3 - (num + num2));
+					text = html.Substring(start + markerLength, end - (start + markerLength));
 				}
 			}
 			catch (Exception ex)
@@ -489,12 +489,12 @@ namespace LinkedinLeadExtractor
 			string text = "";
 			try
 			{
-				int num = html.IndexOf("<a href=\"/vsearch/p?countryCode=");
-				int num2 = "<a href=\"/vsearch/p?countryCode=".Length;
-				int num3 = html.IndexOf("</a></span></dd><dt>");
-				if (num > 0 && num3 > 0 && num3 - (num + num2) > 0)
+				int start = html.IndexOf("<a href=\"/vsearch/p?countryCode=");
+				int markerLength = "<a href=\"/vsearch/p?countryCode=".Length;
+				int end = html.IndexOf("</a></span></dd><dt>");
+				if (start > 0 && end > 0 && end - (start + markerLength) > 0)
 				{
-					text = html.Substring(num + num2, num3 - (num + num2));
+					text = html.Substring(start + markerLength, end - (start + markerLength));
 					// Keeps only the text after the last '>', which drops the rest of the anchor
 					// tag.
 					text = text.Substring(text.LastIndexOf('>') + 1);
@@ -512,12 +512,12 @@ namespace LinkedinLeadExtractor
 			string text = "";
 			try
 			{
-				int num = html.IndexOf("<div id=\"headline\" class=\"editable-item\"><p class=\"title\">");
-				int num2 = "<div id=\"headline\" class=\"editable-item\"><p class=\"title\">".Length;
-				int num3 = html.IndexOf("</p></div></div><div class=\"demographic-info adr editable-item\"");
-				if (num > 0 && num3 > 0 && num3 - (num + num2) > 0)
+				int start = html.IndexOf("<div id=\"headline\" class=\"editable-item\"><p class=\"title\">");
+				int markerLength = "<div id=\"headline\" class=\"editable-item\"><p class=\"title\">".Length;
+				int end = html.IndexOf("</p></div></div><div class=\"demographic-info adr editable-item\"");
+				if (start > 0 && end > 0 && end - (start + markerLength) > 0)
 				{
-					text = html.Substring(num + num2, num3 - (num + num2));
+					text = html.Substring(start + markerLength, end - (start + markerLength));
 				}
 			}
 			catch (Exception ex)
@@ -533,12 +533,12 @@ namespace LinkedinLeadExtractor
 			string text = "";
 			try
 			{
-				int num = html.IndexOf("prof-exp-company-name\" dir=\"auto\">");
-				int num2 = "prof-exp-company-name\" dir=\"auto\">".Length;
-				int num3 = html.IndexOf("</a></strong></span></h5></header>");
-				if (num > 0 && num3 > 0 && num3 - (num + num2) > 0)
+				int start = html.IndexOf("prof-exp-company-name\" dir=\"auto\">");
+				int markerLength = "prof-exp-company-name\" dir=\"auto\">".Length;
+				int end = html.IndexOf("</a></strong></span></h5></header>");
+				if (start > 0 && end > 0 && end - (start + markerLength) > 0)
 				{
-					text = html.Substring(num + num2, num3 - (num + num2));
+					text = html.Substring(start + markerLength, end - (start + markerLength));
 					// Drops everything up to the first '>' and then cuts at the next '<', leaving
 					// only the link text.
 					text = text.Substring(text.IndexOf('>') + 1);
@@ -703,15 +703,15 @@ namespace LinkedinLeadExtractor
 								// A relative or malformed URL throws here, and the outer catch
 								// then skips this profile.
 								Uri uri = new Uri(profilePageUrl);
-								string text = "";
+								string profileId = "";
 								try
 								{
 									// ToDictionary throws on a repeated key. The catch then leaves
 									// the profile id empty and extraction carries on.
 									Dictionary<string, string> dictionary = uri.Query.Split('&').ToDictionary<string, string, string>(GetQueryKey, GetQueryValue);
-									foreach (KeyValuePair<string, string> item in dictionary.Where(IsIdKey))
+									foreach (KeyValuePair<string, string> pair in dictionary.Where(IsIdKey))
 									{
-										text = item.Value;
+										profileId = pair.Value;
 										break;
 									}
 								}
@@ -723,53 +723,53 @@ namespace LinkedinLeadExtractor
 								profileUrl = (this.GetPublicProfileUrl(webBrowser.DocumentText).Trim());
 								if (profileUrl.Trim() == "")
 								{
-									foreach (HtmlElement item2 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsPublicProfileElement))
+									foreach (HtmlElement publicProfileElement in webBrowser.Document.All.Cast<HtmlElement>().Where(IsPublicProfileElement))
 									{
-										profileUrl = item2.InnerText.Trim();
+										profileUrl = publicProfileElement.InnerText.Trim();
 										break;
 									}
 								}
 								try
 								{
-									foreach (IEnumerable<HtmlElement> item3 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsSkillsSection).Select(GetChildElements))
+									foreach (IEnumerable<HtmlElement> skillItems in webBrowser.Document.All.Cast<HtmlElement>().Where(IsSkillsSection).Select(GetChildElements))
 									{
-										foreach (HtmlElement item4 in item3)
+										foreach (HtmlElement skill in skillItems)
 										{
-											string text2 = item4.InnerText.Replace("\r\n", "").Replace("Remove Endorsement", "").Replace("Endorse", "").Trim();
-											int num = 0;
+											string skillText = skill.InnerText.Replace("\r\n", "").Replace("Remove Endorsement", "").Replace("Endorse", "").Trim();
+											int digits = 0;
 											// Strips a leading run of digits and '+' signs, for
 											// example "99+Java" becomes "Java".
-											for (int i = 0; i < text2.Length; i++)
+											for (int i = 0; i < skillText.Length; i++)
 											{
-												char c = text2[i];
+												char c = skillText[i];
 												if ((c <= '/' || c >= ':') && c != '+')
 												{
 													break;
 												}
-												num++;
+												digits++;
 											}
-											if (num > 0)
+											if (digits > 0)
 											{
-												text2 = text2.Substring(num, text2.Length - num);
+												skillText = skillText.Substring(digits, skillText.Length - digits);
 											}
-											skills += ((skills != "") ? " , " + text2 : text2);
+											skills += ((skills != "") ? " , " + skillText : skillText);
 										}
 										// Only the first endorsements element is read.
 										break;
 									}
-									HtmlElement htmlElement = doc.GetElementById("website");
-									if (htmlElement != null)
+									HtmlElement websiteElement = doc.GetElementById("website");
+									if (websiteElement != null)
 									{
-										websites = this.ShowAllLinks(htmlElement.InnerHtml);
+										websites = this.ShowAllLinks(websiteElement.InnerHtml);
 									}
 								}
 								catch (Exception)
 								{
 								}
-								HtmlElement htmlElement2 = doc.GetElementById("email");
-								if (htmlElement2 != null)
+								HtmlElement emailElement = doc.GetElementById("email");
+								if (emailElement != null)
 								{
-									email = htmlElement2.InnerText;
+									email = emailElement.InnerText;
 									if (email != null && email.Contains("\r\n"))
 									{
 										email = email.Replace("\r\n", "  ");
@@ -807,35 +807,35 @@ namespace LinkedinLeadExtractor
 									}
 									else
 									{
-										foreach (HtmlElement item5 in webBrowser.Document.All.Cast<HtmlElement>().Where(IsMemberConnections))
+										foreach (HtmlElement connectionsElement in webBrowser.Document.All.Cast<HtmlElement>().Where(IsMemberConnections))
 										{
-											connections = item5.InnerText.Replace("connections", "").Trim();
+											connections = connectionsElement.InnerText.Replace("connections", "").Trim();
 											break;
 										}
 									}
 								}
-								HtmlElement htmlElement3 = doc.GetElementById("im-view");
-								if (htmlElement3 != null)
+								HtmlElement imElement = doc.GetElementById("im-view");
+								if (imElement != null)
 								{
-									imAccount = htmlElement3.InnerText;
+									imAccount = imElement.InnerText;
 									if (imAccount != null && imAccount.Contains("\r\n"))
 									{
 										imAccount = imAccount.Replace("\r\n", "  ");
 									}
 								}
-								HtmlElement htmlElement4 = doc.GetElementById("phone-view");
-								if (htmlElement4 != null)
+								HtmlElement phoneElement = doc.GetElementById("phone-view");
+								if (phoneElement != null)
 								{
-									phone = htmlElement4.InnerText;
+									phone = phoneElement.InnerText;
 									if (phone != null && phone.Contains(","))
 									{
 										phone = phone.Replace(",", "  ");
 									}
 								}
-								HtmlElement htmlElement5 = doc.GetElementById("name");
-								if (htmlElement5 != null)
+								HtmlElement nameElement = doc.GetElementById("name");
+								if (nameElement != null)
 								{
-									fullname = htmlElement5.InnerText;
+									fullname = nameElement.InnerText;
 									if (fullname != null)
 									{
 										if (fullname.Contains(","))
@@ -856,10 +856,10 @@ namespace LinkedinLeadExtractor
 										}
 									}
 								}
-								HtmlElement htmlElement6 = doc.GetElementById("address-view");
-								if (htmlElement6 != null)
+								HtmlElement addressElement = doc.GetElementById("address-view");
+								if (addressElement != null)
 								{
-									address = htmlElement6.InnerText;
+									address = addressElement.InnerText;
 									if (address != null)
 									{
 										if (address.Contains(","))
@@ -877,48 +877,48 @@ namespace LinkedinLeadExtractor
 										}
 									}
 								}
-								HtmlElement htmlElement7 = doc.GetElementById("twitter-view");
-								if (htmlElement7 != null)
+								HtmlElement twitterElement = doc.GetElementById("twitter-view");
+								if (twitterElement != null)
 								{
-									twitter = htmlElement7.InnerText;
+									twitter = twitterElement.InnerText;
 									if (twitter != null && twitter.Contains(","))
 									{
 										twitter = twitter.Replace(",", "  ");
 									}
 								}
-								HtmlElement htmlElement8 = doc.GetElementById("headline");
-								if (htmlElement8 != null)
+								HtmlElement headlineElement = doc.GetElementById("headline");
+								if (headlineElement != null)
 								{
 									try
 									{
-										title = htmlElement8.InnerText;
+										title = headlineElement.InnerText;
 										// Only " at " is replaced. A headline holding just " At "
 										// splits into one part and takes the fallback branch
 										// below.
 										if (title.Contains(" at ") || title.Contains(" At "))
 										{
 											title = title.Replace(" at ", "\n");
-											string[] array2 = title.Split("\n".ToCharArray());
-											if (array2.Count() >= 2)
+											string[] headlineParts = title.Split("\n".ToCharArray());
+											if (headlineParts.Count() >= 2)
 											{
-												title = array2[0];
-												company = array2[1];
+												title = headlineParts[0];
+												company = headlineParts[1];
 											}
 											else
 											{
-												title = htmlElement8.InnerText;
-												HtmlElement htmlElement9 = doc.GetElementById("overview-summary-current");
-												if (htmlElement9 != null)
+												title = headlineElement.InnerText;
+												HtmlElement summaryElement = doc.GetElementById("overview-summary-current");
+												if (summaryElement != null)
 												{
-													HtmlElementCollection children = htmlElement9.Children;
+													HtmlElementCollection children = summaryElement.Children;
 													if (children != null)
 													{
 														// Takes the first child whose text does not contain
 														// "Current". If every child contains it, the last
 														// child's text remains.
-														foreach (object item6 in children)
+														foreach (object child in children)
 														{
-															company = ((HtmlElement)item6).InnerText;
+															company = ((HtmlElement)child).InnerText;
 															if (!company.Contains("Current"))
 															{
 																break;
@@ -930,15 +930,15 @@ namespace LinkedinLeadExtractor
 										}
 										else
 										{
-											HtmlElement htmlElement10 = doc.GetElementById("overview-summary-current");
-											if (htmlElement10 != null)
+											HtmlElement summaryElement = doc.GetElementById("overview-summary-current");
+											if (summaryElement != null)
 											{
-												HtmlElementCollection children2 = htmlElement10.Children;
-												if (children2 != null)
+												HtmlElementCollection children = summaryElement.Children;
+												if (children != null)
 												{
-													foreach (object item7 in children2)
+													foreach (object child in children)
 													{
-														company = ((HtmlElement)item7).InnerText;
+														company = ((HtmlElement)child).InnerText;
 														if (!company.Contains("Current"))
 														{
 															break;
@@ -948,29 +948,29 @@ namespace LinkedinLeadExtractor
 											}
 										}
 									}
-									catch (Exception ex3)
+									catch (Exception ex)
 									{
-										catch_exception(ex3);
+										catch_exception(ex);
 									}
 								}
-								HtmlElement htmlElement11 = doc.GetElementById("location");
-								if (htmlElement11 != null)
+								HtmlElement locationElement = doc.GetElementById("location");
+								if (locationElement != null)
 								{
-									location = htmlElement11.InnerText;
+									location = locationElement.InnerText;
 									if (location != null && (location.Contains("\r\n") || location.Contains("\n")))
 									{
 										// Handles the multi-line layout: "Location", the value,
 										// "Industry", the value.
 										location = location.Replace("\r\n", "\n");
-										string[] array3 = location.Split("\n".ToCharArray());
+										string[] locationLines = location.Split("\n".ToCharArray());
 										location = "";
-										if (array3.Count<string>() >= 2 && array3[0] == "Location")
+										if (locationLines.Count<string>() >= 2 && locationLines[0] == "Location")
 										{
-											location = array3[1];
+											location = locationLines[1];
 										}
-										if (array3.Count<string>() > 3 && array3[2] == "Industry")
+										if (locationLines.Count<string>() > 3 && locationLines[2] == "Industry")
 										{
-											industry = array3[3];
+											industry = locationLines[3];
 										}
 									}
 									else if (location != null && location.ToLower().Contains("Industry".ToLower()))
@@ -979,15 +979,15 @@ namespace LinkedinLeadExtractor
 										// the location and the second the industry.
 										location = location.Replace("Industry", "\n");
 										location = location.Replace("Location", "").Trim();
-										string[] array4 = location.Split("\n".ToCharArray());
+										string[] locationParts = location.Split("\n".ToCharArray());
 										location = "";
-										if (array4.Any<string>())
+										if (locationParts.Any<string>())
 										{
-											location = array4[0];
+											location = locationParts[0];
 										}
-										if (array4.Count<string>() >= 2)
+										if (locationParts.Count<string>() >= 2)
 										{
-											industry = array4[1];
+											industry = locationParts[1];
 										}
 									}
 								}
@@ -999,7 +999,7 @@ namespace LinkedinLeadExtractor
 								// is then rejected for holding the login e-mail or having no name.
 								// Every profile whose id could not be read shares the same empty
 								// key, so only the first of them is added.
-								if (this.allKeys.TryAdd(text, null) && !email.Contains(this.txt_login.Text.Trim()) && (fname != "" || lname != ""))
+								if (this.allKeys.TryAdd(profileId, null) && !email.Contains(this.txt_login.Text.Trim()) && (fname != "" || lname != ""))
 								{
 									this.dgvResults.Rows.Add(new object[]
 									{
@@ -1019,7 +1019,7 @@ namespace LinkedinLeadExtractor
 										connections,
 										skills,
 										this.txt_keyword.Text.Trim(),
-										text
+										profileId
 									});
 									this.resultsFound = 1;
 									this.lbl_contacts.Text = "Contacts Found: " + (this.dgvResults.RowCount - 1);
@@ -1077,9 +1077,9 @@ namespace LinkedinLeadExtractor
 					}
 				}
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				catch_exception(ex4);
+				catch_exception(ex);
 			}
 		}
 
