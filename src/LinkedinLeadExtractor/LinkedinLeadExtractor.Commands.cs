@@ -64,7 +64,7 @@ namespace LinkedinLeadExtractor
 								}
 								IsTimerRunning(true);
 								MessageBox.Show("Lead Extraction has Finished");
-								EnableDisableControlsSales(true);
+								EnableSearchControls(true);
 								return;
 							}
 						}
@@ -98,7 +98,7 @@ namespace LinkedinLeadExtractor
 										{
 											IsTimerRunning(true);
 											MessageBox.Show("Extraction Stopped");
-											EnableDisableControlsSales(true);
+											EnableSearchControls(true);
 											return;
 										}
 										if (anchor.GetAttribute("href").ToLower().Contains("#page=" + nextPage))
@@ -116,13 +116,13 @@ namespace LinkedinLeadExtractor
 								}
 							}
 						}
-						foreach (string link in ExtractSaleNavigatorLinks(html))
+						foreach (string link in ExtractSalesNavigatorLinks(html))
 						{
 							if (StopFlag(false, false))
 							{
 								IsTimerRunning(true);
 								MessageBox.Show("Lead Extraction Stopped");
-								EnableDisableControlsSales(true);
+								EnableSearchControls(true);
 								return;
 							}
 							if (_outOfNetwork || link.Contains("authType=OUT_OF_NETWORK"))
@@ -164,7 +164,7 @@ namespace LinkedinLeadExtractor
 						{
 							IsTimerRunning(true);
 							MessageBox.Show("Lead Extraction has Finished");
-							EnableDisableControlsSales(true);
+							EnableSearchControls(true);
 						}
 					}
 				}
@@ -172,7 +172,7 @@ namespace LinkedinLeadExtractor
 				{
 					IsTimerRunning(true);
 					MessageBox.Show("Lead Extraction has Finished");
-					EnableDisableControlsSales(true);
+					EnableSearchControls(true);
 				}
 			}
 			catch (Exception ex)
@@ -267,7 +267,7 @@ namespace LinkedinLeadExtractor
 			}
 		}
 
-		private List<string> ExtractSaleNavigatorLinks(string html)
+		private List<string> ExtractSalesNavigatorLinks(string html)
 		{
 			List<string> links = new List<string>();
 			List<string> ids = new List<string>();
@@ -621,7 +621,7 @@ namespace LinkedinLeadExtractor
 		private void btnStop_Click(object sender, EventArgs e)
 		{
 			StopFlag(true, true);
-			EnableDisableControlsSales(true);
+			EnableSearchControls(true);
 		}
 
 		private void Form_Resize(object sender, EventArgs e)

@@ -445,7 +445,7 @@ namespace LinkedinLeadExtractor
         {
             if (!btn_login.Enabled)
             {
-                mainBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser1_DocumentCompleted);
+                mainBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(openLinkedIn_DocumentCompleted);
                 // Index 1 opens the /sales/ page; any other selection opens the home page.
                 mainBrowser.Navigate(cmb_content.SelectedIndex == 1 ? "https://www.linkedin.com/sales/" : "https://www.linkedin.com");
             }

@@ -421,7 +421,7 @@ namespace LinkedinLeadExtractor
                 profilePageUrl = "https://www.linkedin.com/profile/view?id=" + id;
                 this.profileBrowser = new WebBrowser();
                 this.profileBrowser.ScriptErrorsSuppressed = true;
-                profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                profileBrowser.DocumentCompleted += profile_DocumentCompleted;
                 profileBrowser.Navigate(profilePageUrl);
                 resultsFound = 0;
                 // Navigate is asynchronous. The handler runs from the DoEvents in this loop, which
@@ -643,7 +643,7 @@ namespace LinkedinLeadExtractor
                             }
                             IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction has Finished");
-                            EnableDisableControlsSales(true);
+                            EnableSearchControls(true);
                             return;
                         }
                     }
@@ -680,7 +680,7 @@ namespace LinkedinLeadExtractor
                                     {
                                         IsTimerRunning(true);
                                         MessageBox.Show("Extraction Stopped");
-                                        EnableDisableControlsSales(true);
+                                        EnableSearchControls(true);
                                         return;
                                     }
                                     if (anchor.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
@@ -705,7 +705,7 @@ namespace LinkedinLeadExtractor
                         {
                             IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction Stopped");
-                            EnableDisableControlsSales(true);
+                            EnableSearchControls(true);
                             return;
                         }
                         // When _outOfNetwork is false, only links marked authType=OUT_OF_NETWORK are opened.
@@ -714,7 +714,7 @@ namespace LinkedinLeadExtractor
                         profilePageUrl = link.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.profileBrowser = new WebBrowser();
                         this.profileBrowser.ScriptErrorsSuppressed = true;
-                        profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                        profileBrowser.DocumentCompleted += profile_DocumentCompleted;
                         profileBrowser.Navigate(profilePageUrl);
                         resultsFound = 0;
                         while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
@@ -749,14 +749,14 @@ namespace LinkedinLeadExtractor
                     {
                         IsTimerRunning(true);
                         MessageBox.Show("Lead Extraction has Finished");
-                        EnableDisableControlsSales(true);
+                        EnableSearchControls(true);
                     }
                 }
                 else
                 {
                     IsTimerRunning(true);
                     MessageBox.Show("Lead Extraction has Finished");
-                    EnableDisableControlsSales(true);
+                    EnableSearchControls(true);
                 }
             }
             catch (Exception ex)
@@ -830,7 +830,7 @@ namespace LinkedinLeadExtractor
                             }
                             IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction has Finished");
-                            EnableDisableControlsSales(true);
+                            EnableSearchControls(true);
                             return;
                         }
                     }
@@ -862,7 +862,7 @@ namespace LinkedinLeadExtractor
                                     {
                                         IsTimerRunning(true);
                                         MessageBox.Show("Extraction Stopped");
-                                        EnableDisableControlsSales(true);
+                                        EnableSearchControls(true);
                                         return;
                                     }
                                     if (anchor.GetAttribute("href").ToLower().Contains("page_num=" + nextPage))
@@ -887,7 +887,7 @@ namespace LinkedinLeadExtractor
                         {
                             IsTimerRunning(true);
                             MessageBox.Show("Lead Extraction Stopped");
-                            EnableDisableControlsSales(true);
+                            EnableSearchControls(true);
                             return;
                         }
                         if (!_outOfNetwork && !link.Contains("authType=OUT_OF_NETWORK"))
@@ -895,7 +895,7 @@ namespace LinkedinLeadExtractor
                         profilePageUrl = link.Replace("&amp;", "&").Replace(":", "%3A").Replace(",", "%2C").Replace("https%3A", "https:").Replace("http%3A", "http:");
                         this.profileBrowser = new WebBrowser();
                         this.profileBrowser.ScriptErrorsSuppressed = true;
-                        profileBrowser.DocumentCompleted += web_save_DocumentCompleted;
+                        profileBrowser.DocumentCompleted += profile_DocumentCompleted;
                         profileBrowser.Navigate(profilePageUrl);
                         resultsFound = 0;
                         while (profileBrowser.ReadyState != WebBrowserReadyState.Complete)
@@ -928,14 +928,14 @@ namespace LinkedinLeadExtractor
                     {
                         IsTimerRunning(true);
                         MessageBox.Show("Lead Extraction has Finished");
-                        EnableDisableControlsSales(true);
+                        EnableSearchControls(true);
                     }
                 }
                 else
                 {
                     IsTimerRunning(true);
                     MessageBox.Show("Lead Extraction has Finished");
-                    EnableDisableControlsSales(true);
+                    EnableSearchControls(true);
                 }
             }
             catch (Exception ex)

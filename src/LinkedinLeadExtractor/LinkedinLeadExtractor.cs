@@ -110,7 +110,7 @@ namespace LinkedinLeadExtractor
 		/// <summary>
 		/// Enables or disables the controls that start or shape a search; Stop stays enabled.
 		/// </summary>
-		private void EnableDisableControlsSales(bool enable)
+		private void EnableSearchControls(bool enable)
 		{
 			btn_search.Enabled = enable;
 			btn_extract.Enabled = enable;
@@ -162,7 +162,7 @@ namespace LinkedinLeadExtractor
 				OpenHistoryProfiles();
 				IsTimerRunning(true);
 				MessageBox.Show("Lead Extraction has Finished");
-				EnableDisableControlsSales(true);
+				EnableSearchControls(true);
 				return;
 			}
 			webBrowser_DocumentCompleted(mainBrowser, null);
@@ -264,7 +264,7 @@ namespace LinkedinLeadExtractor
 										this.timerRunning = true;
 										this.timerThread = new Thread(this.ShowTimerProcess);
 										this.timerThread.Start();
-										this.EnableDisableControlsSales(false);
+										this.EnableSearchControls(false);
 										this.ProcessResultsPage();
 									}
 									else
@@ -287,7 +287,7 @@ namespace LinkedinLeadExtractor
 										this.timerRunning = true;
 										this.timerThread = new Thread(this.ShowTimerProcess);
 										this.timerThread.Start();
-										this.EnableDisableControlsSales(false);
+										this.EnableSearchControls(false);
 										this.StartMyTimerStandard();
 									}
 								}
@@ -364,13 +364,13 @@ namespace LinkedinLeadExtractor
 			}
 		}
 
-		private void webBrowser1_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		private void openLinkedIn_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
 			try
 			{
 				var browser = sender as WebBrowser;
 				if (browser == null) return;
-				browser.DocumentCompleted -= webBrowser1_DocumentCompleted;
+				browser.DocumentCompleted -= openLinkedIn_DocumentCompleted;
 				HtmlDocument doc = browser.Document;
 				if (doc == null) return;
 				string url = mainBrowser.Url.ToString();
@@ -658,7 +658,7 @@ namespace LinkedinLeadExtractor
 			return newLinks;
 		}
 
-		private void web_save_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
+		private void profile_DocumentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
 		{
 			// All fields are cleared first so that no value carries over from the previous
 			// profile.
@@ -695,7 +695,7 @@ namespace LinkedinLeadExtractor
 					{
 						// Unsubscribing makes this handler run once per subscription rather than
 						// on every later load in this browser.
-						webBrowser.DocumentCompleted -= web_save_DocumentCompleted;
+						webBrowser.DocumentCompleted -= profile_DocumentCompleted;
 						if (!this.StopFlag(false, false))
 						{
 							if (!(profilePageUrl == ""))
