@@ -38,7 +38,7 @@ namespace LinkedinLeadExtractor
         private IContainer components = null;
         private Button btnApply;
         private Button btnCancel;
-        private TextBox txtEmailFilter;
+        private TextBox txtFilters;
         private GroupBox groupBox1;
         private CheckBox chkAddress;
         private CheckBox chkTwitter;
@@ -93,7 +93,7 @@ namespace LinkedinLeadExtractor
             this._chkMessengerRem = this.chkMessengerRem.Checked;
             this._chkProfileLinkRem = this.chkProfileLinkRem.Checked;
             this._chkEmailRem = this.chkEmailRem.Checked;
-            this._filters = this.txtEmailFilter.Text;
+            this._filters = this.txtFilters.Text;
             // Setting DialogResult on a modal form closes it once this handler returns.
             this.DialogResult = DialogResult.OK;
         }
@@ -120,7 +120,7 @@ namespace LinkedinLeadExtractor
             this.chkMessenger = new CheckBox();
             this.chkProfileLink = new CheckBox();
             this.chkEmail = new CheckBox();
-            this.txtEmailFilter = new TextBox();
+            this.txtFilters = new TextBox();
             this.groupBox2 = new GroupBox();
             this.chkfNameRem = new CheckBox();
             this.chkAddressRem = new CheckBox();
@@ -254,15 +254,15 @@ namespace LinkedinLeadExtractor
             this.chkEmail.Text = "Email";
             this.chkEmail.UseVisualStyleBackColor = true;
 
-            // The terms apply to whichever fields are ticked in groupBox1, not only to email.
-            this.txtEmailFilter.BorderStyle = BorderStyle.FixedSingle;
-            this.txtEmailFilter.Location = new Point(8, 22);
+            // The terms apply to whichever fields are ticked in groupBox1.
+            this.txtFilters.BorderStyle = BorderStyle.FixedSingle;
+            this.txtFilters.Location = new Point(8, 22);
             // Multiline so each term can go on its own line, as the groupBox3 caption asks.
-            this.txtEmailFilter.Multiline = true;
-            this.txtEmailFilter.Name = "txtEmailFilter";
-            this.txtEmailFilter.Size = new Size(401, 114);
+            this.txtFilters.Multiline = true;
+            this.txtFilters.Name = "txtFilters";
+            this.txtFilters.Size = new Size(401, 114);
             // TabIndex 0 makes the text box take focus first when the dialog opens.
-            this.txtEmailFilter.TabIndex = 0;
+            this.txtFilters.TabIndex = 0;
 
             this.groupBox2.Controls.Add(this.chkfNameRem);
             this.groupBox2.Controls.Add(this.chkAddressRem);
@@ -357,7 +357,7 @@ namespace LinkedinLeadExtractor
 
             // groupBox3 holds the text box and groupBox1. groupBox2 sits directly on the form.
             this.groupBox3.Controls.Add(this.groupBox1);
-            this.groupBox3.Controls.Add(this.txtEmailFilter);
+            this.groupBox3.Controls.Add(this.txtFilters);
             this.groupBox3.ForeColor = Color.Blue;
             this.groupBox3.Location = new Point(4, 3);
             this.groupBox3.Name = "groupBox3";

@@ -139,7 +139,7 @@ namespace LinkedinLeadExtractor.Tests
 
 					boxes.Dialog = dialog =>
 					{
-						Ui.Field<TextBox>(dialog, "txtEmailFilter").Text = "spam\r\n\r\n  cid ";
+						Ui.Field<TextBox>(dialog, "txtFilters").Text = "spam\r\n\r\n  cid ";
 						Ui.Field<CheckBox>(dialog, "chkEmail").Checked = true;
 						Ui.Field<CheckBox>(dialog, "chkPhoneRem").Checked = true;
 						Ui.Field<Button>(dialog, "btnApply").PerformClick();
